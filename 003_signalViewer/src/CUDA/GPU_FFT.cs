@@ -1,0 +1,7 @@
+namespace signalViewer.CUDA
+{
+    class GPU_FFT
+    {
+        public GPU_FFT() { }
+    }
+}

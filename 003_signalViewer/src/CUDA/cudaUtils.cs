@@ -1,0 +1,12 @@
+using static signalViewer.MathUtils.ArraysUtils;
+
+namespace signalViewer.CUDA
+{
+    class cudaUtils
+    {
+        public cudaUtils()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace signalViewer
+{
+    internal class nanEvidence
+    {
+        public nanEvidence()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace plugins_milalor.Mathematics
+{
+    class EmdStopMonotonic : EmdStopCriteria
+    {
+        public virtual bool stopEMD(double[] x)
+        {
+            return EMD.isMonotonic(x);
+        }
+    }
+}
