@@ -1,10 +1,8 @@
-using View.APP;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using View.PLUGIN;
 
 namespace signalViewer
 {

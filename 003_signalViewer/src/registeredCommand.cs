@@ -1,4 +1,3 @@
-using View.APP;
 using System;
 using System.Reflection;
 using System.Windows.Forms;

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace signalViewer
+{
+    public class standardPluginForm : Form
+    {
+    }
+}
