@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using signalViewer.Properties;
 using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
@@ -375,6 +377,45 @@ namespace signalViewer
         private void plugmenu_Click(object sender, EventArgs e)
         {
 
+        }
+
+        //every SVP_ type of every plugin DLL (beside the exe or in Settings.pluginPath) becomes a generalPlugin
+        private void loadPlugins()
+        {
+            string dir = Settings.Default.pluginPath;
+            if (string.IsNullOrEmpty(dir) || !Directory.Exists(dir)) dir = Application.StartupPath;
+            foreach (string dll in Directory.GetFiles(dir, "*.dll"))
+            {
+                Type[] types;
+                try { types = generalPlugin.getNumTypes(dll); }
+                catch { continue; } //not a plugin assembly
+                for (int i = 0; i < types.Length; i++)
+                {
+                    generalPlugin p = new generalPlugin(dll, i);
+                    if (p.pluginType == null) continue;
+                    if (p.category.Contains("_Open_") || p.category.Contains("_Save_")) ioPlugins.Add(p); else plugins.Add(p);
+                    allCommands.AddRange(p.registeredCommands);
+                }
+            }
+            string openNames = "", saveNames = "";
+            foreach (generalPlugin p in ioPlugins)
+            {
+                if (p.category.Contains("_Open_")) openNames += p.name;
+                if (p.category.Contains("_Save_")) saveNames += p.name;
+            }
+            openFileDialog.Filter = openNames.TrimStart('|');
+            saveFileDialog.Filter = saveNames.TrimStart('|');
+            recognizableExtensions = extensionsFromFilter(openFileDialog.Filter).Select(x => "." + x).ToList();
+
+            foreach (generalPlugin p in plugins.OrderBy(x => x.category).ThenBy(x => x.name))
+            {
+                ToolStripMenuItem cat = plugmenu.DropDownItems.OfType<ToolStripMenuItem>().FirstOrDefault(x => x.Text == p.category);
+                if (cat == null) plugmenu.DropDownItems.Add(cat = new ToolStripMenuItem(p.category));
+                ToolStripItem item = cat.DropDownItems.Add(p.name);
+                item.ToolTipText = p.description;
+                item.Tag = p;
+                item.Click += (s, ev) => executePluginToForm((generalPlugin)((ToolStripItem)s).Tag, agp, Cursor.Position);
+            }
         }
         public static string currentFile = ""; //currentlu loade file - ia also default destination for saving
         

@@ -20,6 +20,7 @@ namespace plugins_package_1
 
         private IContainer components;
         private Label label1;
+        private mainView mv;
 
         public SVP_IO_TXT()
         {
