@@ -23,7 +23,9 @@ public class graphPanel : Panel
     public enum yGridModes
     {
         None = 0,
-        Ticks = 1
+        Ticks = 1,
+        yseparate = 2,
+        external = 3
     }
 
     private delegate void stringDelegate(string value);

@@ -129,6 +129,44 @@ namespace signalViewer.MathUtils
                 return FFT.ifft(fftArr2, preLen, doEnvelope);
         }
 
+        /// <summary>Band-pass (or band-stop) through the spectrum, like FFT_filter but with the input padded past its end (not overwritten),
+        /// the true mirror bin N-i and the window laid exactly over the band; with envelope, the magnitude of the analytic signal of the band.</summary>
+        public static float[] FFT_clean_and_exact(float[] inputPre, float limit1, float limit2, bool bandStop, bool doEnvelope, int windowType, int windowParam)
+        {
+            int preLen = inputPre.Length;
+            int len = convertToHigherPow2(preLen);
+            float[] input = new float[len];
+            Array.Copy(inputPre, input, preLen);
+            for (int s = preLen; s < len; s++)
+                input[s] = inputPre[preLen - 1];
+
+            double[][] spectrum = FFT.fft(input);
+            float freqStep = (float)mainView.sampleFrequency / len;
+            int first = (int)Math.Ceiling(limit1 / freqStep);
+            int last = (int)Math.Floor(limit2 / freqStep);
+            WindowingFunction window = new WindowingFunction(Math.Max(0, last - first + 1), windowType, windowParam);
+            bool analytic = doEnvelope && !bandStop;
+
+            for (int i = 0; i <= len / 2; i++)
+            {
+                double gain = (i >= first && i <= last && i - first < window.window.Count) ? window.window[i - first] : 0;
+                if (bandStop)
+                    gain = 1 - gain;
+                int j = (len - i) % len;
+                if (analytic && j != i)
+                    gain *= 2; // the negative frequencies are dropped below, so the positive ones carry the whole amplitude
+                spectrum[0][i] *= gain;
+                spectrum[1][i] *= gain;
+                if (j != i)
+                {
+                    double gainJ = analytic ? 0 : gain;
+                    spectrum[0][j] *= gainJ;
+                    spectrum[1][j] *= gainJ;
+                }
+            }
+            return FFT.ifft(spectrum, preLen, doEnvelope);
+        }
+
         public static double[][] fft(float[] input)
         {
             int Nd2, M;
