@@ -168,7 +168,7 @@ namespace signalViewer
             markerSetParentage.Enabled = sel;
         }
 
-        public void addNewChannel(graphPanel gp, int pos, bool autocolor)
+        public void addNewChannel(graphPanel gp, int pos, bool autocolor = false)
         {
             if (graphContainer.InvokeRequired)
             {

@@ -490,6 +490,12 @@ namespace signalViewer
         public void loadFile(string filename, ProgressForm pf, bool questions)
         {
             if (pf == null) pf = new ProgressForm();
+            string ext = getExtension(filename);
+            if (ext.Equals(".sel"))
+            {
+                importFileSel(filename);
+                return;
+            }
             setIObusy(true);
             sampleFrequency = float.NaN;
             object fileFilter = globalVariables.getVar("@LOADABLE_CHANNELS");
@@ -500,12 +506,6 @@ namespace signalViewer
             graphPanel.cursorPosition = 0;
             if (graphPanel.selectionAreas != null) graphPanel.selectionAreas.Clear();
 
-            string ext = getExtension(filename);
-            if (ext.Equals(".sel"))
-            {
-                importFileSel(filename);
-                return;
-            }
             currentFile = filename;
             cancelLoad = false;
             clearAllData();
@@ -521,6 +521,7 @@ namespace signalViewer
             {
                 loadingErrorMessage = "File cannot be opened. The reason is:" + ex.Message;
                 pf.Close();
+                setIObusy(null); currentFile = "";
                 return;
             }
 
@@ -577,7 +578,7 @@ namespace signalViewer
 
                 globalVariables.setVar("@EndLoadTime", DateTime.Now.ToLongTimeString());
                 string pDir = Path.GetDirectoryName(filename);
-                pDir = pDir.Substring(pDir.LastIndexOf("\\") + 1);
+                pDir = Path.GetFileName(pDir);
                 if (pDir.IndexOf('_') > 0) pDir = pDir.Substring(0, pDir.IndexOf('_'));
                 if (pDir.Length == 0) pDir = Path.GetPathRoot(filename);
                 globalVariables.setVar("@parentDirFirstPart", pDir);

@@ -691,11 +691,23 @@ namespace signalViewer
 
         public string COMMAND_OPEN_ASOC_TXT_ANOT(string par)
         {
-            string fileDir = Path.GetDirectoryName(mainView.currentFile) + @"\"
-                           + Path.GetFileNameWithoutExtension(mainView.currentFile) + ".txt";
+            string fileDir = Path.Combine(Path.GetDirectoryName(mainView.currentFile),
+                           Path.GetFileNameWithoutExtension(mainView.currentFile) + ".txt");
 
             importFileSel(fileDir);
 
+            return "Done";
+        }
+
+        public string COMMAND_OPEN_ASOC_XML_ANOT(string par)
+        {
+            importUHFXML(Path.Combine(Path.GetDirectoryName(mainView.currentFile), Path.GetFileNameWithoutExtension(mainView.currentFile) + ".xml"));
+            return "Done";
+        }
+
+        public string COMMAND_OPEN_XML_ANOT_WEPR(string par)
+        {
+            importUHFXML(Path.Combine(Path.GetDirectoryName(mainView.currentFile), Path.GetFileNameWithoutExtension(mainView.currentFile) + ".xml"), true);
             return "Done";
         }
 
@@ -1052,14 +1064,14 @@ namespace signalViewer
 
             string fileNameWO = Path.GetFileNameWithoutExtension(nameWODir);
             fileNameWO = prefix + fileNameWO;
-            string nName = targetDir + "\\" + fileNameWO + ".sel";
+            string nName = Path.Combine(targetDir, fileNameWO + ".sel");
 
             if (dirMask.Length > 0)
             {
                 fileNameWO = prefix + Path.GetFileNameWithoutExtension(mainView.currentFile);
                 targetDir = dirMask;
 
-                nName = targetDir + @"\" + fileNameWO + ".sel";
+                nName = Path.Combine(targetDir, fileNameWO + ".sel");
             }
 
             int counter = 1;
@@ -1068,7 +1080,7 @@ namespace signalViewer
             {
                 while (File.Exists(nName))
                 {
-                    nName = targetDir + "\\" + fileNameWO + "_" + counter.ToString() + ".sel";
+                    nName = Path.Combine(targetDir, fileNameWO + "_" + counter.ToString() + ".sel");
                     counter++;
                 }
             }

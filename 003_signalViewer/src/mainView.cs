@@ -734,11 +734,11 @@ namespace signalViewer
                 }
             }
             String orN = currentFile;
-            if (fnam.IndexOf(':') == -1)
+            if (!Path.IsPathRooted(fnam))
             {
                 if (currentFile != null)
                 {
-                    fnam = Path.GetDirectoryName(currentFile) + "\\" + fnam;
+                    fnam = Path.Combine(Path.GetDirectoryName(currentFile), fnam);
                 }
             }
 

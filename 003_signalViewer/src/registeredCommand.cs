@@ -12,7 +12,7 @@ namespace signalViewer
         public MethodInfo method;
         public string methodHelp;
         public generalPlugin hostPlugin = null;
-        public registeredCommand(MethodInfo mi, string helpString, generalPlugin host)
+        public registeredCommand(MethodInfo mi, string helpString, generalPlugin host = null)
         {
             method = mi;
             methodHelp = helpString;
