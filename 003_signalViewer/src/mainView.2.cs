@@ -77,6 +77,8 @@ namespace signalViewer
         private void sfLabel_Click_1(object sender, EventArgs e)
         {
             setFreq();
+            computeTimeStep();
+            repaintAll();
         }
 
         private void openHelpToolStripMenuItem_Click(object sender, EventArgs e)

@@ -61,7 +61,7 @@ namespace signalViewer
         private void zobrazovatHodnotuToolStripMenuItem_Click(object sender, EventArgs e)
         {
             graphPanel.showTraceNumbers = !graphPanel.showTraceNumbers;
-            zobrazovatMinAMaxHodnotuToolStripMenuItem.Checked = graphPanel.showTraceNumbers;
+            zobrazovatHodnotuToolStripMenuItem.Checked = graphPanel.showTraceNumbers;
 
             repaintAll();
         }
