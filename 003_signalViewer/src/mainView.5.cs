@@ -89,6 +89,8 @@ namespace signalViewer
             lbChannels.DrawMode = DrawMode.OwnerDrawFixed;
             Application.AddMessageFilter(this);
             addInternalCommands();
+            loadPlugins();
+            appendLastFiles(null);
 
             unitsLabel.Text = "Units: " + timeUnits[currentUnit];
             tsShowFills.Text = graphPanel.drawFills ? "Fills" : "No fills";

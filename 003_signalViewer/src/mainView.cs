@@ -383,14 +383,15 @@ namespace signalViewer
         private void loadPlugins()
         {
             string dir = Settings.Default.pluginPath;
-            if (string.IsNullOrEmpty(dir) || !Directory.Exists(dir)) dir = Application.StartupPath;
+            if (string.IsNullOrEmpty(dir) || !Directory.Exists(dir)) dir = Path.GetDirectoryName(typeof(mainView).Assembly.Location); //beside the exe
             foreach (string dll in Directory.GetFiles(dir, "*.dll"))
             {
                 Type[] types;
                 try { types = generalPlugin.getNumTypes(dll); }
-                catch { continue; } //not a plugin assembly
+                catch (Exception ex) { log(ex, "Not a plugin assembly: " + dll, this); continue; }
                 for (int i = 0; i < types.Length; i++)
                 {
+                    if (!types[i].Name.StartsWith("SVP_", StringComparison.Ordinal)) continue;
                     generalPlugin p = new generalPlugin(dll, i);
                     if (p.pluginType == null) continue;
                     if (p.category.Contains("_Open_") || p.category.Contains("_Save_")) ioPlugins.Add(p); else plugins.Add(p);
@@ -405,7 +406,7 @@ namespace signalViewer
             }
             openFileDialog.Filter = openNames.TrimStart('|');
             saveFileDialog.Filter = saveNames.TrimStart('|');
-            recognizableExtensions = extensionsFromFilter(openFileDialog.Filter).Select(x => "." + x).ToList();
+            if (openNames.Length > 0) recognizableExtensions = extensionsFromFilter(openFileDialog.Filter).Select(x => "." + x).ToList();
 
             foreach (generalPlugin p in plugins.OrderBy(x => x.category).ThenBy(x => x.name))
             {

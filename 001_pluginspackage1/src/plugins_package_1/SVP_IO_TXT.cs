@@ -369,7 +369,7 @@ namespace plugins_package_1
                 if (mv.gpList[0].unit.Equals("hh:mm:ss.mmm"))
                 {
                     float diff = (float)(mv.gpList[0].dataCache[0].data[mv.gpList[0].dataCache[0].data.Count - 1] - mv.gpList[0].dataCache[0].data[0]);
-                    diff = diff / (float)mv.gpList[0].dataCache[0].data.Count;
+                    diff = diff / (float)(mv.gpList[0].dataCache[0].data.Count - 1);
                     mainView.sampleFrequency = (int)Math.Round(1f / (0.001f * diff));
 
                 }
