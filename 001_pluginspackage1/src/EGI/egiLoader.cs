@@ -151,8 +151,8 @@ namespace EGI
                 {
                     long offset = evnt.beginTime.Subtract(infoXml.recordTime).Ticks * 100;
                     float duration = Convert.ToSingle(evnt.duration);
-                    var bigSelM = (int)(freq * offset / 1000000000.0);
-                    var finSelM = (int)(freq * (offset + duration) / 1000000000.0);
+                    var bigSelM = (int)(freq * (double)offset / 1000000000.0);
+                    var finSelM = (int)(freq * ((double)offset + duration) / 1000000000.0);
                     var toolTip = "\nLabel: " + evnt.label + "\nDescription: " + evnt.description + "\nCode: " + evnt.code+"\nDuration: "+duration.ToString()+" nanosec.";
                     sls.Add(new selectionMember(bigSelM, finSelM, toolTip, gp.ElementAt(counter)));
                 }

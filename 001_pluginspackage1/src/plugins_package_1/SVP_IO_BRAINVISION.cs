@@ -44,6 +44,7 @@ namespace plugins_package_1
         public bool isBusy = false;       
         public string infoline = "";
         public int percents=0;
+        private mainView mv;
                 
         #endregion
 
@@ -103,6 +104,7 @@ namespace plugins_package_1
                 {
                     String[] headerLines = File.ReadAllLines(unitFileToRead);
                     if (!float.TryParse(returnStringAtMark("SamplingInterval", headerLines).Replace('.', mainView.wdp), out mainView.sampleFrequency)) throw new Exception("Sampling interval not found");
+                    mainView.sampleFrequency = 1000000f / mainView.sampleFrequency; //SamplingInterval is in microseconds
 
                     //DATAFORMAT
                     if (returnStringAtMark("DataFormat", headerLines).Equals("BINARY") == false) throw new Exception("Dataformat must be BINARY");
@@ -221,10 +223,10 @@ namespace plugins_package_1
                                 if (stopable) MessageBox.Show("Mark on line " + q + " covers all the record. It was removed", "Mark removed", MessageBoxButtons.OK, MessageBoxIcon.Information);                             
                                 continue;//preskoc tuhle znacku, je to jen jakysi spam
                             }
-                            if ((mrkchannel < mv.gpList.Count) && (mrkchannel >= 0))
+                            if ((mrkchannel <= mv.gpList.Count) && (mrkchannel >= 0))
                             {
-                                
-                                selectionMember selA = new selectionMember(mpos, mpos + mduration, mrkName, mv.gpList[mrkchannel]);
+                                //positions and channels count from 1, channel 0 means all channels
+                                selectionMember selA = new selectionMember(mpos - 1, mpos - 1 + mduration, mrkName, mv.gpList[Math.Max(mrkchannel - 1, 0)]);
 
                                 graphPanel.selectionAreas.Add(selA);
                             }

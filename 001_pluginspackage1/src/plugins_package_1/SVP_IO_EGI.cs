@@ -15,6 +15,7 @@ namespace plugins_package_1
         private FileStream fileStream;
       
         public int percents;
+        private mainView mv;
         public string infoline = "";
         byte[] bytePoleForReadingSingle = new byte[4]; 
 

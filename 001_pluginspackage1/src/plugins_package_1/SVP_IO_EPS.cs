@@ -9,7 +9,6 @@ using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.IO;
 using signalViewer;
-using signalPlant;
 
 namespace plugins_package_1
 {
@@ -55,6 +54,7 @@ namespace plugins_package_1
         }
 
         public int percents;
+        private mainView mv;
 
         public string getDeveloperInfo()
         {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 
-using signalViewerPlugins;
 using signalViewer;
 
 
@@ -11,6 +10,7 @@ namespace plugins_package_1
 {
     public partial class SVP_IO_PNG : UserControl
     {
+        private mainView mv;
 
         public string getDeveloperInfo() {
             return "Jane Doe, Example Institute, 2015";

@@ -13,6 +13,7 @@ namespace plugins_package_1 {
     public partial class SVP_IO_SVG : UserControl {
 
         public int percents;
+        private mainView mv;
         private bool runFromBatch;
 
         public string getDeveloperInfo() {
