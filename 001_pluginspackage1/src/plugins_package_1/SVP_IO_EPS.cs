@@ -494,7 +494,7 @@ namespace plugins_package_1
             if (par.IndexOf("FILE(") >= 0)
                 f = mainView.insideAbbrevsString(par);
             if (f == "")
-                f = Path.GetDirectoryName(mainView.currentFile) + "\\" +
+                f = Path.GetDirectoryName(mainView.currentFile) + Path.DirectorySeparatorChar +
                     Path.GetFileNameWithoutExtension(mainView.currentFile) + ".eps";
 
 

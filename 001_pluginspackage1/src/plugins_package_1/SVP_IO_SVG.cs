@@ -120,7 +120,7 @@ namespace plugins_package_1 {
                             if (filledPoly) {
                                 lineline += q + " style = " + q + @"fill:" + chcol.ToString() + ";fill-opacity:" + chopac + ";stroke:" + chcol + ";stroke-width:" + chthic + q + @"/>";
                             } else {
-                                lineline += q + " style = " + q + @"fill:none;stroke:black;stroke-width:" + chthic + q + @"/>";
+                                lineline += q + " style = " + q + @"fill:none;stroke:" + chcol + ";stroke-width:" + chthic + q + @"/>";
                             }
                                 
                             sw2.WriteLine(lineline);
@@ -236,7 +236,7 @@ namespace plugins_package_1 {
             }
             if (filename == "")
                 filename = Path.GetDirectoryName(mainView.currentFile) +
-                    @"\" + Path.GetFileNameWithoutExtension(mainView.currentFile) + ".svg";
+                    Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(mainView.currentFile) + ".svg";
             doSaving(filename, null);
             return "Done";
         }
