@@ -643,7 +643,7 @@ namespace signalViewer
                 allCommands.Add(rc8);
                 registeredCommand rc9 = new registeredCommand(this.GetType().GetMethod("COMMAND_OPEN_XML_ANOT_WEPR"), "Load an associated anotations in XML format with Extra peak range values");
                 allCommands.Add(rc9);
-                registeredCommand rc10 = new registeredCommand(this.GetType().GetMethod("COMMAND_LOG_VARS"), "Log (append) vars to file. Usage: LOG_VARS D:\\test.txt;@Filename;@FilenameShort");
+                registeredCommand rc10 = new registeredCommand(this.GetType().GetMethod("COMMAND_LOG_VARS"), "Log (append) vars to file. Usage: LOG_VARS D:\\test.txt;@Filename;@Shortname");
                 allCommands.Add(rc10);
 
                 registeredCommand rc11 = new registeredCommand(this.GetType().GetMethod("COMMAND_TRIM"), "Trim data. Usage: TRIM for trim to displayed time range or TRIM [INSIDE/OUTSIDE](100;200) for trim to specified window in samples");
@@ -673,7 +673,7 @@ namespace signalViewer
                 allCommands.Add(rc21);
                 registeredCommand rc22 = new registeredCommand(this.GetType().GetMethod("COMMAND_DOUBLE"), "Experimental. Doubles data. Usage: DOUBLE");
                 allCommands.Add(rc22);
-                registeredCommand rc23 = new registeredCommand(this.GetType().GetMethod("COMMAND_MOVING_CURT"), "Experimental. Doubles data. Usage: MC");
+                registeredCommand rc23 = new registeredCommand(this.GetType().GetMethod("COMMAND_MOVING_CURT"), "Experimental. Moving kurtosis. Usage: MOVING_CURT");
                 allCommands.Add(rc23);
                 registeredCommand rc24 = new registeredCommand(this.GetType().GetMethod("COMMAND_EXPT"), "Experimental.");
                 allCommands.Add(rc24);

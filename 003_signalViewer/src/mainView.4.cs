@@ -491,8 +491,8 @@ namespace signalViewer
                 passes = Convert.ToInt16(insideAbbrevs(par.Substring(par.IndexOf("PASS"))));
 
             int params_ms = 150;
-            if (par.IndexOf("PARAMS") > 0)
-                params_ms = Convert.ToInt16(insideAbbrevs(par.Substring(par.IndexOf("PARAMS"))));
+            if (par.IndexOf("PARAM") > 0)
+                params_ms = Convert.ToInt16(insideAbbrevs(par.Substring(par.IndexOf("PARAM"))));
 
             // find channel that are linked
             for (int i = 0; i < gpList.Count; i++)
@@ -758,6 +758,7 @@ namespace signalViewer
                             (int)end, gpList[i].dataCache[j].data.Count - (int)end);
                         gpList[i].dataCache[j].data.RemoveRange(0, (int)st);
                     }
+                    else gpList[i].dataCache[j].data.RemoveRange((int)st, (int)(end - st));
                 }
             }
 
@@ -768,17 +769,20 @@ namespace signalViewer
                     graphPanel.selectionAreas[i].leftIndex -= (int)st;
                     graphPanel.selectionAreas[i].rightIndex -= (int)st;
                 }
+                else if (graphPanel.selectionAreas[i].leftIndex >= end)
+                {
+                    graphPanel.selectionAreas[i].leftIndex -= (int)(end - st);
+                    graphPanel.selectionAreas[i].rightIndex -= (int)(end - st);
+                }
+                else if (graphPanel.selectionAreas[i].rightIndex >= st) graphPanel.selectionAreas[i].leftIndex = -1; //in the cut window
             }
             // remove marks out of range
             for (int i = graphPanel.selectionAreas.Count - 1; i >= 0; i--)
             {
-                if (trimInside)
+                if (graphPanel.selectionAreas[i].leftIndex < 0
+                || graphPanel.selectionAreas[i].rightIndex >= gpList[0].dataCache[0].data.Count)
                 {
-                    if (graphPanel.selectionAreas[i].leftIndex < 0
-                    || graphPanel.selectionAreas[i].rightIndex >= gpList[0].dataCache[0].data.Count)
-                    {
-                        graphPanel.selectionAreas.RemoveAt(i);
-                    }
+                    graphPanel.selectionAreas.RemoveAt(i);
                 }
             }
 
@@ -887,7 +891,7 @@ namespace signalViewer
 
         public string COMMAND_RENAME_CHANNELS(string chans)
         {
-            string[] names = chans.Substring("RENAME_CHANNELS ".Length).Split(';');
+            string[] names = chans.Substring("RENAME_CHANNELS ".Length).Split(';', '|');
 
             try
             {
@@ -902,7 +906,7 @@ namespace signalViewer
             }
             
             
-
+            safe_refresh_channel_list();
             rebuiltAndRedrawAll();
             return "done";
         }
