@@ -105,7 +105,7 @@ namespace signalViewer
         private void exportMarkersToolStripMenuItem_Click(object sender, EventArgs e)
         {
                 if (currentFile.Length < 1) return;
-                string fn = currentFile.Substring(0, currentFile.IndexOf('.'));
+                string fn = Path.ChangeExtension(currentFile, null);
                 sfd.FileName = fn + ".sel";
                 if (sfd.ShowDialog() == DialogResult.OK)
                 {
