@@ -21,6 +21,7 @@ namespace plugins_package_special {
         delegate string stringDelegate(string value);
         Stopwatch sw = new Stopwatch();
         public int totalCount;
+        private mainView mv;
 
 
         string filenameUncomputed = "non-computed.txt";

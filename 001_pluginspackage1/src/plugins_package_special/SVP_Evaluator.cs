@@ -48,6 +48,7 @@ namespace plugins_package_special
         private int preMaxData;
         private ManualResetEvent COMRE = new ManualResetEvent(false);
         public evaluatorMachine currentMachine;
+        private mainView mv;
 
         public string exprs = "";
         public SVP_Evaluator() : base() { InitializeComponent(); }

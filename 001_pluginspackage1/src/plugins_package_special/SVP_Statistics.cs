@@ -15,6 +15,7 @@ namespace plugins_package_special
         public string helpNamedDest = "SignalPlant.indd:Basic statistics:319";
         public string helpFile = "SignalPlant.pdf";
         private List<statistics> results = new List<statistics>();
+        private mainView mv;
 
         public SVP_Statistics()
         {

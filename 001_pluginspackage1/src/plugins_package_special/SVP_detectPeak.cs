@@ -32,6 +32,7 @@ namespace plugins_package_special
         Color rightColor = Color.White;
         bool canPreview = true;
         ManualResetEvent COMRE = new ManualResetEvent(false);
+        private mainView mv;
         public SVP_detectPeak()
         {
             InitializeComponent();

@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using signalViewer;
+using Xunit;
+
+/// <summary>Batch, Evaluator, Basic Statistics and Peak detection, used from the Plugins menu and by their commands.</summary>
+public class PluginsB2Tests
+{
+    /// <summary>A TXT file of the given channels (elapsed time first) at fs Hz.</summary>
+    static string WriteChannels(string file, int fs, int samples, string[] names, Func<int, int, double> value)
+    {
+        var sb = new System.Text.StringBuilder("'Elapsed time'," + string.Join(",", names) + "\n'hh:mm:ss.mmm'" + string.Concat(names.Select(n => ",mV")) + "\n");
+        for (int i = 0; i < samples; i++)
+            sb.Append(string.Format("'{0:m\\:ss\\.fff}'", TimeSpan.FromMilliseconds(i * 1000.0 / fs)) +
+                string.Concat(names.Select((n, c) => "," + value(c, i).ToString(System.Globalization.CultureInfo.InvariantCulture))) + "\n");
+        File.WriteAllText(file ?? (file = Path.Combine(Path.GetTempPath(), "spb2_" + Guid.NewGuid().ToString("N") + ".txt")), sb.ToString());
+        return file;
+    }
+
+    /// <summary>Channel P: a pulse (height 1, 11 samples wide) every 100 samples over small noise; channel N: Gaussian noise.</summary>
+    static string WritePulsesAndNoise(string file = null)
+    {
+        var r = new Random(7);
+        return WriteChannels(file, 500, 2000, new[] { "P", "N" }, (c, i) =>
+        {
+            double g = Math.Sqrt(-2 * Math.Log(1 - r.NextDouble())) * Math.Cos(2 * Math.PI * r.NextDouble());
+            int k = i % 100 - 50;
+            return c == 0 ? Math.Max(0, 1 - Math.Abs(k) / 5.0) + 0.02 * g : 3 + 2 * g;
+        });
+    }
+
+    static standardPluginForm OpenPlugin(string category, string name)
+    {
+        App.Run(() => App.Field<ToolStripMenuItem>("plugmenu").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == category)
+            .DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == name).PerformClick());
+        return App.Run(() => mainView.pluginForms.Last());
+    }
+
+    static T Ctl<T>(Control f, string name) where T : Control => (T)f.Controls.Find(name, true).Single();
+
+    static void WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !App.Run(done); i++) Thread.Sleep(100);
+        Assert.True(App.Run(done));
+    }
+
+    static void ChooseChannels(Control button, params string[] names)
+    {
+        App.WhenOpen<selectChannelForm>(f =>
+        {
+            foreach (ListViewItem it in f.lv.Items) it.Selected = names.Contains(it.Text);
+            f.DialogResult = DialogResult.OK;
+        });
+        App.Run(() => ((Button)button).PerformClick());
+    }
+
+    [Fact]
+    public void BatchRunsTheScriptOverEveryFileOfAFolder()
+    {
+        string data = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "spb2_batch_" + Guid.NewGuid().ToString("N"))).FullName;
+        string scripts = Directory.CreateDirectory(data + "_scripts").FullName;
+        var files = new[] { "one.txt", "two.txt" }.Select(n => WritePulsesAndNoise(Path.Combine(data, n))).ToArray();
+        File.WriteAllText(Path.Combine(scripts, "peaks.txt"), "%peaks to .sel\nFINDPEAK CHANNEL(P) MIN_HEIGHT(0.5) MIN_DISTANCE(50) INFO(R)\nEXPORTM OVERWRITE\n");
+        var settings = (System.Configuration.ApplicationSettingsBase)typeof(mainView).Assembly.GetType("signalViewer.Properties.Settings").GetProperty("Default").GetValue(null);
+        object oldDir = settings["pluginPath"];
+        settings["pluginPath"] = scripts; // the folder Batch lists its scripts from
+        try
+        {
+            var form = OpenPlugin("Maintenance", "Batch");
+            App.Run(() =>
+            {
+                var lb = Ctl<ListBox>(form, "lb");
+                typeof(plugins_package_special.SVP_Batch).GetMethod("lb_DragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(form.pluginInstance, new object[] { lb, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { data }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                Assert.Equal(files.OrderBy(f => f), lb.Items.Cast<string>().OrderBy(f => f));
+                Assert.Contains("FINDPEAK", Ctl<TextBox>(form, "tbd").Text);
+                Ctl<Button>(form, "btProc").PerformClick();
+            });
+            WaitFor(() => Ctl<TextBox>(form, "tbOutput").Text.Contains("Processing completed"));
+            foreach (string f in files)
+                Assert.Equal(20, File.ReadAllLines(Path.ChangeExtension(f, ".sel")).Count(l => !l.StartsWith("%") && l.EndsWith("R")));
+            App.Run(() => form.Close());
+        }
+        finally { settings["pluginPath"] = oldDir; }
+    }
+
+    [Fact]
+    public void EvaluatorMakesAChannelFromAnExpressionAndSaysWhenItDoesNotCompile()
+    {
+        App.Open(WritePulsesAndNoise());
+        var form = OpenPlugin("Generate data", "Evaluator");
+        App.Run(() =>
+        {
+            Ctl<TextBox>(form, "tbe").Text = "G=Math.Sin(";
+            Assert.StartsWith("Code is wrong", Ctl<Label>(form, "lbCodeCheck").Text);
+            Assert.False(Ctl<Button>(form, "btProc").Enabled);
+            Ctl<TextBox>(form, "tbe").Text = "G=Math.Sin(#TIME*30)";
+            Assert.Equal("Code is OK", Ctl<Label>(form, "lbCodeCheck").Text);
+            Ctl<Button>(form, "btProc").PerformClick();
+        });
+        WaitFor(() => App.MV.getGPbyName("G") != null);
+        App.Run(() =>
+        {
+            var g = App.MV.getGPbyName("G").dataCache[0].data;
+            Assert.Equal(2000, g.Count);
+            Assert.Equal(Math.Sin(777 / 500.0 * 30), g[777], 4);
+        });
+    }
+
+    [Fact]
+    public void ExpressionCommandAddsTheChannelOrReportsTheError()
+    {
+        App.Open(WritePulsesAndNoise());
+        Assert.Equal("Completed Succesfully", mainView.processCommand("EXPRESSION H=#P_VAL*2+#SAMPLE"));
+        App.Run(() => Assert.Equal(App.MV.getGPbyName("P").dataCache[0].data[150] * 2 + 150, App.MV.getGPbyName("H").dataCache[0].data[150], 3));
+        Assert.Equal("Error", mainView.processCommand("EXPRESSION K=Math.sin(#TIME)"));
+        App.Run(() => Assert.Null(App.MV.getGPbyName("K")));
+    }
+
+    [Fact]
+    public void BasicStatisticsOfAllDataAndInsideMarks()
+    {
+        App.Open(WritePulsesAndNoise());
+        var form = OpenPlugin("Statistics", "Basic Statistics");
+        ChooseChannels(App.Run(() => Ctl<Button>(form, "button1")), "P", "N");
+        var dgv = App.Run(() => Ctl<DataGridView>(form, "dgv"));
+        WaitFor(() => dgv.Rows.Count == 2);
+        App.Run(() =>
+        {
+            var n = (statistics)dgv.Rows.Cast<DataGridViewRow>().Single(r => ((statistics)r.DataBoundItem).channelName == "N").DataBoundItem;
+            Assert.Equal(2000, n.dataEnd - n.dataStart);
+            Assert.InRange(n.avg, 2.8, 3.2);
+            Assert.InRange(n.avg - n.med, -0.15, 0.15);
+            graphPanel.selectionAreas.Add(new selectionMember(100, 199, "M", App.MV.getGPbyName("P")));
+            graphPanel.selectionAreas.Add(new selectionMember(300, 399, "M", App.MV.getGPbyName("P")));
+            Ctl<RadioButton>(form, "rbMarks").Checked = true;
+        });
+        WaitFor(() => dgv.Rows.Count == 2 && ((statistics)dgv.Rows[0].DataBoundItem).markerInfo == "2 marks");
+        App.Run(() =>
+        {
+            var p = (statistics)dgv.Rows.Cast<DataGridViewRow>().Single(r => ((statistics)r.DataBoundItem).channelName == "P").DataBoundItem;
+            Assert.InRange(p.max, 0.95, 1.1);
+            Assert.InRange(p.avg, 0.04, 0.06); // two pulses of area 5 in 200 samples
+            foreach (string tab in new[] { "pbx", "pbh" })
+                using (var bmp = new System.Drawing.Bitmap(200, 200))
+                    Ctl<Control>(form, tab).DrawToBitmap(bmp, new System.Drawing.Rectangle(0, 0, 200, 200));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void PeakDetectionMarksEachPulse()
+    {
+        App.Open(WritePulsesAndNoise());
+        var form = OpenPlugin("Detection", "Peak detection");
+        ChooseChannels(App.Run(() => Ctl<Button>(form, "btTargetChannel")), "P");
+        foreach (var set in new[] { ("tbHeight", "0.5"), ("textBox2", "50"), ("textBox5", "Pulse") })
+        {   // one filter after another, each previewed as the user types it
+            App.Run(() => Ctl<TextBox>(form, set.Item1).Text = set.Item2);
+            WaitFor(() => !Ctl<Label>(form, "lbResults").Text.StartsWith("Computing"));
+        }
+        Assert.StartsWith("20 marks", App.Run(() => Ctl<Label>(form, "lbResults").Text));
+        App.Run(() => Ctl<Button>(form, "btProcess").PerformClick());
+        var marks = App.Run(() => graphPanel.selectionAreas.Where(s => s.info == "Pulse").ToList());
+        Assert.Equal(20, marks.Count);
+        Assert.All(marks, m => Assert.InRange(m.leftIndex % 100, 45, 55));
+        App.Run(() => form.Close());
+
+        Assert.Equal("Completed Succesfully", mainView.processCommand("FINDPEAK CHANNEL(P) MIN_HEIGHT(0.5) MIN_DISTANCE(50) INFO(Cmd)"));
+        Assert.Equal(20, App.Run(() => graphPanel.selectionAreas.Count(s => s.info == "Cmd")));
+    }
+}
