@@ -66,8 +66,8 @@ public class PluginsB2Tests
         var files = new[] { "one.txt", "two.txt" }.Select(n => WritePulsesAndNoise(Path.Combine(data, n))).ToArray();
         File.WriteAllText(Path.Combine(scripts, "peaks.txt"), "%peaks to .sel\nFINDPEAK CHANNEL(P) MIN_HEIGHT(0.5) MIN_DISTANCE(50) INFO(R)\nEXPORTM OVERWRITE\n");
         var settings = (System.Configuration.ApplicationSettingsBase)typeof(mainView).Assembly.GetType("signalViewer.Properties.Settings").GetProperty("Default").GetValue(null);
-        object oldDir = settings["pluginPath"];
-        settings["pluginPath"] = scripts; // the folder Batch lists its scripts from
+        object oldDir = settings["scriptsPath"];
+        settings["scriptsPath"] = scripts; // the folder Batch lists its scripts from
         try
         {
             var form = OpenPlugin("Maintenance", "Batch");
@@ -85,7 +85,7 @@ public class PluginsB2Tests
                 Assert.Equal(20, File.ReadAllLines(Path.ChangeExtension(f, ".sel")).Count(l => !l.StartsWith("%") && l.EndsWith("R")));
             App.Run(() => form.Close());
         }
-        finally { settings["pluginPath"] = oldDir; }
+        finally { settings["scriptsPath"] = oldDir; }
     }
 
     [Fact]
@@ -145,9 +145,8 @@ public class PluginsB2Tests
             var p = (statistics)dgv.Rows.Cast<DataGridViewRow>().Single(r => ((statistics)r.DataBoundItem).channelName == "P").DataBoundItem;
             Assert.InRange(p.max, 0.95, 1.1);
             Assert.InRange(p.avg, 0.04, 0.06); // two pulses of area 5 in 200 samples
-            foreach (string tab in new[] { "pbx", "pbh" })
-                using (var bmp = new System.Drawing.Bitmap(200, 200))
-                    Ctl<Control>(form, tab).DrawToBitmap(bmp, new System.Drawing.Rectangle(0, 0, 200, 200));
+            var histograms = (List<float[]>)typeof(plugins_package_special.SVP_Statistics).GetField("histograms", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form.pluginInstance);
+            Assert.All(histograms, h => Assert.Equal(200, h.Sum())); // the samples inside the two marks
             form.Close();
         });
     }

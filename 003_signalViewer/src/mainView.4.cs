@@ -1122,6 +1122,7 @@ namespace signalViewer
             float int_st_y = y - 0.7f * hs;
             float int_fn_y = y + 0.7f * hs;
 
+            if (pt == pointType.ptFaces) pt = pointType.circle; else if (pt == pointType.ptAster) pt = pointType.star; //percentile marks of box plots
             switch (pt)
             {
                 case pointType.cross:

@@ -186,12 +186,12 @@ namespace signalViewer
         }
 
         /// <summary>
-        /// folder of the plugins (Settings.pluginPath, else the folder of the program)
+        /// folder of the plugin scripts that Batch lists, every file a script (Settings.scriptsPath, else "scripts" beside the program)
         /// </summary>
         public static string getPluginDir()
         {
-            string dir = Settings.Default.pluginPath;
-            if (string.IsNullOrEmpty(dir) || !Directory.Exists(dir)) dir = Application.StartupPath;
+            string dir = Settings.Default.scriptsPath;
+            if (string.IsNullOrEmpty(dir) || !Directory.Exists(dir)) dir = Directory.CreateDirectory(Path.Combine(Application.StartupPath, "scripts")).FullName;
             return dir;
         }
 

@@ -242,6 +242,7 @@ namespace plugins_package_special
                 }
 
                 s.channel.dataCache[s.channel.currentDataChace].data.CopyTo(s.dataStart, tempData, 0, siz);
+                if ((!useAllData) && (combineMarks)) tempData = sms.SelectMany(m => s.channel.dataCache[s.channel.currentDataChace].data.GetRange(m.leftIndex, m.rightIndex - m.leftIndex + 1)).ToArray(); //the samples inside the marks, as in the statistics
                 histograms.Add(computeHistogram(tempData, histoNumBins,s));
             }
         }
