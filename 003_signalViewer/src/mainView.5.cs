@@ -256,6 +256,7 @@ namespace signalViewer
             graphPanel.recomputeLRiFromBaseAndScale(graphContainer.ClientRectangle.Width);
             computeTimeStep();
             rebuiltAndRedrawAll();
+            actualizePluginForms();
         }
 
         /// <summary>
@@ -457,7 +458,7 @@ namespace signalViewer
         {
             if (pluginForms == null) return;
             foreach (standardPluginForm f in pluginForms.ToArray())
-                if (f != null && !f.IsDisposed) f.doExternalRefresh();
+                if (f != null && (!f.IsDisposed || f.pluginInstance is Control && !((Control)f.pluginInstance).IsDisposed)) f.doExternalRefresh(); //a plugin may live on docked in graphContainer
         }
 
         private void moveActiveChannel(int newIndex)

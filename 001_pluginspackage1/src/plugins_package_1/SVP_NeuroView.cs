@@ -19,6 +19,7 @@ namespace plugins_package_1
 
         // data processing variables         
         private float bgwPercentDone;
+        private mainView mv;
         private delegate void simpleDelegate();
 
 
@@ -1138,9 +1139,8 @@ namespace plugins_package_1
                 this.pbx.BackColor = Control.DefaultBackColor;
                 mv.computeTimeStep();
                 
-                dockToFrame();
-
-                onStart = false;
+                onStart = false; //Mono raises VisibleChanged again when dockToFrame re-parents this control
+                mv.BeginInvoke((MethodInvoker)dockToFrame); //Mono disposes a form closed inside its own Show(), so dock after it
             }
         }
 

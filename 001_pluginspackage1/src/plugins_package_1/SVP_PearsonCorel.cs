@@ -17,6 +17,7 @@ namespace plugins_package_1
         List<selectionMember> protoMarkers = graphPanel.selectionAreas;
         public string helpNamedDest = "SignalPlant.indd:Pearson correlation:320", helpFile = "SignalPlant.pdf";
         int previewPercentDone = -1;
+        private mainView mv;
         float[] previewResults;
         string currentFilter;
         bool exportingNow = false;

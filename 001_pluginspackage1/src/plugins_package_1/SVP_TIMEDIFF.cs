@@ -23,6 +23,7 @@ namespace plugins_package_1
         string seccMarksFilter = "";
         List<delayListMember> delaysList;
         float bgwPercentDone;
+        private mainView mv;
 
         int maximalRightOffsetSamples = 1000;
         int maximalLeftOffsetSamples = 100;
