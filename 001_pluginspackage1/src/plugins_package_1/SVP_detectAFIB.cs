@@ -25,6 +25,7 @@ namespace plugins_package_1
         List<selectionMember> marksList;
         string marksFilter = "";
         List<graphPanel> linkedChannels = new List<graphPanel>();
+        private mainView mv;
         ManualResetEvent COMRE = new ManualResetEvent(false);
         float bgwPercentDone;
         private object result;

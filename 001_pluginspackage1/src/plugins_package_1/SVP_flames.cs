@@ -24,6 +24,7 @@ namespace plugins_package_1
 
         public string helpNamedDest = "SignalPlant.indd:TFA - Time Frequency Analysis:323";
         public string helpFile = "SignalPlant.pdf";
+        private mainView mv;
 
         #region interface and external parts
 
@@ -403,7 +404,7 @@ namespace plugins_package_1
                         for (int k = 0; k < FFTWinSize; k++) dblData[k] *= winFunc.window[k];
 
 
-                        double[][] rpy = MathUtils.FFT.fft(dblData);
+                        double[][] rpy = signalViewer.MathUtils.FFT.fft(dblData);
 
 
                         float mVal = 0;

@@ -15,6 +15,7 @@ namespace plugins_package_1
 
         List<selectionMember> marksList;
         List<graphPanel> linkedChannels = new List<graphPanel>();
+        private mainView mv;
         string marksFilter = "";
 
         public string getDeveloperInfo() { return "Jan Novak, Example Institute, 2017"; }

@@ -12,6 +12,7 @@ namespace plugins_package_1
     {
 
         private bool repeatComputation = false;
+        private mainView mv;
 
         private System.ComponentModel.IContainer components;
         private Button butExport;
