@@ -116,7 +116,7 @@ namespace plugins_package_1
                     if (pr.Length > 7 && pr.Substring(0, 7).Equals("SOURCE("))
                     {
                         //modifies nasty control content to selection filter format and sets it
-                        currentFilter = mainView.insideAbbrevs(pr) + ")";
+                        currentFilter = mainView.insideAbbrevs(pr);
                         //this peace of code is cloned from -> selectMarksForm_Load
                         selectMarkersForm e = new selectMarkersForm();
                         e.setFilter(currentFilter);

@@ -372,7 +372,7 @@ namespace plugins_package_1
 
                     int offset = i - FFTWinSize / 2;
 
-                    if (offset >= 0 && offset + FFTWinSize / 2 < linkedChannels[0].dataCache[linkedChannels[0].currentDataChace].data.Count)
+                    if (offset >= 0 && offset + FFTWinSize < linkedChannels[0].dataCache[linkedChannels[0].currentDataChace].data.Count)
                     {
                         linkedChannels[0].dataCache[linkedChannels[0].currentDataChace].data.CopyTo(offset, dblData, 0, FFTWinSize);
 
