@@ -376,7 +376,7 @@ namespace plugins_package_1
             this.tbTS.Name = "tbTS";
             this.tbTS.Size = new System.Drawing.Size(64, 20);
             this.tbTS.TabIndex = 43;
-            this.tbTS.Tag = "ToLeft:Text";
+            this.tbTS.Tag = "TimeStep:Text";
             this.tbTS.Text = "16";
             this.tbTS.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbTS_KeyPress);
             // 
@@ -436,7 +436,7 @@ namespace plugins_package_1
             this.tbMin.Name = "tbMin";
             this.tbMin.Size = new System.Drawing.Size(64, 20);
             this.tbMin.TabIndex = 28;
-            this.tbMin.Tag = "ToLeft:Text";
+            this.tbMin.Tag = "ManualMin:Text";
             this.tbMin.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbMin_KeyPress);
             // 
             // tbMax
@@ -445,7 +445,7 @@ namespace plugins_package_1
             this.tbMax.Name = "tbMax";
             this.tbMax.Size = new System.Drawing.Size(66, 20);
             this.tbMax.TabIndex = 27;
-            this.tbMax.Tag = "ToLeft:Text";
+            this.tbMax.Tag = "ManualMax:Text";
             this.tbMax.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbMax_KeyPress);
             // 
             // lbglbs
