@@ -24,6 +24,7 @@ namespace plugins_package_1
 
         public string helpNamedDest = "SignalPlant.indd:TFA - Time Frequency Analysis:323";
         public string helpFile = "SignalPlant.pdf";
+        private mainView mv;
 
         #region interface and external parts
 
@@ -371,7 +372,7 @@ namespace plugins_package_1
 
                     int offset = i - FFTWinSize / 2;
 
-                    if (offset >= 0 && offset + FFTWinSize / 2 < linkedChannels[0].dataCache[linkedChannels[0].currentDataChace].data.Count)
+                    if (offset >= 0 && offset + FFTWinSize < linkedChannels[0].dataCache[linkedChannels[0].currentDataChace].data.Count)
                     {
                         linkedChannels[0].dataCache[linkedChannels[0].currentDataChace].data.CopyTo(offset, dblData, 0, FFTWinSize);
 
@@ -403,7 +404,7 @@ namespace plugins_package_1
                         for (int k = 0; k < FFTWinSize; k++) dblData[k] *= winFunc.window[k];
 
 
-                        double[][] rpy = MathUtils.FFT.fft(dblData);
+                        double[][] rpy = signalViewer.MathUtils.FFT.fft(dblData);
 
 
                         float mVal = 0;
