@@ -18,6 +18,7 @@ namespace plugins_package_1
     int bmpWidth = 640;
     int bmpHeight = 480;
     int selectedJetMap = 4;
+    private mainView mv;
 
 
 

@@ -19,6 +19,7 @@ namespace plugins_package_1
 		private object result;
 		float bgwPercentDone;
 		ManualResetEvent COMRE = new ManualResetEvent(false);
+		private mainView mv;
 		public string helpNamedDest = @"SignalPlant.indd:Detrend:299";
 		public string helpFile = "SignalPlant.pdf";
 		#region Windows modified code

@@ -12,6 +12,7 @@ namespace plugins_package_1
     {
         public bool directCall = false; //default called by menu 
         private signalViewer.graphPanel tarChannel; //target channel (final value to set)
+        private signalViewer.mainView mv;
 
         string currentFilter = null;
 

@@ -25,6 +25,7 @@ namespace plugins_package_1
         private object result = null;
         private ManualResetEvent COMRE = new ManualResetEvent(false);
         private float bgwPercentDone = 0;
+        private signalViewer.mainView mv;
 
         public string helpNamedDest = "SignalPlant.indd:PluginMount:295";
         public string helpFile = "SignalPlant.pdf";
@@ -752,3 +753,5 @@ namespace plugins_package_1
         }
     }
 }
+
+namespace signalPlant { } //named by a using above; nothing in it is used
