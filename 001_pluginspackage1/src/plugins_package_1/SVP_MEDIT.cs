@@ -90,8 +90,7 @@ namespace plugins_package_1
                 tbABSright.Text = sm.rightIndex.ToString() ?? "";
                 if (sm.linkedChannel != null)
                 {
-                    linkedChannel.Clear();
-                    linkedChannel.Add(sm.linkedChannel);
+                    if (linkedChannel.Count == 0) linkedChannel.Add(sm.linkedChannel);
                     if (tbGroup.Text.Length == 0) tbGroup.Text = sm.group;
                     if (tbInfo.Text.Length == 0) tbInfo.Text = sm.info;
                     if (tbVal.Text.Length == 0) tbVal.Text = sm.validity.ToString() ?? "";
