@@ -9,6 +9,7 @@ namespace plugins_package_1
     {
         
         private byte[] bytePoleForReadingSingle = new byte[4];
+        private signalViewer.mainView mv;
         
 
         public bool isBusy = false;

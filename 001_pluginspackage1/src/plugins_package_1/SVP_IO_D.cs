@@ -15,6 +15,7 @@ namespace plugins_package_1
     public partial class SVP_IO_D : UserControl
     {
         private FileStream fileStream;
+        private mainView mv;
         private byte[] bytePoleForReadingSingle = new byte[4];
         public String infoline = "";
         public int percents=0;

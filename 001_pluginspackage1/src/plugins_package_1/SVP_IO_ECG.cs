@@ -17,6 +17,7 @@ namespace plugins_package_1
     {
         byte[] bytePoleForReadingSingle = new byte[4];
         FileStream fileStream;
+        private mainView mv;
         public int percents = 0;
 
         public string getDeveloperInfo() {

@@ -15,6 +15,7 @@ namespace plugins_package_1
     public partial class SVP_IO_MAT : UserControl
     {
         FileStream fileStream;
+        private mainView mv;
 
         public int percents = 0;
 

@@ -14,6 +14,7 @@ namespace plugins_package_1
     public partial class SVP_IO_UDP : UserControl
     {
         ManualResetEvent COMRE = new ManualResetEvent(false);
+        private mainView mv;
         public int percents;
         public string infoline = "";
 
