@@ -156,4 +156,17 @@ public class IoFileTests
         App.Open(App.WriteTxt(20, 100));
         Assert.Equal(4, Names().Length);
     }
+
+    [Fact]
+    public void SavingAMatFileWithoutMatlabSaysSoAndSavingStaysPossible()
+    {
+        App.Open(App.WriteTxt(50, 100));
+        string said = null;
+        App.WhenOpen<Form>(f => { said = App.TextOf(f); f.Close(); }, f => App.TextOf(f).Contains("mat file"));
+        App.Run(() => App.MV.saveToFile(NewFile("rec.mat")));
+        Assert.Contains("Error while saving mat file", said ?? "");
+        string bin = NewFile("after.bin");
+        App.Run(() => App.MV.saveToFile(bin));
+        Assert.True(File.Exists(bin));
+    }
 }

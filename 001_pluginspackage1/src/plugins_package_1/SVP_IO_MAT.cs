@@ -130,6 +130,7 @@ namespace plugins_package_1
             }
             catch (Exception ec)
             {
+                mv.setIObusy(null);
                 if (stopadbleByQuestions) MessageBox.Show("Error while saving mat file", ec.Message);
                 return;
             }
