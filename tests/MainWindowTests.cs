@@ -182,6 +182,7 @@ public class MainWindowTests
         graphPanel.selectionAreas[1].linkedChannel = Ch(2);
         var before = graphPanel.selectionAreas.Select(s => s.leftIndex + s.linkedChannel.channelName).ToList();
         string sel = Path.ChangeExtension(file, ".sel");
+        globalVariables.setVar("@LOAD_START_SAMPLE", null); //left by a segment of a file that an earlier test opened
         AnswerFileDialog();
         App.Click("exportMarkersToolStripMenuItem");
         Assert.True(File.Exists(sel));

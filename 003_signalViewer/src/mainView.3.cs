@@ -370,7 +370,7 @@ namespace signalViewer
             }
             Object offsetO = globalVariables.getVar("@LOAD_START_SAMPLE");
             int offset = 0;
-            if ((offsetO != null) && (offsetO is Int64))
+            if ((offsetO != null) && (offsetO is Int64) && !scripted)
             {
                 DialogResult offsetTrim = MessageBox.Show("Data were previously loaded from sample " + offsetO.ToString() + ". Apply that offset to exported marks?", "Exporting marks", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (offsetTrim == DialogResult.Cancel) return "Operation canceled by user";
