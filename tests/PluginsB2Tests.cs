@@ -64,7 +64,9 @@ public class PluginsB2Tests
         string data = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "spb2_batch_" + Guid.NewGuid().ToString("N"))).FullName;
         string scripts = Directory.CreateDirectory(data + "_scripts").FullName;
         var files = new[] { "one.txt", "two.txt" }.Select(n => WritePulsesAndNoise(Path.Combine(data, n))).ToArray();
-        File.WriteAllText(Path.Combine(scripts, "peaks.txt"), "%peaks to .sel\nFINDPEAK CHANNEL(P) MIN_HEIGHT(0.5) MIN_DISTANCE(50) INFO(R)\nEXPORTM OVERWRITE\n");
+        string log = data + ".log";
+        File.WriteAllText(Path.Combine(scripts, "peaks.txt"), "%peaks to .sel, pictures, variables\nFINDPEAK CHANNEL(P) MIN_HEIGHT(0.5) MIN_DISTANCE(50) INFO(R)\nEXPORTM OVERWRITE\n" +
+            "SAVETOSVG\nCLONE_ACTDATA N\nSAVETOEPS\nSETVAR NAME(@note) VALUE(batch)\nLOG_VARS " + log + ";@Filename;@note\nSTATS\nGENMARKS DELAY(500)\nCLONE_ACTDATA P\n");
         var settings = (System.Configuration.ApplicationSettingsBase)typeof(mainView).Assembly.GetType("signalViewer.Properties.Settings").GetProperty("Default").GetValue(null);
         object oldDir = settings["scriptsPath"];
         settings["scriptsPath"] = scripts; // the folder Batch lists its scripts from
@@ -82,7 +84,14 @@ public class PluginsB2Tests
             });
             WaitFor(() => Ctl<TextBox>(form, "tbOutput").Text.Contains("Processing completed"));
             foreach (string f in files)
+            {
                 Assert.Equal(20, File.ReadAllLines(Path.ChangeExtension(f, ".sel")).Count(l => !l.StartsWith("%") && l.EndsWith("R")));
+                Assert.EndsWith("%%EOF", File.ReadAllText(Path.ChangeExtension(f, ".eps")).TrimEnd());
+                Assert.Contains("<polyline points = \" 1,", File.ReadAllText(Path.ChangeExtension(f, ".svg"))); //the signal is drawn
+                Assert.Contains(f + "\tbatch", File.ReadAllText(log));
+            }
+            App.Run(() => Assert.Empty(Application.OpenForms.OfType<ProgressForm>())); //each run closed its window
+            WaitFor(() => App.MV.gpList.All(gp => gp.validLines)); //the last file's channels are drawn
             App.Run(() => form.Close());
         }
         finally { settings["scriptsPath"] = oldDir; }

@@ -60,13 +60,17 @@ namespace signalViewer
 
         public void run(bool synchronous)
         {
-            ProgressForm pf = new ProgressForm();
-            pf.Show();
-            pf.TopMost = true;
-            pf.Text = "Run script:" + filename;
-            pf.button1.Text = "Cancel (Esc)";            
-            pf.addText("Running a script..." + DateTime.Now.ToLongTimeString());
             mainView parent = (mainView)System.Windows.Forms.Application.OpenForms[0];
+            ProgressForm pf = null;
+            parent.Invoke(new Action(() => //the form lives on the main window's thread, also when Batch's worker runs the script
+            {
+                pf = new ProgressForm();
+                pf.Show();
+                pf.TopMost = true;
+                pf.Text = "Run script:" + filename;
+                pf.button1.Text = "Cancel (Esc)";
+                pf.addText("Running a script..." + DateTime.Now.ToLongTimeString());
+            }));
             var t = new System.Threading.Tasks.Task(() =>
             {
                 try
@@ -97,8 +101,8 @@ namespace signalViewer
                 }
                 finally
                 {
-                    if (!pf.InvokeRequired)
-                        pf.Close();
+                    if (synchronous)
+                        pf.safeClose();
                 }
             }
             );

@@ -291,6 +291,7 @@ namespace plugins_package_special {
                 bw.ReportProgress((int)(P * 100));
             }
             mv.doNotRedraw = false;
+            mv.rebuiltAndRedrawAll();
         }
 
         string sendCommandMainThread(string command) {
