@@ -135,6 +135,23 @@ public class IoFileTests
     }
 
     [Fact]
+    public void OpensAUdpStreamWithBytesAfterItsLastPacket()
+    {
+        string file = NewFile("tail.udp");
+        using (var w = new BinaryWriter(File.Create(file)))
+        {
+            w.Write(Encoding.ASCII.GetBytes("MPM1;SH")); w.Write((short)2); w.Write(Encoding.ASCII.GetBytes("MBMiwMsg"));
+            w.Write((short)1); w.Write(7); w.Write((short)2); w.Write((short)2); w.Write(new byte[] { 1, 0, 0, 0 });
+            w.Write(Encoding.ASCII.GetBytes("ED")); w.Write((short)0);
+            for (int v = 0; v < 4; v++) w.Write(v);
+            w.Write(new byte[150]); // no further packet
+        }
+        Assert.True(System.Threading.Tasks.Task.Run(() => App.Open(file)).Wait(30000), "the reading did not end");
+        Assert.Equal(new[] { "EVT", "I1" }, Names());
+        Assert.Equal(new[] { 1f, 3 }, Samples(1));
+    }
+
+    [Fact]
     public void FilesThatCannotBeReadEndInTheirMessageAndTheProgramStaysUsable()
     {
         string udp = NewFile("broken.udp");

@@ -312,13 +312,13 @@ namespace plugins_package_1
                     {
                         if (binRead[newindex] == 83 && binRead[newindex + 1] == 72)
                         {
-                            index_BeginMBM = newindex;
                             break;
                         }
 
                         newindex++;
 
                     }
+                    index_BeginMBM = newindex;
 
                     percents = (int)(((float)index_BeginMBM / (float)binRead.Length) * 100);
 
