@@ -106,7 +106,7 @@ public class PluginsA2Tests
     }
 
     [Fact]
-    public void PearsonCorrelationToANewChannel()
+    public void PearsonCorrelationToANewChannelOfTheTypedName()
     {
         OpenEcg();
         App.Run(() => graphPanel.selectionAreas.Add(new selectionMember(70, 140, "PROTO", Ecg)));
@@ -120,9 +120,9 @@ public class PluginsA2Tests
 
         App.Run(() =>
         {
-            graphPanel gp = App.MV.getGPbyName("Correlation ECGxECG");
+            graphPanel gp = App.MV.getGPbyName("r");
             Assert.Same(App.MV.graphContainer, gp.Parent);
-            Assert.Contains("Correlation ECGxECG", App.MV.lbChannels.Items.Cast<object>().Select(i => i.ToString()));
+            Assert.Contains("r", App.MV.lbChannels.Items.Cast<object>().Select(i => i.ToString()));
             Assert.InRange(gp.dataCache[0].data.GetRange(FirstBeat + Beat * 5 - 10, 20).Max(), 0.95f, 1.0001f);
             Assert.Equal(1, Ecg.dataCache.Count);
         });

@@ -419,7 +419,7 @@ namespace plugins_package_1
             }
             else
             {
-                graphPanel gp = new graphPanel("Correlation " + targetChannel[0].channelName + "x" + prototypeChannel[0].channelName, previewResults.ToList<float>(), mv);
+                graphPanel gp = new graphPanel(tbName.Text, previewResults.ToList<float>(), mv);
                 gp.setPen(Pens.Blue);
                 gp.ContextMenuStrip = mv.contextMenuGP;
                 gp.Dock = DockStyle.Top;
