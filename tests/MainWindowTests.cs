@@ -161,6 +161,28 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void OneUndoTakesBackAMarkMadeWithTheMouseAndAcceptedInMarkerEdit()
+    {
+        ScriptCommandTests.Load(5000);
+        App.Run(() => { App.MV.setView(0, 1); graphPanel.selectionAreas.Clear(); mainView.registerUndo(); });
+        var a = Ch(1);
+        App.Run(() =>
+        {
+            Mouse(a, "MouseMove", 100, b: MouseButtons.None);
+            mainView.shiftKey = true;
+            Mouse(a, "MouseDown", 100); Mouse(a, "MouseMove", 150); Mouse(a, "MouseUp", 150);
+            mainView.shiftKey = false;
+            var f = mainView.pluginForms.Last(); //Marker edit, set to change nothing whatever its preset holds
+            ((RadioButton)f.Controls.Find("radioButton2", true).Single()).Checked = true;
+            foreach (var n in new[] { "chInfo", "chbVal", "chbGroup", "chLink" }) ((CheckBox)f.Controls.Find(n, true).Single()).Checked = false;
+            ((Button)f.Controls.Find("btProcess", true).Single()).PerformClick(); //Accept
+        });
+        Assert.Single(graphPanel.selectionAreas);
+        App.Click("undoToolStripMenuItem1");
+        Assert.Empty(graphPanel.selectionAreas);
+    }
+
+    [Fact]
     public void PanelsMarkersListsTheMarks()
     {
         ScriptCommandTests.Load();

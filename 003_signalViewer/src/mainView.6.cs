@@ -467,12 +467,14 @@ namespace signalViewer
         private static int undoPosition = -1;
 
         /// <summary>
-        /// stores the current marks as a new undo step (call after a change of marks)
+        /// stores the current marks as a new undo step (call after a change of marks); nothing if they equal the current step
         /// </summary>
         public static void registerUndo()
         {
             List<selectionMember> state = new List<selectionMember>();
             foreach (selectionMember sm in graphPanel.selectionAreas) state.Add((selectionMember)sm.Clone());
+            if (undoPosition >= 0 && undoHistory[undoPosition].Count == state.Count && undoHistory[undoPosition].Zip(state, (a, b) => a.leftIndex == b.leftIndex && a.rightIndex == b.rightIndex && a.info == b.info
+                && a.linkedChannel == b.linkedChannel && a.channelName == b.channelName && a.validity.Equals(b.validity) && a.group == b.group).All(same => same)) return; //the marks did not change
             if (undoPosition < undoHistory.Count - 1) undoHistory.RemoveRange(undoPosition + 1, undoHistory.Count - undoPosition - 1);
             undoHistory.Add(state);
             while (undoHistory.Count > Math.Max(1, Settings.Default.undoSteps + 1)) undoHistory.RemoveAt(0);
