@@ -125,6 +125,17 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void F8NamesEachYGridModeInTheStatusStrip()
+    {
+        ScriptCommandTests.Load();
+        foreach (var _ in Enum.GetValues(typeof(graphPanel.yGridModes)))
+        {
+            App.Click("ygridTSI");
+            Assert.Equal("Y-grid:  " + graphPanel.yGridMode + " (F8)", App.Run(() => App.Field<ToolStripItem>("tsYgrid").Text));
+        }
+    }
+
+    [Fact]
     public void AMarkMadeWithTheMouseIsKeptAndTheContextMenuEditsItWithUndoAndRedo()
     {
         ScriptCommandTests.Load(5000);

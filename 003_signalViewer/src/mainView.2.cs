@@ -433,6 +433,9 @@ namespace signalViewer
                     tsYgrid.Text = tsYgrid.Text + " Ticks";
                     tsYgrid.BackColor = Color.White;
                     break;
+                default:
+                    tsYgrid.Text = tsYgrid.Text + " " + graphPanel.yGridMode;
+                    break;
             }
             ygridTSI.Text = tsYgrid.Text;
             tsYgrid.Text = tsYgrid.Text + " (F8)";
