@@ -194,6 +194,22 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void WebLinksGoToTheBrowserThroughXdgOpenAndTheProgramKeepsItsData()
+    {
+        ScriptCommandTests.Load();
+        string got = Path.Combine(Path.GetTempPath(), "sp_browser_" + Guid.NewGuid().ToString("N")), browser = got + ".sh";
+        File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" >> " + got + "\n");
+        System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
+        Environment.SetEnvironmentVariable("BROWSER", browser); //xdg-open hands the URL to it
+        foreach (var item in new[] { "reportABugToolStripMenuItem", "funcionalitySuggestionToolStripMenuItem", "citingGoToJournalArticleAboutSignalPlantToolStripMenuItem", "goToProjectWebpageToolStripMenuItem" })
+            App.Click(item);
+        for (int i = 0; i < 100 && (!File.Exists(got) || File.ReadAllLines(got).Length < 3); i++) System.Threading.Thread.Sleep(100);
+        Assert.Equal(new[] { "http://iopscience.iop.org/article/10.1088/0967-3334/37/7/N38", "https://docs.google.com/forms/d/1ha5WvvisCAGaRXQdjS_1T6GDfGGc_aUfk-uXbE39xGA/viewform?c=0&w=1",
+            "https://docs.google.com/forms/d/FORM_ID/viewform?c=0&w=1" }, File.ReadAllLines(got).OrderBy(l => l, StringComparer.Ordinal));
+        Assert.Equal(4, App.Run(() => App.MV.gpList.Count));
+    }
+
+    [Fact]
     public void PanelsMarkersListsTheMarks()
     {
         ScriptCommandTests.Load();
