@@ -125,6 +125,17 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void F8NamesEachYGridModeInTheStatusStrip()
+    {
+        ScriptCommandTests.Load();
+        foreach (var _ in Enum.GetValues(typeof(graphPanel.yGridModes)))
+        {
+            App.Click("ygridTSI");
+            Assert.Equal("Y-grid:  " + graphPanel.yGridMode + " (F8)", App.Run(() => App.Field<ToolStripItem>("tsYgrid").Text));
+        }
+    }
+
+    [Fact]
     public void AMarkMadeWithTheMouseIsKeptAndTheContextMenuEditsItWithUndoAndRedo()
     {
         ScriptCommandTests.Load(5000);
@@ -158,6 +169,44 @@ public class MainWindowTests
         App.Click("redoToolStripMenuItem");
         App.Click("redoToolStripMenuItem");
         Assert.Empty(graphPanel.selectionAreas);
+    }
+
+    [Fact]
+    public void OneUndoTakesBackAMarkMadeWithTheMouseAndAcceptedInMarkerEdit()
+    {
+        ScriptCommandTests.Load(5000);
+        App.Run(() => { App.MV.setView(0, 1); graphPanel.selectionAreas.Clear(); mainView.registerUndo(); });
+        var a = Ch(1);
+        App.Run(() =>
+        {
+            Mouse(a, "MouseMove", 100, b: MouseButtons.None);
+            mainView.shiftKey = true;
+            Mouse(a, "MouseDown", 100); Mouse(a, "MouseMove", 150); Mouse(a, "MouseUp", 150);
+            mainView.shiftKey = false;
+            var f = mainView.pluginForms.Last(); //Marker edit, set to change nothing whatever its preset holds
+            ((RadioButton)f.Controls.Find("radioButton2", true).Single()).Checked = true;
+            foreach (var n in new[] { "chInfo", "chbVal", "chbGroup", "chLink" }) ((CheckBox)f.Controls.Find(n, true).Single()).Checked = false;
+            ((Button)f.Controls.Find("btProcess", true).Single()).PerformClick(); //Accept
+        });
+        Assert.Single(graphPanel.selectionAreas);
+        App.Click("undoToolStripMenuItem1");
+        Assert.Empty(graphPanel.selectionAreas);
+    }
+
+    [Fact]
+    public void WebLinksGoToTheBrowserThroughXdgOpenAndTheProgramKeepsItsData()
+    {
+        ScriptCommandTests.Load();
+        string got = Path.Combine(Path.GetTempPath(), "sp_browser_" + Guid.NewGuid().ToString("N")), browser = got + ".sh";
+        File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" >> " + got + "\n");
+        System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
+        Environment.SetEnvironmentVariable("BROWSER", browser); //xdg-open hands the URL to it
+        foreach (var item in new[] { "reportABugToolStripMenuItem", "funcionalitySuggestionToolStripMenuItem", "citingGoToJournalArticleAboutSignalPlantToolStripMenuItem", "goToProjectWebpageToolStripMenuItem" })
+            App.Click(item);
+        for (int i = 0; i < 100 && (!File.Exists(got) || File.ReadAllLines(got).Length < 3); i++) System.Threading.Thread.Sleep(100);
+        Assert.Equal(new[] { "http://iopscience.iop.org/article/10.1088/0967-3334/37/7/N38", "https://docs.google.com/forms/d/1ha5WvvisCAGaRXQdjS_1T6GDfGGc_aUfk-uXbE39xGA/viewform?c=0&w=1",
+            "https://docs.google.com/forms/d/FORM_ID/viewform?c=0&w=1" }, File.ReadAllLines(got).OrderBy(l => l, StringComparer.Ordinal));
+        Assert.Equal(4, App.Run(() => App.MV.gpList.Count));
     }
 
     [Fact]
