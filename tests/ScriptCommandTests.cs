@@ -130,6 +130,7 @@ public class ScriptCommandTests
     public void OpenAsocTxtAnotReadsThePhysioNetFileBesideTheData()
     {
         string file = Load(ext: ".TXT");
+        globalVariables.setVar("@LOAD_START_SAMPLE", null); //left by a segment of a file that an earlier test opened
         File.WriteAllText(Path.ChangeExtension(file, ".txt"), "      Time   Sample #  Type  Sub Chan  Num\n    0:00.214       77     N    0    0    0\n    0:01.000      100     V    0    0    0\n");
         Assert.Equal("Done", Cmd("OPEN_ASOC_TXT_ANOT"));
         Assert.Equal(new[] { 77, 100 }, graphPanel.selectionAreas.Select(s => s.leftIndex));
