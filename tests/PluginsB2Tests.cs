@@ -172,4 +172,12 @@ public class PluginsB2Tests
         Assert.Equal("Completed Succesfully", mainView.processCommand("FINDPEAK CHANNEL(P) MIN_HEIGHT(0.5) MIN_DISTANCE(50) INFO(Cmd)"));
         Assert.Equal(20, App.Run(() => graphPanel.selectionAreas.Count(s => s.info == "Cmd")));
     }
+
+    [Fact]
+    public void FindpeakTakesOneDigitValues()
+    {
+        App.Open(WriteChannels(null, 500, 2000, new[] { "S" }, (c, i) => i % 100 == 50 ? 5 : i % 2)); // a peak of 1 every 2 samples, of 5 every 100
+        Assert.Equal("Completed Succesfully", mainView.processCommand("FINDPEAK CHANNEL(S) MIN_HEIGHT(2) INFO(Five)"));
+        Assert.Equal(20, App.Run(() => graphPanel.selectionAreas.Count(s => s.info == "Five")));
+    }
 }

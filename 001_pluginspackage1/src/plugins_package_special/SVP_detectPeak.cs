@@ -150,42 +150,42 @@ namespace plugins_package_special
                     {
                         findMax = par.Contains("MAX");
                     }
-                    if (par.Length > 13 && par.Substring(0, 11).Equals("MIN_HEIGHT("))
+                    if (par.Length > 11 && par.Substring(0, 11).Equals("MIN_HEIGHT("))
                     {
                         //parametr MIN_HEIGHT
                         if (!float.TryParse(insideAbbrevs(par), out minHeight)){
                             throw new Exception("MIN_HEIGHT should be used as MIN_HEIGHT(8,2)");
                         }
                     }
-                    if (par.Length > 13 && par.Substring(0, 11).Equals("MAX_HEIGHT("))
+                    if (par.Length > 11 && par.Substring(0, 11).Equals("MAX_HEIGHT("))
                     {
                         if (!float.TryParse(insideAbbrevs(par), out maxHeight))
                         {
                             throw new Exception("MAX_HEIGHT should be used as MAX_HEIGHT(8,2)");
                         }
                     }
-                    if (par.Length > 13 && par.Substring(0, 10).Equals("MIN_DELTA("))
+                    if (par.Length > 10 && par.Substring(0, 10).Equals("MIN_DELTA("))
                     {
                         if (!float.TryParse(insideAbbrevs(par), out minDelta))
                         {
                             throw new Exception("MIN_DELTA should be used as MIN_DELTA(0,3)");
                         }
                     }
-                    if (par.Length > 13 && par.Substring(0, 10).Equals("MIN_WIDTH("))
+                    if (par.Length > 10 && par.Substring(0, 10).Equals("MIN_WIDTH("))
                     {
                         if (!float.TryParse(insideAbbrevs(par), out minWidth))
                         {
                             throw new Exception("MIN_WIDTH should be used as MIN_WIDTH(200)");
                         }
                     }
-                    if (par.Length > 13 && par.Substring(0, 10).Equals("MAX_WIDTH("))
+                    if (par.Length > 10 && par.Substring(0, 10).Equals("MAX_WIDTH("))
                     {
                         if (!float.TryParse(insideAbbrevs(par), out maxWidth))
                         {
                             throw new Exception("MAX_WIDTH should be used as MAX_WIDTH(500)");
                         }
                     }
-                    if (par.Length > 15 && par.Substring(0, 13).Equals("MIN_DISTANCE("))
+                    if (par.Length > 13 && par.Substring(0, 13).Equals("MIN_DISTANCE("))
                     {
                         if (!float.TryParse(insideAbbrevs(par), out minDistance))
                         {
