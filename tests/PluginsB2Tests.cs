@@ -105,7 +105,7 @@ public class PluginsB2Tests
         WaitFor(() => App.MV.getGPbyName("G") != null);
         App.Run(() =>
         {
-            var g = App.MV.getGPbyName("G").dataCache[0].data;
+            var g = Assert.Single(App.MV.getGPbyName("G").dataCache).data;
             Assert.Equal(2000, g.Count);
             Assert.Equal(Math.Sin(777 / 500.0 * 30), g[777], 4);
         });
@@ -119,6 +119,16 @@ public class PluginsB2Tests
         App.Run(() => Assert.Equal(App.MV.getGPbyName("P").dataCache[0].data[150] * 2 + 150, App.MV.getGPbyName("H").dataCache[0].data[150], 3));
         Assert.Equal("Error", mainView.processCommand("EXPRESSION K=Math.sin(#TIME)"));
         App.Run(() => Assert.Null(App.MV.getGPbyName("K")));
+    }
+
+    [Fact]
+    public void ExpressionCommandAddsOneCacheForEachResult()
+    {
+        App.Open(WritePulsesAndNoise());
+        mainView.processCommand("EXPRESSION H=#SAMPLE");
+        mainView.processCommand("EXPRESSION H=#SAMPLE*0");
+        Thread.Sleep(1000); // the worker's own completion comes after the command
+        Assert.Equal(new[] { 150f, 0f }, App.Run(() => App.MV.getGPbyName("H").dataCache.Select(d => d.data[150]).ToArray()));
     }
 
     [Fact]

@@ -312,6 +312,7 @@ namespace plugins_package_special
                 {
                     return "Error";
                 }
+                bgw.RunWorkerCompleted -= bgw_RunWorkerCompleted; // the command adds the result below
                 bgw.RunWorkerAsync();
                 COMRE.WaitOne();
                 if (targetGP == null)
