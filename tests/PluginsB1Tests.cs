@@ -69,11 +69,12 @@ public class PluginsB1Tests
         Assert.Equal(Enumerable.Range(1, 19).Select(k => 50 * k), graphPanel.selectionAreas.Where(m => m.info == "TRIG").Select(m => m.leftIndex));
     }
 
-    [Fact]
-    public void MarksFromSignalValuesGiveOneMarkPerPlateauNamedByItsValue()
+    [Theory, InlineData(0.0), InlineData(0.4)] // with "Round values" (checked) noise under 0.2 changes nothing
+    public void MarksFromSignalValuesGiveOneMarkPerPlateauNamedByItsValue(double noise)
     {
         int[] levels = { 0, 2, 5, 2, 0, 5 };
-        App.Open(Write(100, 600, "V", i => levels[i / 100]));
+        var rnd = new Random(1);
+        App.Open(Write(100, 600, "V", i => levels[i / 100] + noise * (rnd.NextDouble() - 0.5)));
         var f = Plugin("Detection", "Marks from signal values");
         Choose(f, "btChannels", "V");
         string said = null;

@@ -87,6 +87,7 @@ namespace plugins_package_1
             for (int i = 0; i < gp.dataCache[gp.currentDataChace].data.Count; i++)
             {
                 float currentValue = gp.dataCache[gp.currentDataChace].data[i];
+                if (chbRound.Checked) currentValue = (float)Math.Round(currentValue);
 
                 int ix = returnIndex(currentValue);
                 if (ix == -1)
