@@ -58,15 +58,15 @@ public class IoFileTests
         for (int c = 0; c < names.Length; c++) Assert.Equal(data[c], Samples(c));
     }
 
-    [Fact]
-    public void OpensADFileWithItsChannelNamesSamplesAndTags()
+    [Theory, InlineData(2), InlineData(0)] // unit 0 stands for 1
+    public void OpensADFileWithItsChannelNamesSamplesAndTags(byte unit)
     {
         string file = NewFile("rec.d");
         const int n = 200;
         using (var w = new BinaryWriter(File.Create(file)))
         {
             w.Write(Encoding.ASCII.GetBytes("D-file test    ")); w.Write((byte)'D');
-            w.Write((byte)2); w.Write((byte)0); w.Write((short)500); w.Write(n); w.Write((byte)0x0A); w.Write((byte)2);
+            w.Write((byte)2); w.Write((byte)0); w.Write((short)500); w.Write(n); w.Write((byte)0x0A); w.Write(unit);
             w.Write((short)0); w.Write((short)4); w.Write((short)2); // data at 64, extended header at 32
             w.Write((short)0x4E43); w.Write((short)8); w.Write(Encoding.ASCII.GetBytes("Fz\0\0Cz\0\0"));
             w.Write((short)0x5454); w.Write((short)12); w.Write((short)0); w.Write((short)8); w.Write(0); w.Write(64 + n * 4);
@@ -79,8 +79,9 @@ public class IoFileTests
         App.Open(file);
         Assert.Equal(new[] { "Fz", "Cz" }, Names());
         Assert.Equal(500, mainView.sampleFrequency);
-        Assert.Equal(Enumerable.Range(0, n).Select(i => (float)i), Samples(0)); // raw / unit 2
-        Assert.Equal(Enumerable.Range(0, n).Select(i => -2f * i), Samples(1));
+        float div = Math.Max(unit, (byte)1);
+        Assert.Equal(Enumerable.Range(0, n).Select(i => 2 * i / div), Samples(0)); // raw / unit
+        Assert.Equal(Enumerable.Range(0, n).Select(i => -4 * i / div), Samples(1));
         Assert.Equal(new[] { "10:DFILE_3", "150:DFILE_5" }, Marks());
     }
 

@@ -305,7 +305,7 @@ namespace plugins_package_1
                     }
                     bool ask = true;
                     if ((byte)d_file.unit == 0)
-                        d_file.unit = '1';
+                        d_file.unit = (char)1;
                     fileStream.Seek(loadFrom * packet.Length, SeekOrigin.Current);
 
 
