@@ -58,6 +58,23 @@ public class IoFileTests
         for (int c = 0; c < names.Length; c++) Assert.Equal(data[c], Samples(c));
     }
 
+    [Fact]
+    public void EachBinSampleTypeTheDialogOffersReadsAFileOfThatType()
+    {
+        var write = new System.Collections.Generic.Dictionary<string, Action<BinaryWriter, int>> { ["32-bit integer"] = (w, i) => w.Write(i),
+            ["16-bit integer"] = (w, i) => w.Write((short)i), ["32-bit float"] = (w, i) => w.Write((float)i), ["64-bit float"] = (w, i) => w.Write((double)i) };
+        foreach (string type in App.Run(() => { using (var d = new bin_properties()) return d.cbxType.Items.Cast<string>().ToArray(); }))
+        {
+            string file = NewFile("raw.bin");
+            using (var w = new BinaryWriter(File.Create(file)))
+                for (int i = 0; i < 100; i++) write[type](w, i);
+            App.WhenOpen<inputForm>(f => { f.tb.Text = "250"; f.DialogResult = DialogResult.OK; }); // the frequency, no .log beside it
+            App.WhenOpen<bin_properties>(f => { f.cbxType.SelectedItem = type; f.numericUpDown1.Value = 1; f.AcceptButton.PerformClick(); });
+            App.Open(file);
+            Assert.Equal(Enumerable.Range(0, 100).Select(i => (float)i), Samples(0));
+        }
+    }
+
     [Theory, InlineData(2), InlineData(0)] // unit 0 stands for 1
     public void OpensADFileWithItsChannelNamesSamplesAndTags(byte unit)
     {

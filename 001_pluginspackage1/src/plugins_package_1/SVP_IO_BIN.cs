@@ -96,7 +96,7 @@ namespace plugins_package_1
                 {
                     bin_properties b = new bin_properties();
                     b.numBytes = sizeBytes;
-                    b.cbxType.SelectedIndex = 2;
+                    b.cbxType.SelectedIndex = 0;
                     b.numChannels = numSignals;
                     b.numericUpDown1.Value = (decimal)numSignals;
                     b.fileLength = FileLength;                   

@@ -10,7 +10,7 @@ namespace plugins_package_1
     /// </summary>
     public class bin_properties : Form
     {
-        private static readonly int[] typeBytes = { 4, 2, 4, 8 };
+        private static readonly int[] typeBytes = { 4, 2 };
 
         public int numBytes = 4;
         public int numChannels = 1;
@@ -57,7 +57,7 @@ namespace plugins_package_1
             this.label1.Location = new Point(12, 15);
             this.label1.Text = "Data type:";
             this.cbxType.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.cbxType.Items.AddRange(new object[] { "32-bit integer", "16-bit integer", "32-bit float", "64-bit float" });
+            this.cbxType.Items.AddRange(new object[] { "32-bit float", "16-bit integer" });
             this.cbxType.Location = new Point(100, 12);
             this.cbxType.Size = new Size(140, 21);
             this.cbxType.SelectedIndexChanged += new EventHandler(this.settings_Changed);
