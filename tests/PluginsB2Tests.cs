@@ -114,7 +114,7 @@ public class PluginsB2Tests
         WaitFor(() => App.MV.getGPbyName("G") != null);
         App.Run(() =>
         {
-            var g = App.MV.getGPbyName("G").dataCache[0].data;
+            var g = Assert.Single(App.MV.getGPbyName("G").dataCache).data;
             Assert.Equal(2000, g.Count);
             Assert.Equal(Math.Sin(777 / 500.0 * 30), g[777], 4);
         });
@@ -128,6 +128,16 @@ public class PluginsB2Tests
         App.Run(() => Assert.Equal(App.MV.getGPbyName("P").dataCache[0].data[150] * 2 + 150, App.MV.getGPbyName("H").dataCache[0].data[150], 3));
         Assert.Equal("Error", mainView.processCommand("EXPRESSION K=Math.sin(#TIME)"));
         App.Run(() => Assert.Null(App.MV.getGPbyName("K")));
+    }
+
+    [Fact]
+    public void ExpressionCommandAddsOneCacheForEachResult()
+    {
+        App.Open(WritePulsesAndNoise());
+        mainView.processCommand("EXPRESSION H=#SAMPLE");
+        mainView.processCommand("EXPRESSION H=#SAMPLE*0");
+        Thread.Sleep(1000); // the worker's own completion comes after the command
+        Assert.Equal(new[] { 150f, 0f }, App.Run(() => App.MV.getGPbyName("H").dataCache.Select(d => d.data[150]).ToArray()));
     }
 
     [Fact]
@@ -180,5 +190,13 @@ public class PluginsB2Tests
 
         Assert.Equal("Completed Succesfully", mainView.processCommand("FINDPEAK CHANNEL(P) MIN_HEIGHT(0.5) MIN_DISTANCE(50) INFO(Cmd)"));
         Assert.Equal(20, App.Run(() => graphPanel.selectionAreas.Count(s => s.info == "Cmd")));
+    }
+
+    [Fact]
+    public void FindpeakTakesOneDigitValues()
+    {
+        App.Open(WriteChannels(null, 500, 2000, new[] { "S" }, (c, i) => i % 100 == 50 ? 5 : i % 2)); // a peak of 1 every 2 samples, of 5 every 100
+        Assert.Equal("Completed Succesfully", mainView.processCommand("FINDPEAK CHANNEL(S) MIN_HEIGHT(2) INFO(Five)"));
+        Assert.Equal(20, App.Run(() => graphPanel.selectionAreas.Count(s => s.info == "Five")));
     }
 }
