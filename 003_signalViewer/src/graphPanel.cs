@@ -306,7 +306,7 @@ public class graphPanel : Panel
                         continue;
                     }
 
-                    generateLINES();
+                    if (!mv.doNotRedraw) generateLINES(); //a Batch run draws nothing, exported pictures still generate their lines
                     safe_refresh("refrText");
                     if (_inVerticalRange)
                     {
@@ -358,11 +358,6 @@ public class graphPanel : Panel
             return;
         }
         if (dataCache == null || dataCache[0] == null || dataCache[0].data.Count < 2)
-        {
-            return;
-        }
-
-        if (mv.doNotRedraw)
         {
             return;
         }

@@ -90,11 +90,8 @@ namespace plugins_package_1
                 {
                     mv = (mainView)Application.OpenForms[0];
                 }
-                bool doNotRedraw = mv.doNotRedraw;
-                mv.doNotRedraw = false; //Batch draws nothing, the picture needs the lines
                 foreach (graphPanel gp in mv.gpList)
                     if (gp.Visible) gp.generateLINES();
-                mv.doNotRedraw = doNotRedraw;
 
 
                 add_svg f = new add_svg();

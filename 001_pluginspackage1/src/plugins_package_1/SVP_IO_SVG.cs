@@ -42,14 +42,11 @@ namespace plugins_package_1 {
                 if (mv == null) {
                     mv = (mainView)(Application.OpenForms[0]);
                 }
-                bool doNotRedraw = mv.doNotRedraw;
-                mv.doNotRedraw = false; //Batch draws nothing, the picture needs the lines
                 foreach (graphPanel GP in mv.gpList) {
                     if (GP.Visible) {
                         GP.generateLINES();
                     }
                 }
-                mv.doNotRedraw = doNotRedraw;
                 
                 add_svg addsvgform = new add_svg();
                 if (!runFromBatch) {
