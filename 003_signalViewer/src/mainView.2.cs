@@ -353,7 +353,7 @@ namespace signalViewer
 
         private void goToProjectWebpageToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "www.project-site.example"); else Process.Start("www.project-site.example");
+            openUrl("www.project-site.example");
         }
 
         private void filemenu_Click(object sender, EventArgs e)
@@ -461,7 +461,7 @@ namespace signalViewer
 
         private void funcionalitySuggestionToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "https://docs.google.com/forms/d/FORM_ID/viewform?c=0&w=1"); else Process.Start("https://docs.google.com/forms/d/FORM_ID/viewform?c=0&w=1");
+            openUrl("https://docs.google.com/forms/d/FORM_ID/viewform?c=0&w=1");
         }
 
         private void tbFilter_Enter(object sender, EventArgs e)
@@ -486,7 +486,7 @@ namespace signalViewer
 
         private void citingGoToJournalArticleAboutSignalPlantToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "http://iopscience.iop.org/article/10.1088/0967-3334/37/7/N38"); else Process.Start("http://iopscience.iop.org/article/10.1088/0967-3334/37/7/N38");
+            openUrl("http://iopscience.iop.org/article/10.1088/0967-3334/37/7/N38");
         }
 
         private void switchChannelValidityToolStripMenuItem_Click(object sender, EventArgs e)

@@ -186,6 +186,14 @@ namespace signalViewer
         }
 
         /// <summary>
+        /// opens a web link: on Windows the shell hands it to the browser, elsewhere xdg-open does
+        /// </summary>
+        public static void openUrl(string url)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", url); else Process.Start(url);
+        }
+
+        /// <summary>
         /// folder of the plugin scripts that Batch lists, every file a script (Settings.scriptsPath, else "scripts" beside the program)
         /// </summary>
         public static string getPluginDir()

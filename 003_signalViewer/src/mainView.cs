@@ -90,7 +90,7 @@ namespace signalViewer
 
         private void reportABugToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "https://docs.google.com/forms/d/1ha5WvvisCAGaRXQdjS_1T6GDfGGc_aUfk-uXbE39xGA/viewform?c=0&w=1"); else Process.Start("https://docs.google.com/forms/d/1ha5WvvisCAGaRXQdjS_1T6GDfGGc_aUfk-uXbE39xGA/viewform?c=0&w=1");
+            openUrl("https://docs.google.com/forms/d/1ha5WvvisCAGaRXQdjS_1T6GDfGGc_aUfk-uXbE39xGA/viewform?c=0&w=1");
         }
 
         private void importMarkersToolStripMenuItem_Click(object sender, EventArgs e)
