@@ -203,8 +203,8 @@ public class MainWindowTests
         Environment.SetEnvironmentVariable("BROWSER", browser); //xdg-open hands the URL to it
         foreach (var item in new[] { "reportABugToolStripMenuItem", "funcionalitySuggestionToolStripMenuItem", "citingGoToJournalArticleAboutSignalPlantToolStripMenuItem", "goToProjectWebpageToolStripMenuItem" })
             App.Click(item);
-        for (int i = 0; i < 100 && (!File.Exists(got) || File.ReadAllLines(got).Length < 3); i++) System.Threading.Thread.Sleep(100);
-        Assert.Equal(new[] { "http://iopscience.iop.org/article/10.1088/0967-3334/37/7/N38", "https://docs.google.com/forms/d/1ha5WvvisCAGaRXQdjS_1T6GDfGGc_aUfk-uXbE39xGA/viewform?c=0&w=1",
+        for (int i = 0; i < 100 && (!File.Exists(got) || File.ReadAllLines(got).Length < 4); i++) System.Threading.Thread.Sleep(100);
+        Assert.Equal(new[] { "http://iopscience.iop.org/article/10.1088/0967-3334/37/7/N38", "http://www.project-site.example", "https://docs.google.com/forms/d/1ha5WvvisCAGaRXQdjS_1T6GDfGGc_aUfk-uXbE39xGA/viewform?c=0&w=1",
             "https://docs.google.com/forms/d/FORM_ID/viewform?c=0&w=1" }, File.ReadAllLines(got).OrderBy(l => l, StringComparer.Ordinal));
         Assert.Equal(4, App.Run(() => App.MV.gpList.Count));
     }

@@ -190,7 +190,8 @@ namespace signalViewer
         /// </summary>
         public static void openUrl(string url)
         {
-            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", url); else Process.Start(url);
+            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", url.Contains("://") ? url : "http://" + url); //xdg-open takes an address without a scheme for a file
+            else Process.Start(url);
         }
 
         /// <summary>
