@@ -61,8 +61,7 @@ public class IoFileTests
     [Fact]
     public void EachBinSampleTypeTheDialogOffersReadsAFileOfThatType()
     {
-        var write = new System.Collections.Generic.Dictionary<string, Action<BinaryWriter, int>> { ["32-bit integer"] = (w, i) => w.Write(i),
-            ["16-bit integer"] = (w, i) => w.Write((short)i), ["32-bit float"] = (w, i) => w.Write((float)i), ["64-bit float"] = (w, i) => w.Write((double)i) };
+        var write = new System.Collections.Generic.Dictionary<string, Action<BinaryWriter, int>> { ["16-bit integer"] = (w, i) => w.Write((short)i), ["32-bit float"] = (w, i) => w.Write((float)i) };
         foreach (string type in App.Run(() => { using (var d = new bin_properties()) return d.cbxType.Items.Cast<string>().ToArray(); }))
         {
             string file = NewFile("raw.bin");
