@@ -26,6 +26,19 @@ public class MefSessionTests
     }
 
     [Fact]
+    public void AGapReadsAsNaNByIndexAsByTime()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "mef_" + Guid.NewGuid());
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "Fp1.txt"), "1\n0\n5\n-2147483648\n9\n");
+
+        var session = new MefSession(dir, "");
+
+        Assert.Equal(new[] { 5, float.NaN, 9 }, session.ReadSamples(session.Channels[0], 0, 3));
+        Assert.Equal(session.ReadSamplesTime(session.Channels[0], 0, 2000000), session.ReadSamples(session.Channels[0], 0, 3));
+    }
+
+    [Fact]
     public void APathWithNoSessionThrows()
     {
         Assert.Throws<InvalidOperationException>(() => new MefSession("/nonexistent/session", ""));

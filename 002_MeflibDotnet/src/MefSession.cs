@@ -101,7 +101,7 @@ namespace MeflibDotnet
 
         private IList<float> ReadSamplesFloat(int channelIndex, long startSample, long endSample)
         {
-            return ReadSamples(channelIndex, startSample, endSample).Select(i => (float)i).ToList();
+            return ReadSamples(channelIndex, startSample, endSample).Select(i => i != MefInterface.MEF_NAN ? i : float.NaN).ToList();
         }
 
         private IList<float> ReadSamplesFloatTime(int channelIndex, long startTime, long endTime)
