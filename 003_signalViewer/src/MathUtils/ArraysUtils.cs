@@ -42,7 +42,7 @@ namespace signalViewer.MathUtils
 
         public static decimal[] linspace(decimal start, decimal end, int elementsCount)
         {
-            return linspace(start, end, (end - start) / (elementsCount - 1));
+            return Enumerable.Range(0, elementsCount).Select(i => elementsCount == 1 ? start : start + (end - start) * i / (elementsCount - 1)).ToArray();
         }
 
         public static int[] getPeaks( float [] data, bool detectMax, bool detectMin)
@@ -72,7 +72,7 @@ namespace signalViewer.MathUtils
                             break;
 
                         if (data[cnt] > data[i])
-                            i = cnt; //continue to main cycle where we will start "detection" again
+                            i = cnt - 1; //continue to main cycle where we will start "detection" again
                         else
                         {
                             i = ((cnt - i)/2)+i;
@@ -90,7 +90,7 @@ namespace signalViewer.MathUtils
                             break;
 
                         if (data[cnt] < data[i])
-                            i = cnt; //continue to main cycle where we will start "detection" again
+                            i = cnt - 1; //continue to main cycle where we will start "detection" again
                         else
                         {
                             i = ((cnt - i) / 2) + i;

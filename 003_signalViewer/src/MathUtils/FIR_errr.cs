@@ -66,6 +66,9 @@ namespace signalViewer.MathUtils
                 double h = (Math.Sin(div * Math.PI)
                     - Math.Sin(div * normalizedCutoff * Math.PI)) / (div * Math.PI);
 
+                if (z == 0)
+                    h = 1 - normalizedCutoff;
+
                 double w = 1; // rectangular window is applied. 
 
                 coefficients[k] = h * w;
@@ -97,6 +100,9 @@ namespace signalViewer.MathUtils
                 double h = (Math.Sin(div * normalizedCutoff2 * Math.PI)
                     / (div * Math.PI))
                     - (Math.Sin(div * normalizedCutoff * Math.PI) / (div * Math.PI));
+
+                if (z == 0)
+                    h = normalizedCutoff2 - normalizedCutoff;
 
                 double w = 1; // rectangular window is applied.
 

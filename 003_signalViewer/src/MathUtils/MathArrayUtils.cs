@@ -756,8 +756,8 @@ namespace signalViewer.MathUtils
 
         public static double skew(List<float> array, int from, int to)
         {
-            double num = (double)Math.Pow(MathArrayUtils.mean(array, from, to, double.NaN), 3.0);
-            double num2 = (double)Math.Pow(MathArrayUtils.variance(array, from, to, double.NaN), 1.0);
+            double num = MathArrayUtils.xthMoment(array, from, to, 3.0, double.NaN, double.NaN);
+            double num2 = (double)Math.Pow(MathArrayUtils.variance(array, from, to, double.NaN), 1.5);
             return num / num2;
         }
 
@@ -820,7 +820,7 @@ namespace signalViewer.MathUtils
             int numerator = maxKV.x - minKV.x;
 
             // avoiding zero division
-            if (numerator != 0) return Math.Tan((float)(maxKV.y - minKV.y) / numerator);
+            if (numerator != 0) return Math.Atan((float)(maxKV.y - minKV.y) / numerator) * 180.0 / Math.PI;
             else return 0;
         }
 

@@ -60,7 +60,7 @@ namespace signalViewer.MathUtils
 
         public static int[] quickSort(double[] arr, SortOperation operation)
         {
-            int[] indexes = ArraysUtils.linspace(0, arr.Length, 1);
+            int[] indexes = ArraysUtils.linspace(0, arr.Length - 1, 1);
             quickSort(arr, indexes, 0, arr.Length - 1, operation);
             return indexes;
         }

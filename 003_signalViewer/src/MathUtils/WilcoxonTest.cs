@@ -42,7 +42,7 @@ namespace signalViewer.MathUtils
 
             // let Nint be the number of non-zero absDiff
             var ranks = rankPairs(absDiff);
-            if (ranks.Length > WILCOX_TABLE_05.Length)
+            if (ranks.Length >= WILCOX_TABLE_01.Length)
                 throw new ArgumentException("Number of non-zero absolute differences overreached!");
 
             double positiveRanks = positiveOrdersCount(ranks, sgnDiff);
@@ -106,9 +106,11 @@ namespace signalViewer.MathUtils
                 return null;
             // for all zero absolute differences, remove them first
             int zeroCounter = 0;
-            for (; absDiff[zeroCounter] == 0; zeroCounter++) ;
+            for (; zeroCounter < absDiff.Length && absDiff[zeroCounter] == 0; zeroCounter++) ;
 
             double[] ranks = new double[absDiff.Length - zeroCounter];
+            if (ranks.Length == 0)
+                return ranks;
             // for the rest of the values
             int previousIndexForRank = 1;
             for(int i = zeroCounter; i < absDiff.Length - 1; i++)
