@@ -294,6 +294,10 @@ public class ScriptCommandTests
         Assert.StartsWith("Done - MAX=", Cmd("EXPT ENV(5;20) SMOOTH(5)"));
         Assert.Equal(20f, globalVariables.getVar("@EXP_F2"));
         Assert.Equal(50, globalVariables.getVar("@EXP_CL"));
+        object avg = globalVariables.getVar("@EXP_AVG");
+        App.Run(() => { var d = Ch("V1").dataCache[0].data; d[d.Count - 1] = d[d.Count - 2] = 20; }); //the last 20 ms of V1
+        Cmd("EXPT ENV(5;20) SMOOTH(5)");
+        Assert.NotEqual(avg, globalVariables.getVar("@EXP_AVG"));
     }
 
     [Fact]

@@ -18,8 +18,8 @@ namespace signalViewer.MathUtils
 
 
             int og_length = (int)(mainView.sampleFrequency / 50f);
-            for (int s = inputPre.Length - og_length; s < inputPre.Length; s++)
-                input[s] = inputPre[inputPre.Length - og_length - 1];
+            for (int s = inputPre.Length; s < Math.Min(len, inputPre.Length + og_length); s++)
+                input[s] = inputPre[inputPre.Length - 1];
 
             float min = input[0];
             float max = input[input.Length - 1];
@@ -129,7 +129,7 @@ namespace signalViewer.MathUtils
                 return FFT.ifft(fftArr2, preLen, doEnvelope);
         }
 
-        /// <summary>Band-pass (or band-stop) through the spectrum, like FFT_filter but with the input padded past its end (not overwritten),
+        /// <summary>Band-pass (or band-stop) through the spectrum, like FFT_filter but with all the padding past the input's end held at its last sample,
         /// the true mirror bin N-i and the window laid exactly over the band; with envelope, the magnitude of the analytic signal of the band.</summary>
         public static float[] FFT_clean_and_exact(float[] inputPre, float limit1, float limit2, bool bandStop, bool doEnvelope, int windowType, int windowParam)
         {

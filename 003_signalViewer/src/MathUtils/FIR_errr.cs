@@ -34,7 +34,7 @@ namespace signalViewer.MathUtils
                 double h = (Math.Sin(div * normalizedCutoff * Math.PI) / (div * Math.PI));
 
                 if (z == 0)
-                    h = 1;
+                    h = normalizedCutoff;
 
                 coefficients[k] = h;
 
@@ -228,7 +228,7 @@ namespace signalViewer.MathUtils
             double[] a = new double[numCoeffs];
             Array.Copy(xhden, 0, a, 0, a.Length);
 
-            return xhden;
+            return a;
         }
 
         public static double[] getHilbertTransformerFIRCoeffs(int numCoeffs, int truncbits)
@@ -240,7 +240,7 @@ namespace signalViewer.MathUtils
             double[] a = new double[numCoeffs];
             Array.Copy(xhden, 0, a, 0, a.Length);
 
-            return xhden;
+            return a;
         }
 
         private static double[] compute_ht(int numCoeffs)

@@ -61,7 +61,7 @@ namespace signalViewer.MathUtils
             if (from < 0)
                 return double.NaN;
 
-            if (to >= a.Count)
+            if (to > a.Count)
                 return double.NaN;
 
             if (to < from)
@@ -537,18 +537,18 @@ namespace signalViewer.MathUtils
                 throw new ArgumentException("FROM index is greater than TO index");
 
             int indexOfMax = from;
-            float maxValue = a[from];
+            float maxValue = Math.Abs(a[from]);
             for (int i = from + 1; i < to; i++)
             {
                 if (float.IsNaN(a[i]))
                     continue;
 
                 if (float.IsNaN(maxValue))
-                    maxValue = a[i];
+                    maxValue = Math.Abs(a[i]);
 
                 if (maxValue < Math.Abs(a[i]))
                 {
-                    maxValue = a[i];
+                    maxValue = Math.Abs(a[i]);
                     indexOfMax = i;
                 }
             }
@@ -743,7 +743,7 @@ namespace signalViewer.MathUtils
 
         public static double smallKurtosis(List<float> array, int from, int to, double g2 = double.NaN)
         {
-            g2 = double.IsNaN(g2) ? MathArrayUtils.kurtosis(array, from, to, double.NaN, double.NaN) : g2;
+            g2 = double.IsNaN(g2) ? MathArrayUtils.kurtosis(array, from, to, double.NaN, double.NaN) - 3.0 : g2;
             return ((double)((to - from) - 1) * ((double)((to - from) + 1) * g2 + 6.0)) / ((double)((to - from) - 2) * (double)((to - from) - 3));
         }
 

@@ -7,7 +7,7 @@ namespace signalViewer.MathUtils
         public double[] WILCOX_TABLE_05 = 
         {
             double.NaN, double.NaN, double.NaN, double.NaN, double.NaN, double.NaN, double.NaN,
-            0.0, 6.0, 2.1, 3.7, 5.5, 8.1, 10.7, 13.8, 17.2, 21.1, 25.3, 29.9, 34.9, 40.3, 46.1, 52.3, 
+            0.0, 2.1, 3.7, 5.5, 8.1, 10.7, 13.8, 17.2, 21.1, 25.3, 29.9, 34.9, 40.3, 46.1, 52.3, 
             59.0, 66.0, 73.4, 81.3, 89.5, 137.1, 195.3, 264.2, 343.9, 434.5
         };
 
@@ -74,11 +74,13 @@ namespace signalViewer.MathUtils
             double positiveRanks = positiveOrdersCount(ranks, sgnDiff);
             double W = Math.Min(ranks.Length * (ranks.Length + 1) / 2.0 - positiveRanks, positiveRanks);
 
-            return getPValue(W, a.Length);
+            return getPValue(W, ranks.Length);
         }
 
         private double getPValue(double Wmin, int N)
         {
+            if (N == 0)
+                return 1.0;
             double Mw = N * (N + 1) / 4.0;
             double Vw = Mw * ((2 * N + 1) / 6.0);
             double zStat = (Wmin - Mw - 0.5) / Math.Sqrt(Vw);
