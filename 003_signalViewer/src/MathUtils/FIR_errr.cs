@@ -34,7 +34,7 @@ namespace signalViewer.MathUtils
                 double h = (Math.Sin(div * normalizedCutoff * Math.PI) / (div * Math.PI));
 
                 if (z == 0)
-                    h = 1;
+                    h = normalizedCutoff;
 
                 coefficients[k] = h;
 
@@ -65,6 +65,9 @@ namespace signalViewer.MathUtils
 
                 double h = (Math.Sin(div * Math.PI)
                     - Math.Sin(div * normalizedCutoff * Math.PI)) / (div * Math.PI);
+
+                if (z == 0)
+                    h = 1 - normalizedCutoff;
 
                 double w = 1; // rectangular window is applied. 
 
@@ -97,6 +100,9 @@ namespace signalViewer.MathUtils
                 double h = (Math.Sin(div * normalizedCutoff2 * Math.PI)
                     / (div * Math.PI))
                     - (Math.Sin(div * normalizedCutoff * Math.PI) / (div * Math.PI));
+
+                if (z == 0)
+                    h = normalizedCutoff2 - normalizedCutoff;
 
                 double w = 1; // rectangular window is applied.
 
@@ -222,7 +228,7 @@ namespace signalViewer.MathUtils
             double[] a = new double[numCoeffs];
             Array.Copy(xhden, 0, a, 0, a.Length);
 
-            return xhden;
+            return a;
         }
 
         public static double[] getHilbertTransformerFIRCoeffs(int numCoeffs, int truncbits)
@@ -234,7 +240,7 @@ namespace signalViewer.MathUtils
             double[] a = new double[numCoeffs];
             Array.Copy(xhden, 0, a, 0, a.Length);
 
-            return xhden;
+            return a;
         }
 
         private static double[] compute_ht(int numCoeffs)
