@@ -129,6 +129,28 @@ public class PluginsA2Tests
     }
 
     [Fact]
+    public void PearsonCorrelationSaysWhyItCannotExportAndAddsNothing()
+    {
+        OpenEcg();
+        App.Run(() => graphPanel.selectionAreas.Add(new selectionMember(2450, 2550, "PROTO", Ecg))); //past the end of the data
+        var form = OpenPlugin("Statistics", "Pearson correlation");
+        App.WhenOpen<selectChannelForm>(f => { f.lv.Items.Cast<ListViewItem>().Single(i => i.Text == "ECG").Selected = true; f.DialogResult = DialogResult.OK; });
+        App.Run(() => Find<Button>(form, "btTargetChannel").PerformClick());
+        App.Run(() => Find<Button>(form, "button3").PerformClick());
+        Until(() => !Get<BackgroundWorker>(form.pluginInstance, "bwPreview").IsBusy);
+        string said = null;
+        App.WhenOpen<Form>(m => { said = App.TextOf(m); m.Close(); }, m => App.TextOf(m).Contains("Error: "));
+        App.Run(() => Find<Button>(form, "btProcess").PerformClick());
+        Until(() => said != null);
+        App.Run(() =>
+        {
+            Assert.Single(Ecg.dataCache);
+            Assert.True(Find<Button>(form, "btProcess").Enabled);
+            form.Close();
+        });
+    }
+
+    [Fact]
     public void TimeDifferencePairsMarksAndAClickOnTheGraphCentresTheMainView()
     {
         OpenEcg();

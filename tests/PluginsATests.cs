@@ -61,10 +61,11 @@ public class PluginsATests
         ClickChoosingChannels(f, "btChannels", "X", "Y");
         App.WhenOpen<selectMarkersForm>(d => { d.setFilter("m"); d.DialogResult = DialogResult.OK; });
         App.Run(() => C<Button>(f, "btMarks").PerformClick());
-        App.Run(() => { C<NumericUpDown>(f, "nudGW").Value = 2000; C<NumericUpDown>(f, "nudGH").Value = 1500; C<Button>(f, "btProcess").PerformClick(); });
+        App.Run(() => { C<NumericUpDown>(f, "nudGW").Value = 2000; C<NumericUpDown>(f, "nudGH").Value = 1500; C<RadioButton>(f, "rbAllData").Checked = true; C<Button>(f, "btProcess").PerformClick(); });
         object plugin = f.pluginInstance;
-        WaitFor(() => plugin.GetType().GetField("resultBitmap", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plugin) != null
-            && !((System.ComponentModel.BackgroundWorker)plugin.GetType().GetField("bgw", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plugin)).IsBusy);
+        Func<bool> drawn = () => plugin.GetType().GetField("resultBitmap", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plugin) != null
+            && !((System.ComponentModel.BackgroundWorker)plugin.GetType().GetField("bgw", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plugin)).IsBusy;
+        WaitFor(drawn);
 
         string png = Path.Combine(Path.GetTempPath(), "spA_" + Guid.NewGuid().ToString("N") + ".png");
         App.WhenOpen<Form>(d =>
@@ -81,6 +82,15 @@ public class PluginsATests
             Assert.Equal(bmp.GetPixel(300, 1110), bmp.GetPixel(1000, 1110));
             Assert.NotEqual(bmp.GetPixel(300, 1110), bmp.GetPixel(1450, 1110));
         }
+
+        //the active view only, 800 samples: fewer than the image is wide
+        App.Run(() =>
+        {
+            App.MV.setView(-1300, App.MV.graphContainer.ClientRectangle.Width / 800f);
+            C<RadioButton>(f, "rbActView").Checked = true;
+            C<Button>(f, "btProcess").PerformClick();
+        });
+        WaitFor(drawn);
         App.Run(() => f.Close());
     }
 

@@ -175,7 +175,7 @@ namespace plugins_package_1
           for (int i = 0; i < gWidth; i++)
           {
             float start = i * pixelBlockSize;
-            int end = (int)(start + pixelBlockSize);
+            int end = Math.Max((int)(start + pixelBlockSize), (int)start + 1);
 
             start = (int)start;
             if (end >= numData) end = numData;

@@ -396,8 +396,9 @@ namespace plugins_package_1
                 previewResults = cutTmp.ToArray();
                 sw.Stop();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                e.Result = ex;
             }
         }
 
@@ -410,6 +411,12 @@ namespace plugins_package_1
             }
             exportingNow = false;
             pg.Value = 0;
+            if (e.Result is Exception)
+            {
+                btProcess.Enabled = true;
+                MessageBox.Show("Error: " + ((Exception)e.Result).Message);
+                return;
+            }
 
             dataCacheLevel dc = new dataCacheLevel("Correlation", previewResults.ToList<float>());
             if (rbCache.Checked)
