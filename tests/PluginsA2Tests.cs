@@ -132,16 +132,26 @@ public class PluginsA2Tests
     public void PearsonCorrelationSaysWhyItCannotExportAndAddsNothing()
     {
         OpenEcg();
-        App.Run(() => graphPanel.selectionAreas.Add(new selectionMember(2450, 2550, "PROTO", Ecg))); //past the end of the data
+        var proto = new selectionMember(70, 140, "PROTO", Ecg);
+        App.Run(() => graphPanel.selectionAreas.Add(proto));
         var form = OpenPlugin("Statistics", "Pearson correlation");
+        string said = null;
+        Action process = () =>
+        {
+            said = null;
+            Until(() => !Get<BackgroundWorker>(form.pluginInstance, "bwPreview").IsBusy);
+            App.WhenOpen<Form>(m => { said = App.TextOf(m); m.Close(); }, m => App.TextOf(m).Contains("Error: "));
+            App.Run(() => Find<Button>(form, "btProcess").PerformClick());
+            Until(() => said != null);
+        };
+        App.WhenOpen<selectChannelForm>(f => { f.lv.Items.Cast<ListViewItem>().Single(i => i.Text == "ECG").Selected = true; f.DialogResult = DialogResult.OK; });
+        App.Run(() => Find<Button>(form, "btProtoChannel").PerformClick()); //no source channel yet
+        process();
+        Assert.Contains("Select source channel", said);
+        App.Run(() => { proto.leftIndex = 2450; proto.rightIndex = 2550; }); //past the end of the data
         App.WhenOpen<selectChannelForm>(f => { f.lv.Items.Cast<ListViewItem>().Single(i => i.Text == "ECG").Selected = true; f.DialogResult = DialogResult.OK; });
         App.Run(() => Find<Button>(form, "btTargetChannel").PerformClick());
-        App.Run(() => Find<Button>(form, "button3").PerformClick());
-        Until(() => !Get<BackgroundWorker>(form.pluginInstance, "bwPreview").IsBusy);
-        string said = null;
-        App.WhenOpen<Form>(m => { said = App.TextOf(m); m.Close(); }, m => App.TextOf(m).Contains("Error: "));
-        App.Run(() => Find<Button>(form, "btProcess").PerformClick());
-        Until(() => said != null);
+        process();
         App.Run(() =>
         {
             Assert.Single(Ecg.dataCache);

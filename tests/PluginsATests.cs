@@ -114,6 +114,21 @@ public class PluginsATests
     }
 
     [Fact]
+    public void DetrendOfChannelsOfDifferentLengthSaysWhyItFailedAndStaysOpen()
+    {
+        OpenData();
+        App.Run(() => App.MV.addNewChannel(new graphPanel("S", Enumerable.Repeat(1f, 1000).ToList(), App.MV), -1));
+        var f = OpenPlugin("Filters", "Detrend");
+        ClickChoosingChannels(f, "btChannels", "R", "S");
+        string said = null;
+        App.WhenOpen<Form>(m => { said = App.TextOf(m); m.Close(); }, m => App.TextOf(m).Contains("Error:"));
+        App.Run(() => { C<NumericUpDown>(f, "nudFN").Value = 2; C<Button>(f, "btProcess").PerformClick(); });
+        WaitFor(() => said != null);
+        Assert.False(App.Run(() => f.IsDisposed));
+        App.Run(() => f.Close());
+    }
+
+    [Fact]
     public void MarkerEditOpenedOnAMarkChangesItAndUndoBringsItBack()
     {
         OpenData();

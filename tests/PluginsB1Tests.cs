@@ -65,6 +65,18 @@ public class PluginsB1Tests
         var f = Plugin("Detection", "Threshold (trigger)");
         Choose(f, "butChans", "S");
         Idle(f);
+        var bgw = (BackgroundWorker)Get(f.pluginInstance, "bgw");
+        var done = new ManualResetEventSlim();
+        var go = new ManualResetEventSlim();
+        bgw.DoWork += (s, e) => { done.Set(); go.Wait(); }; // after the plug-in's own work
+        App.Run(() => C<NumericUpDown>(f, "nudUP").Value = 0.5m);
+        done.Wait();
+        App.Run(() => C<NumericUpDown>(f, "nudUP").Value = 0); // changed while working: computed again
+        string shown = null;
+        bgw.RunWorkerCompleted += (s, e) => shown = shown ?? C<Label>(f, "lbPreview").Text + (C<Button>(f, "butExport").Enabled ? ", export" : "");
+        go.Set();
+        Idle(f);
+        Assert.Equal("Wait...", shown);
         App.Run(() => C<Button>(f, "butExport").PerformClick());
         Assert.Equal(Enumerable.Range(1, 19).Select(k => 50 * k), graphPanel.selectionAreas.Where(m => m.info == "TRIG").Select(m => m.leftIndex));
     }
@@ -84,6 +96,20 @@ public class PluginsB1Tests
         Assert.Contains("4 marks have been created", said);
         Assert.Equal(new[] { "Type_2 100-199", "Type_5 200-299", "Type_2 300-399", "Type_5 500-599" },
             graphPanel.selectionAreas.Select(m => m.info + " " + m.leftIndex + "-" + m.rightIndex));
+        App.Run(() => f.Close());
+    }
+
+    [Fact]
+    public void MarksFromSignalValuesCancelledAddNoMarks()
+    {
+        App.Open(Write(100, 600, "V", i => 0));
+        App.Run(() => App.MV.addNewChannel(new graphPanel("L", Enumerable.Range(0, 3000000).Select(i => (float)(i / 1000 % 3)).ToList(), App.MV), -1));
+        var f = Plugin("Detection", "Marks from signal values");
+        Choose(f, "btChannels", "L");
+        App.WhenOpen<Form>(m => m.Close(), m => App.TextOf(m).Contains("marks have been created"));
+        App.Run(() => { C<Button>(f, "btProcess").PerformClick(); C<Button>(f, "btProcess").PerformClick(); }); // Process, Cancel
+        Idle(f);
+        Assert.Empty(graphPanel.selectionAreas);
         App.Run(() => f.Close());
     }
 
@@ -134,11 +160,11 @@ public class PluginsB1Tests
     {
         const int fs = 250;
         var rnd = new Random(1);
-        var ecg = new double[120 * fs];
+        var ecg = new double[150 * fs]; // no beats after 119 s
         for (double t = 0.5; t < 119; t += t < 60 ? 0.8 : 0.4 + 0.8 * rnd.NextDouble())
             for (int i = Math.Max(0, (int)((t - 0.5) * fs)); i < Math.Min(ecg.Length, (int)((t + 0.6) * fs)); i++)
                 ecg[i] += Bump(i, t * fs, 3) + 0.3 * Bump(i, (t + 0.3) * fs, 12.5) + (t < 60 ? 0.15 * Bump(i, (t - 0.16) * fs, 6) : 0);
-        App.Open(Write(fs, ecg.Length, "ECG", i => ecg[i] + (i >= 60 * fs ? 0.05 * Math.Sin(2 * Math.PI * 6 * i / fs) : 0)));
+        App.Open(Write(fs, ecg.Length, "ECG", i => ecg[i] + (i >= 60 * fs && i < 120 * fs ? 0.05 * Math.Sin(2 * Math.PI * 6 * i / fs) : 0)));
         var f = Plugin("Analysis", "Atrial Fibrillation");
         Choose(f, "btChannels", "ECG");
         App.Run(() => { C<NumericUpDown>(f, "nudITON").Value = 2; C<Button>(f, "btProcess").PerformClick(); });

@@ -276,6 +276,10 @@ namespace plugins_package_1
 		private void bgw_RunWorkerCompleted (object sender, RunWorkerCompletedEventArgs e) {
 			refrControls();
 			mv.rebuiltAndRedrawAll();
+			if (e.Error != null) {
+				MessageBox.Show("Error:" + e.Error.GetBaseException().Message);
+				return;
+			}
 			// if we are in a form
 			if (ParentForm != null) ParentForm.Close();
 		}

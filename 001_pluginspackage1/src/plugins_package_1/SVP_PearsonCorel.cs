@@ -312,6 +312,8 @@ namespace plugins_package_1
                     throw new Exception("Select at least one marker");
                 if (prototypeChannel.Count == 0)
                     throw new Exception("Select prototype channel");
+                if (targetChannel.Count == 0)
+                    throw new Exception("Select source channel");
                 if (protoMarkers[0].rightIndex == protoMarkers[0].leftIndex)
                     throw new Exception("Selected marker mast be wide");
                 previewPercentDone = 0;

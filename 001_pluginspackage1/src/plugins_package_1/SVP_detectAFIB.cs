@@ -362,7 +362,11 @@ namespace plugins_package_1
                     var rowPart = new float[n];
                     acd.data.CopyTo(x1, rowPart, 0, rowPart.Length);
                     dafs[k] = new DetectorAF(mainView.sampleFrequency);
-                    dafs[k].extractFeatures(rowPart);
+                    if (dafs[k].extractFeatures(rowPart) == null)
+                    {
+                        dafs[k] = null;
+                        return;
+                    }
 
                     LogisticRegression logReg = new LogisticRegression(coeffs);
                     probabilities[k] = (float)logReg.predict(dafs[k].features);
@@ -741,6 +745,7 @@ namespace plugins_package_1
                 float min_dist1 = (int)(0.25 * fs);
                 float max1 = new statistics(null, dataMF.ToList(), 0, 0, "").getPercentile(lim1);
                 peaksQRS = Utils2.findPeaks(dataMF, max1, (int)min_dist1);
+                if (peaksQRS.Length < 2) return null; //no RR interval in this window
 
                 //RR intervals
                 rrs = new float[peaksQRS.Length - 1];

@@ -86,6 +86,7 @@ namespace plugins_package_1
             graphPanel gp = linkedChannels[0];
             for (int i = 0; i < gp.dataCache[gp.currentDataChace].data.Count; i++)
             {
+                if (bgw.CancellationPending) { e.Cancel = true; return; }
                 float currentValue = gp.dataCache[gp.currentDataChace].data[i];
                 if (chbRound.Checked) currentValue = (float)Math.Round(currentValue);
 

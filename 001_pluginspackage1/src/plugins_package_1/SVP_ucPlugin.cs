@@ -271,7 +271,7 @@ namespace plugins_package_1
 
         private void bgw_RunWorkerCompleted( object sender, RunWorkerCompletedEventArgs e)
         {
-            if (repeatComputation) bgw.RunWorkerAsync();
+            if (repeatComputation) { bgw.RunWorkerAsync(); return; }
 
             if (result == null) { lbPreview.Text = "No results"; }
             else
