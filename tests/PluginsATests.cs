@@ -91,6 +91,10 @@ public class PluginsATests
             C<Button>(f, "btProcess").PerformClick();
         });
         WaitFor(drawn);
+        var view = (Bitmap)plugin.GetType().GetField("resultBitmap", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plugin);
+        //band Y: the mark from sample 2000 on tints it from 50 + 700 * 1900 / 800 = 1712 px on
+        Assert.Equal(view.GetPixel(300, 1110), view.GetPixel(1650, 1110));
+        Assert.NotEqual(view.GetPixel(300, 1110), view.GetPixel(1800, 1110));
         App.Run(() => f.Close());
     }
 
@@ -99,6 +103,9 @@ public class PluginsATests
     {
         OpenData();
         var f = OpenPlugin("Filters", "Detrend");
+        var fileOver = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { "a.txt" }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+        App.Run(() => typeof(Control).GetMethod("OnDragEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(C<Button>(f, "btChannels"), new object[] { fileOver }));
+        Assert.Equal(DragDropEffects.None, fileOver.Effect); //a file dragged over the channel button is no channel
         ClickChoosingChannels(f, "btChannels", "R");
         App.Run(() => { C<NumericUpDown>(f, "nudFN").Value = 1; C<CheckBox>(f, "chbDc").Checked = true; C<RadioButton>(f, "rbLR").Checked = true; C<Button>(f, "btProcess").PerformClick(); });
         WaitFor(() => f.IsDisposed);

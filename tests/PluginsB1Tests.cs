@@ -100,13 +100,15 @@ public class PluginsB1Tests
     }
 
     [Fact]
-    public void MarksFromSignalValuesCancelledAddNoMarks()
+    public void MarksFromSignalValuesOfADroppedChannelCancelledAddNoMarks()
     {
-        App.Open(Write(100, 600, "V", i => 0));
+        App.Open(Write(100, 600, "V", i => 5));
         App.Run(() => App.MV.addNewChannel(new graphPanel("L", Enumerable.Range(0, 3000000).Select(i => (float)(i / 1000 % 3)).ToList(), App.MV), -1));
         var f = Plugin("Detection", "Marks from signal values");
-        Choose(f, "btChannels", "L");
-        App.WhenOpen<Form>(m => m.Close(), m => App.TextOf(m).Contains("marks have been created"));
+        Choose(f, "btChannels", "V");
+        var drop = new DragEventArgs(new DataObject(DataFormats.Text, "L"), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+        App.Run(() => typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(C<Button>(f, "btChannels"), new object[] { drop }));
+        Assert.Equal("Channel : L", App.Run(() => C<Button>(f, "btChannels").Text));
         App.Run(() => { C<Button>(f, "btProcess").PerformClick(); C<Button>(f, "btProcess").PerformClick(); }); // Process, Cancel
         Idle(f);
         Assert.Empty(graphPanel.selectionAreas);

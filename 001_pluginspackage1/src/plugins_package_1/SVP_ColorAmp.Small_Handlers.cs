@@ -32,7 +32,7 @@ namespace plugins_package_1
 
     private void btChannels_DragEnter(object sender, DragEventArgs e)
     {
-      string s = e.Data.GetData(DataFormats.Text).ToString();
+      string s = e.Data.GetData(DataFormats.Text)?.ToString();
       if ((mv.getGPbyName(s) != null)) e.Effect = DragDropEffects.Copy;
       else
         e.Effect = DragDropEffects.None;

@@ -270,7 +270,7 @@ namespace plugins_package_1
           float pixelsInSample = (float)gWidth / (float)numData;
           foreach (selectionMember sm in sms)
           {
-            float pl = sm.leftIndex * pixelsInSample + leftBorder;
+            float pl = (sm.leftIndex - leftData) * pixelsInSample + leftBorder;
             float pw = (sm.rightIndex - sm.leftIndex) * pixelsInSample;
             g.FillRectangle(new SolidBrush(Color.FromArgb(15, sm.linkedChannel.linePen.Color)), pl, topBorder, pw, gWidth);
 

@@ -107,7 +107,7 @@ namespace plugins_package_1
 		}
 
 		private void btChannels_DragEnter (object sender, DragEventArgs e) {
-			string dragedString = e.Data.GetData(DataFormats.Text).ToString();
+			string dragedString = e.Data.GetData(DataFormats.Text)?.ToString();
 			if (mv.getGPbyName(dragedString) != null) {
 				e.Effect = DragDropEffects.Copy;
 			} else {
@@ -254,6 +254,7 @@ namespace plugins_package_1
 					}
 
 				}
+				if (bgw.CancellationPending) return;
 				if (chbDc.Checked) {
 					string descr = "Detrend";
 					if (rbLR.Checked) descr += " Lin.Reg. ";

@@ -273,7 +273,7 @@ namespace plugins_package_1
             if (chbVal.Checked)
             {
                 float val = float.NaN;
-                float.TryParse(tbVal.Text, out val);
+                if (!float.TryParse(tbVal.Text, out val)) val = float.NaN;
                 tarValidity = val;
             }
             if (chbGroup.Checked)

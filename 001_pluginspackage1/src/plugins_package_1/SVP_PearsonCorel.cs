@@ -204,7 +204,7 @@ namespace plugins_package_1
 
         private void btTargetChannel_DragEnter(object sender, DragEventArgs e)
         {
-            string n = e.Data.GetData(DataFormats.Text).ToString();
+            string n = e.Data.GetData(DataFormats.Text)?.ToString();
             if (mv.getGPbyName(n) != null)
                 e.Effect = DragDropEffects.Copy;
             else
@@ -213,7 +213,7 @@ namespace plugins_package_1
 
         private void btProtoChannel_DragEnter(object sender, DragEventArgs e)
         {
-            string n = e.Data.GetData(DataFormats.Text).ToString();
+            string n = e.Data.GetData(DataFormats.Text)?.ToString();
             if (mv.getGPbyName(n) != null)
                 e.Effect = DragDropEffects.Copy;
             else

@@ -474,7 +474,7 @@ namespace plugins_package_1
 
         private void btChannels_DragEnter(object sender, DragEventArgs e)
         {
-            string droppedName = e.Data.GetData(DataFormats.Text).ToString();
+            string droppedName = e.Data.GetData(DataFormats.Text)?.ToString();
 
             if (mv.getGPbyName(droppedName) != null)
             {
@@ -515,6 +515,12 @@ namespace plugins_package_1
 
         private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                probabilities = null;
+                epochsAF = null;
+                MessageBox.Show("Error:" + e.Error.GetBaseException().Message);
+            }
             refrControls();
         }
 

@@ -279,6 +279,7 @@ namespace plugins_package_1
 
             try
             {
+                linkedChannels.Clear();
                 linkedChannels.Add(mv.getGPbyName(s));
                 refrControls();
                 doPreviewWork();
@@ -294,7 +295,7 @@ namespace plugins_package_1
 
         private void btChannels_DragEnter(object sender, DragEventArgs e)
         {
-            string s = e.Data.GetData(DataFormats.Text).ToString();
+            string s = e.Data.GetData(DataFormats.Text)?.ToString();
 
             if (mv.getGPbyName(s) != null)
             {

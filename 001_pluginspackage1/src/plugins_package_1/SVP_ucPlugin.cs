@@ -248,7 +248,7 @@ namespace plugins_package_1
 
         private void butChans_DragEnter(object sender, DragEventArgs e)
         {
-            string name = e.Data.GetData(DataFormats.Text).ToString();
+            string name = e.Data.GetData(DataFormats.Text)?.ToString();
             if (mv.getGPbyName(name) != null)
                 e.Effect = DragDropEffects.Copy;
             else
