@@ -61,10 +61,11 @@ public class PluginsATests
         ClickChoosingChannels(f, "btChannels", "X", "Y");
         App.WhenOpen<selectMarkersForm>(d => { d.setFilter("m"); d.DialogResult = DialogResult.OK; });
         App.Run(() => C<Button>(f, "btMarks").PerformClick());
-        App.Run(() => { C<NumericUpDown>(f, "nudGW").Value = 2000; C<NumericUpDown>(f, "nudGH").Value = 1500; C<Button>(f, "btProcess").PerformClick(); });
+        App.Run(() => { C<NumericUpDown>(f, "nudGW").Value = 2000; C<NumericUpDown>(f, "nudGH").Value = 1500; C<RadioButton>(f, "rbAllData").Checked = true; C<Button>(f, "btProcess").PerformClick(); });
         object plugin = f.pluginInstance;
-        WaitFor(() => plugin.GetType().GetField("resultBitmap", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plugin) != null
-            && !((System.ComponentModel.BackgroundWorker)plugin.GetType().GetField("bgw", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plugin)).IsBusy);
+        Func<bool> drawn = () => plugin.GetType().GetField("resultBitmap", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plugin) != null
+            && !((System.ComponentModel.BackgroundWorker)plugin.GetType().GetField("bgw", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plugin)).IsBusy;
+        WaitFor(drawn);
 
         string png = Path.Combine(Path.GetTempPath(), "spA_" + Guid.NewGuid().ToString("N") + ".png");
         App.WhenOpen<Form>(d =>
@@ -81,6 +82,19 @@ public class PluginsATests
             Assert.Equal(bmp.GetPixel(300, 1110), bmp.GetPixel(1000, 1110));
             Assert.NotEqual(bmp.GetPixel(300, 1110), bmp.GetPixel(1450, 1110));
         }
+
+        //the active view only, 800 samples: fewer than the image is wide
+        App.Run(() =>
+        {
+            App.MV.setView(-1300, App.MV.graphContainer.ClientRectangle.Width / 800f);
+            C<RadioButton>(f, "rbActView").Checked = true;
+            C<Button>(f, "btProcess").PerformClick();
+        });
+        WaitFor(drawn);
+        var view = (Bitmap)plugin.GetType().GetField("resultBitmap", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plugin);
+        //band Y: the mark from sample 2000 on tints it from 50 + 700 * 1900 / 800 = 1712 px on
+        Assert.Equal(view.GetPixel(300, 1110), view.GetPixel(1650, 1110));
+        Assert.NotEqual(view.GetPixel(300, 1110), view.GetPixel(1800, 1110));
         App.Run(() => f.Close());
     }
 
@@ -89,6 +103,9 @@ public class PluginsATests
     {
         OpenData();
         var f = OpenPlugin("Filters", "Detrend");
+        var fileOver = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { "a.txt" }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+        App.Run(() => typeof(Control).GetMethod("OnDragEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(C<Button>(f, "btChannels"), new object[] { fileOver }));
+        Assert.Equal(DragDropEffects.None, fileOver.Effect); //a file dragged over the channel button is no channel
         ClickChoosingChannels(f, "btChannels", "R");
         App.Run(() => { C<NumericUpDown>(f, "nudFN").Value = 1; C<CheckBox>(f, "chbDc").Checked = true; C<RadioButton>(f, "rbLR").Checked = true; C<Button>(f, "btProcess").PerformClick(); });
         WaitFor(() => f.IsDisposed);
@@ -101,6 +118,21 @@ public class PluginsATests
             var rest = r.dataCache[1].data.Select((v, i) => v - Math.Sin(i / 20.0)).ToList();
             Assert.True(rest.Max() - rest.Min() < 0.1, "what is left besides the sine is a constant");
         });
+    }
+
+    [Fact]
+    public void DetrendOfChannelsOfDifferentLengthSaysWhyItFailedAndStaysOpen()
+    {
+        OpenData();
+        App.Run(() => App.MV.addNewChannel(new graphPanel("S", Enumerable.Repeat(1f, 1000).ToList(), App.MV), -1));
+        var f = OpenPlugin("Filters", "Detrend");
+        ClickChoosingChannels(f, "btChannels", "R", "S");
+        string said = null;
+        App.WhenOpen<Form>(m => { said = App.TextOf(m); m.Close(); }, m => App.TextOf(m).Contains("Error:"));
+        App.Run(() => { C<NumericUpDown>(f, "nudFN").Value = 2; C<Button>(f, "btProcess").PerformClick(); });
+        WaitFor(() => said != null);
+        Assert.False(App.Run(() => f.IsDisposed));
+        App.Run(() => f.Close());
     }
 
     [Fact]

@@ -175,7 +175,7 @@ namespace plugins_package_1
           for (int i = 0; i < gWidth; i++)
           {
             float start = i * pixelBlockSize;
-            int end = (int)(start + pixelBlockSize);
+            int end = Math.Max((int)(start + pixelBlockSize), (int)start + 1);
 
             start = (int)start;
             if (end >= numData) end = numData;
@@ -270,7 +270,7 @@ namespace plugins_package_1
           float pixelsInSample = (float)gWidth / (float)numData;
           foreach (selectionMember sm in sms)
           {
-            float pl = sm.leftIndex * pixelsInSample + leftBorder;
+            float pl = (sm.leftIndex - leftData) * pixelsInSample + leftBorder;
             float pw = (sm.rightIndex - sm.leftIndex) * pixelsInSample;
             g.FillRectangle(new SolidBrush(Color.FromArgb(15, sm.linkedChannel.linePen.Color)), pl, topBorder, pw, gWidth);
 

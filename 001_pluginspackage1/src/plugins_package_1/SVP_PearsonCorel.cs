@@ -204,7 +204,7 @@ namespace plugins_package_1
 
         private void btTargetChannel_DragEnter(object sender, DragEventArgs e)
         {
-            string n = e.Data.GetData(DataFormats.Text).ToString();
+            string n = e.Data.GetData(DataFormats.Text)?.ToString();
             if (mv.getGPbyName(n) != null)
                 e.Effect = DragDropEffects.Copy;
             else
@@ -213,7 +213,7 @@ namespace plugins_package_1
 
         private void btProtoChannel_DragEnter(object sender, DragEventArgs e)
         {
-            string n = e.Data.GetData(DataFormats.Text).ToString();
+            string n = e.Data.GetData(DataFormats.Text)?.ToString();
             if (mv.getGPbyName(n) != null)
                 e.Effect = DragDropEffects.Copy;
             else
@@ -312,6 +312,8 @@ namespace plugins_package_1
                     throw new Exception("Select at least one marker");
                 if (prototypeChannel.Count == 0)
                     throw new Exception("Select prototype channel");
+                if (targetChannel.Count == 0)
+                    throw new Exception("Select source channel");
                 if (protoMarkers[0].rightIndex == protoMarkers[0].leftIndex)
                     throw new Exception("Selected marker mast be wide");
                 previewPercentDone = 0;
@@ -396,8 +398,9 @@ namespace plugins_package_1
                 previewResults = cutTmp.ToArray();
                 sw.Stop();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                e.Result = ex;
             }
         }
 
@@ -410,6 +413,12 @@ namespace plugins_package_1
             }
             exportingNow = false;
             pg.Value = 0;
+            if (e.Result is Exception)
+            {
+                btProcess.Enabled = true;
+                MessageBox.Show("Error: " + ((Exception)e.Result).Message);
+                return;
+            }
 
             dataCacheLevel dc = new dataCacheLevel("Correlation", previewResults.ToList<float>());
             if (rbCache.Checked)

@@ -362,7 +362,11 @@ namespace plugins_package_1
                     var rowPart = new float[n];
                     acd.data.CopyTo(x1, rowPart, 0, rowPart.Length);
                     dafs[k] = new DetectorAF(mainView.sampleFrequency);
-                    dafs[k].extractFeatures(rowPart);
+                    if (dafs[k].extractFeatures(rowPart) == null)
+                    {
+                        dafs[k] = null;
+                        return;
+                    }
 
                     LogisticRegression logReg = new LogisticRegression(coeffs);
                     probabilities[k] = (float)logReg.predict(dafs[k].features);
@@ -470,7 +474,7 @@ namespace plugins_package_1
 
         private void btChannels_DragEnter(object sender, DragEventArgs e)
         {
-            string droppedName = e.Data.GetData(DataFormats.Text).ToString();
+            string droppedName = e.Data.GetData(DataFormats.Text)?.ToString();
 
             if (mv.getGPbyName(droppedName) != null)
             {
@@ -511,6 +515,12 @@ namespace plugins_package_1
 
         private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                probabilities = null;
+                epochsAF = null;
+                MessageBox.Show("Error:" + e.Error.GetBaseException().Message);
+            }
             refrControls();
         }
 
@@ -741,6 +751,7 @@ namespace plugins_package_1
                 float min_dist1 = (int)(0.25 * fs);
                 float max1 = new statistics(null, dataMF.ToList(), 0, 0, "").getPercentile(lim1);
                 peaksQRS = Utils2.findPeaks(dataMF, max1, (int)min_dist1);
+                if (peaksQRS.Length < 2) return null; //no RR interval in this window
 
                 //RR intervals
                 rrs = new float[peaksQRS.Length - 1];

@@ -86,6 +86,7 @@ namespace plugins_package_1
             graphPanel gp = linkedChannels[0];
             for (int i = 0; i < gp.dataCache[gp.currentDataChace].data.Count; i++)
             {
+                if (bgw.CancellationPending) { e.Cancel = true; return; }
                 float currentValue = gp.dataCache[gp.currentDataChace].data[i];
                 if (chbRound.Checked) currentValue = (float)Math.Round(currentValue);
 
@@ -278,6 +279,7 @@ namespace plugins_package_1
 
             try
             {
+                linkedChannels.Clear();
                 linkedChannels.Add(mv.getGPbyName(s));
                 refrControls();
                 doPreviewWork();
@@ -293,7 +295,7 @@ namespace plugins_package_1
 
         private void btChannels_DragEnter(object sender, DragEventArgs e)
         {
-            string s = e.Data.GetData(DataFormats.Text).ToString();
+            string s = e.Data.GetData(DataFormats.Text)?.ToString();
 
             if (mv.getGPbyName(s) != null)
             {

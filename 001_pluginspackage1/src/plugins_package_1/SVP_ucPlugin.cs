@@ -248,7 +248,7 @@ namespace plugins_package_1
 
         private void butChans_DragEnter(object sender, DragEventArgs e)
         {
-            string name = e.Data.GetData(DataFormats.Text).ToString();
+            string name = e.Data.GetData(DataFormats.Text)?.ToString();
             if (mv.getGPbyName(name) != null)
                 e.Effect = DragDropEffects.Copy;
             else
@@ -271,7 +271,7 @@ namespace plugins_package_1
 
         private void bgw_RunWorkerCompleted( object sender, RunWorkerCompletedEventArgs e)
         {
-            if (repeatComputation) bgw.RunWorkerAsync();
+            if (repeatComputation) { bgw.RunWorkerAsync(); return; }
 
             if (result == null) { lbPreview.Text = "No results"; }
             else
