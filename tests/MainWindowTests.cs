@@ -40,6 +40,17 @@ public class MainWindowTests
             gp.DrawToBitmap(bmp, gp.ClientRectangle);
             var colors = Enumerable.Range(0, gp.Width).SelectMany(x => Enumerable.Range(0, gp.Height).Select(y => bmp.GetPixel(x, y))).Distinct().Count();
             Assert.True(colors > 2, "the channel panel is blank");
+
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(mainView).Assembly.GetType("signalViewer.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["markerAutomaticColor"] = false; //a mark over most of the view is filled with the marker fill colour
+            graphPanel.selectionAreas.Add(new selectionMember(100, 999, "m", gp));
+            App.MV.refreshMarks();
+            var marked = new Bitmap(gp.Width, gp.Height);
+            gp.DrawToBitmap(marked, gp.ClientRectangle);
+            settings["markerAutomaticColor"] = true;
+            graphPanel.selectionAreas.Clear();
+            Func<Bitmap, Color> background = b => Enumerable.Range(0, gp.Width).Select(x => b.GetPixel(x, gp.Height / 2)).GroupBy(c => c).OrderBy(g => -g.Count()).First().Key;
+            Assert.NotEqual(background(bmp), background(marked));
         });
     }
 
@@ -280,6 +291,19 @@ public class MainWindowTests
         click(3, "deleteChnnelToolStripMenuItem");
         Assert.Equal(new[] { "Elapsed time", "CLONE_V1", "V1", "V6" }, ListItems());
         App.Run(() => Assert.Equal(ListItems(), App.MV.gpList.Select(g => g.channelName)));
+    }
+
+    [Fact]
+    public void RightDraggingAPanelOutOfItsTopOrBottomMovesItThere()
+    {
+        ScriptCommandTests.Load();
+        Action<int, int> drag = (i, y) => App.Run(() =>
+        {
+            var gp = App.MV.gpList[i];
+            foreach (var what in new[] { "MouseDown", "MouseMove", "MouseUp" }) Mouse(gp, what, 300, y, MouseButtons.Right);
+        });
+        drag(2, -10000); //far above the top panel
+        Assert.Equal(new[] { "V2", "Elapsed time", "V1", "V6" }, App.Run(() => App.MV.gpList.Select(g => g.channelName).ToArray()));
     }
 
     [Fact]

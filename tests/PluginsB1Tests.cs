@@ -171,6 +171,18 @@ public class PluginsB1Tests
         };
         Assert.All(new[] { 3, 6 }, s => Assert.InRange(peakHz(s), 9, 11));
         Assert.All(new[] { 13, 16 }, s => Assert.InRange(peakHz(s), 39, 41));
+
+        App.WhenOpen<windowFunc>(d => //a Kaiser window of parameter 0 is rectangular
+        {
+            ((ComboBox)Get(d, "cbType")).SelectedIndex = WindowingFunction.windowsType.Kaiser;
+            ((NumericUpDown)Get(d, "nudParam")).Value = 0;
+            ((Button)Get(d, "btOK")).PerformClick();
+        });
+        App.Run(() => C<Button>(f, "button3").PerformClick());
+        Idle(f);
+        map = (float[][])Get(f.pluginInstance, "resultMap");
+        Assert.All(new[] { 3, 6 }, s => Assert.InRange(peakHz(s), 9, 11));
+        Assert.All(new[] { 13, 16 }, s => Assert.InRange(peakHz(s), 39, 41));
         App.Run(() => f.Close());
     }
 }

@@ -112,6 +112,7 @@ namespace signalViewer
                     if (this.transTXT.Length > 0)
                     {
                         this.tb.AppendText("\r\n" + this.transTXT);
+                        this.transTXT = "";
                         this.tb.Refresh();
                     }
                     this.pgBar.Value = this.pgVal;

@@ -62,7 +62,7 @@ namespace signalViewer
                         double alpha, r;
                         alpha = param * Math.PI / 120;
                         r = 2d * a / (double)N - 1;
-                        v = bessi0(alpha * Math.Sqrt(1 - r * r)) - 1;
+                        v = bessi0(alpha * Math.Sqrt(1 - r * r));
                         break;
 
                     case 4: /* Hamming */

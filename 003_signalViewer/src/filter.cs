@@ -443,13 +443,11 @@ namespace signalViewer
                 //multiplication with external outputData, and first B coeff it's not used really
                 for (int j = 1; j < order; j++)
                 {
-                    int index = i - j - 1;
+                    int index = i - j - 1 - ignoreFirst;
                     if (index < 0) index = 0;
 
                     if (index < outputData.Count)
                         FIR_output -= coefB[j] * outputData[index];
-                    else
-                        FIR_output = 0.0f;
                 }
                 //check for illegal values
                 if (double.IsNaN(FIR_output) || double.IsInfinity(FIR_output))

@@ -94,7 +94,7 @@ public class graphPanel : Panel
     public static System.Drawing.Pen curSelPen = new(Color.Black, 2.0f);
     public static bool showSelection = true;
     public static bool showSelectionCorrespondingOnly = false;
-    public static int alphaSel = 32;
+    public const int alphaSel = 32;
     public static System.Drawing.Pen traceLinePen = new(Color.Black, 2.0f);
 
     public static System.Drawing.Pen traceLinePenThick =
@@ -1776,7 +1776,7 @@ public class graphPanel : Panel
                     {
                         idx--;
                         dh += ex[idx].Height;
-                    } while (dh < 0);
+                    } while (dh < 0 && idx > 0);
 
                     Cursor = Cursors.PanNorth;
                     swapAbove = ex[idx];

@@ -292,23 +292,23 @@ namespace signalViewer
         {
             //full FFT
             double[][] fftResult = fftX(sourceD);
-            File.WriteAllText("C:\\Users\\milalor\\Dokumenty\\dataProc_FFT.txt", String.Join("\n",fftResult[0]));
+            File.WriteAllText(Path.Combine(Path.GetTempPath(), "dataProc_FFT.txt"), String.Join("\n",fftResult[0]));
             //recount frequencies - fft covers 0..Fs - currenlty limited to Fs/2
-            float freqStep = samplingFrequency / (fftResult.Length / 2);
+            float freqStep = samplingFrequency / fftResult[0].Length;
             //Fs-e
-            double[,] fftBandpass = new double[2, fftResult.Length / 2];
-            for (int i = 0; i < fftResult.Length / 2; i++)
+            double[,] fftBandpass = new double[2, fftResult[0].Length];
+            for (int i = 0; i < fftResult[0].Length; i++)
             {
                 fftBandpass[0, i] = fftResult[0][i];
                 fftBandpass[1, i] = fftResult[1][i];
             }
-            for (int i = 0; i < fftResult.Length / 4; i++) //until Fs/4!
+            for (int i = 0; i < fftResult[0].Length / 2; i++) //until Fs/2!
             {
                 float actualFreq = i * freqStep;
 
                 bool doFreq = actualFreq >= limit1 && actualFreq <= limit2;
                 if (!bandStop) doFreq = !doFreq;
-                int ii = fftResult.Length / 2 - i - 1;
+                int ii = fftResult[0].Length - i - 1;
                 if (doFreq)
                 {
                     fftBandpass[0, i] = 0;
@@ -320,7 +320,7 @@ namespace signalViewer
             }
             if (doEnvelope&&!bandStop)
             {
-                double[,] fftsub = new double[2, fftResult.Length / 2];
+                double[,] fftsub = new double[2, fftResult[0].Length];
                 int fi1= (int)(limit1 / freqStep);
                 int fi2 = (int)(limit2 / freqStep);
                 for (int i = 0; i < fftBandpass.Length / 2; i++) //wider bandpass before labs computing (for envelope)

@@ -141,7 +141,8 @@ namespace signalViewer.EGI
                     string label = "\nLabel: " + ev.label + "\nDescription: " + ev.description + "\nCode: " + ev.code + "\nDuration: " + duration + " nanosec.";
                     retValue.Add(new selectionMember(start, stop, label, gp.ElementAt(counter)));
                 }
-                counter += signals.ElementAt(i).depths.Count();
+                if (i + 1 < signals.Count)
+                    counter += signals.ElementAt(i).depths.Count();
             }
             return retValue;
         }
