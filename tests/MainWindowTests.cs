@@ -302,8 +302,13 @@ public class MainWindowTests
             var gp = App.MV.gpList[i];
             foreach (var what in new[] { "MouseDown", "MouseMove", "MouseUp" }) Mouse(gp, what, 300, y, MouseButtons.Right);
         });
+        Func<string[]> order = () => App.Run(() => App.MV.gpList.Select(g => g.channelName).ToArray());
         drag(2, -10000); //far above the top panel
-        Assert.Equal(new[] { "V2", "Elapsed time", "V1", "V6" }, App.Run(() => App.MV.gpList.Select(g => g.channelName).ToArray()));
+        Assert.Equal(new[] { "V2", "Elapsed time", "V1", "V6" }, order());
+        drag(3, 10000); //below the bottom panel, which stays where it is
+        Assert.Equal(new[] { "V2", "Elapsed time", "V1", "V6" }, order());
+        drag(0, 10000); //far below the bottom panel
+        Assert.Equal(new[] { "Elapsed time", "V1", "V6", "V2" }, order());
     }
 
     [Fact]

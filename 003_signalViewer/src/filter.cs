@@ -326,7 +326,7 @@ namespace signalViewer
                             continue;
                         }
 
-                        double value = Convert.ToDouble(line.Replace(".", ","));
+                        double value = mainView.convertToDoubleGeneral(line);
                         //load now data coefficients
                         if (coeffData) {
                             coeffs.Add(value);
@@ -398,7 +398,7 @@ namespace signalViewer
                             continue;
                         }
 
-                        double value = Convert.ToDouble(line.Replace(".", ","));
+                        double value = mainView.convertToDoubleGeneral(line);
                         //load now data coefficients
                         if (denCoeffData) {
                             A_coeff.Add(value);

@@ -254,10 +254,10 @@ public class graphPanel : Panel
         int sl = (int)(0.70 * mainView.sampleFrequency);
         var relative = new float[rl];
         var reference = new float[sl];
-        int relI = position - rl / 2;
-        int refI = position - sl / 2;
-        mainView.agp.dataCache[cacheNumber].data.CopyTo(relI, relative, 0, relative.Length);
-        mainView.agp.dataCache[cacheNumber].data.CopyTo(refI, reference, 0, reference.Length);
+        int relI = Math.Max(0, Math.Min(position - rl / 2, dataCache[cacheNumber].data.Count - rl));
+        int refI = Math.Max(0, Math.Min(position - sl / 2, dataCache[cacheNumber].data.Count - sl));
+        dataCache[cacheNumber].data.CopyTo(relI, relative, 0, relative.Length);
+        dataCache[cacheNumber].data.CopyTo(refI, reference, 0, reference.Length);
         var stR = new statistics(null, relative.ToList(), 0, relative.Length, "");
         var stG = new statistics(null, reference.ToList(), 0, reference.Length, "");
         return stR.dev / stG.dev;
@@ -1762,7 +1762,7 @@ public class graphPanel : Panel
                     return;
                 }
 
-                if (num >= ex.Count && e.Y > Height)
+                if (num >= ex.Count - 1 && e.Y > Height)
                 {
                     return;
                 }
@@ -1793,7 +1793,7 @@ public class graphPanel : Panel
                         idx++;
                         if (idx >= ex.Count)
                         {
-                            idx = ex.Count - 1;
+                            idx = ex.Count;
                             break;
                         }
 

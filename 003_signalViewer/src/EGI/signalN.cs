@@ -40,7 +40,7 @@ namespace signalViewer.EGI
         {
             signalN retValue = new signalN();
 
-            using (FileStream fsSignalIn = new FileStream(signalFile, FileMode.Open))
+            using (FileStream fsSignalIn = new FileStream(signalFile, FileMode.Open, FileAccess.Read))
             {
                 byte[] iBuffer = new byte[4];
                 byte[] lBuffer = new byte[8];
