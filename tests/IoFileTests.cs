@@ -102,6 +102,43 @@ public class IoFileTests
     }
 
     [Fact]
+    public void CancellingADFileLoadKeepsWhatWasReadOfTheChosenPartAndChannels()
+    {
+        string file = NewFile("long.d");
+        const int n = 1000000, from = 1000;
+        using (var w = new BinaryWriter(File.Create(file)))
+        {
+            w.Write(Encoding.ASCII.GetBytes("D-file test    ")); w.Write((byte)'D');
+            w.Write((byte)3); w.Write((byte)0); w.Write((short)500); w.Write(n); w.Write((byte)0x0A); w.Write((byte)1);
+            w.Write((short)0); w.Write((short)4); w.Write((short)2);
+            w.Write((short)0x4E43); w.Write((short)12); w.Write(Encoding.ASCII.GetBytes("Fz\0\0Cz\0\0Pz\0\0")); w.Write(new byte[16]); // data at 64
+            for (int i = 0; i < n; i++) { w.Write((short)(i % 30000)); w.Write((short)1); w.Write((short)-(i % 30000)); }
+        }
+        App.WhenOpen<fileSegmentSelector>(f =>
+        {
+            var from_ = (NumericUpDown)typeof(fileSegmentSelector).GetField("nudFrom", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
+            var channels = (CheckedListBox)typeof(fileSegmentSelector).GetField("clbChannels", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
+            from_.Value = from; channels.SetItemChecked(1, false); // Cz
+            f.AcceptButton.PerformClick();
+        });
+        var worker = typeof(mainView).GetField("currentIOworker", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        var escape = System.Threading.Tasks.Task.Run(() => // the user cancels once the reading has begun
+        {
+            for (int i = 0; i < 20000 && !mainView.cancelLoad; i++, System.Threading.Thread.Sleep(1))
+                if ((worker.GetValue(App.MV) as SVP_IO_D)?.percents > 0) mainView.cancelLoad = true;
+        });
+        App.WhenOpen<Form>(f => f.Close(), f => App.TextOf(f).Contains("Error loading D-file"));
+        App.Open(file);
+        escape.Wait();
+        mainView.cancelLoad = false;
+        Assert.Equal(new[] { "Fz", "Pz" }, Names());
+        float[] fz = Samples(0);
+        Assert.InRange(fz.Length, 1, n - from - 1);
+        Assert.Equal(Enumerable.Range(from, fz.Length).Select(i => (float)(i % 30000)), fz);
+        Assert.Equal(fz.Select(v => -v), Samples(1));
+    }
+
+    [Fact]
     public void OpensAnIshneEcgFileWithItsLeadsAndAnnotations()
     {
         string file = NewFile("holter.ecg");

@@ -65,7 +65,7 @@ namespace plugins_package_1
                 System.IO.FileInfo fl = new System.IO.FileInfo(fileToRead);
                 long FileLength = fl.Length;
                 int dataTypeFlag = 2;
-                string possibleLogName = fileToRead.Replace(".bin", ".log");
+                string possibleLogName = Path.ChangeExtension(fileToRead, ".log");
                 
 
                 bool controlLogContent = false; ;
@@ -210,7 +210,7 @@ namespace plugins_package_1
                     }
                 }
 
-                System.IO.File.WriteAllLines(filename.Replace(".bin", ".log"), logfile);
+                System.IO.File.WriteAllLines(Path.ChangeExtension(filename, ".log"), logfile);
             }
             catch (Exception e)
             {

@@ -313,7 +313,7 @@ namespace plugins_package_1
                     {
                         if (mainView.cancelLoad)
                         {
-                            cutFrom = nr_sample;
+                            cutFrom = nr_sample - loadFrom;
                             nr_sample = d_file.nsamp;
                             continue;
                         }
@@ -364,7 +364,7 @@ namespace plugins_package_1
 
                     Parallel.For(0,(int)d_file.nchan,(int c)=>{
                         mv.gpList[c].dataCache[0].data.AddRange(dataField[c]);
-                        if(cutFrom>0)
+                        if(cutFrom>0 && respectingChannel[c])
                          mv.gpList[c].dataCache[0].data.RemoveRange((int)cutFrom,(int)(mv.gpList[c].dataCache[0].data.Count-cutFrom));
                     });
                     dataField.Clear();

@@ -708,7 +708,7 @@ namespace plugins_package_1
 
                                 bool ensure = true;
 
-                                    if (dfl.unit == 0) dfl.unit = '1';
+                                    if (dfl.unit == 0) dfl.unit = (char)1;
                                 
 
                                 fileStream.Seek((from_sample) * sampleRow.Length, SeekOrigin.Current);

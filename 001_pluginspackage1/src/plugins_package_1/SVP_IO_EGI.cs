@@ -144,7 +144,7 @@ namespace plugins_package_1
             }
             finally
             {
-                mv.safe_refresh_channel_list();
+                if (mv != null) mv.safe_refresh_channel_list();
             }
 
         }

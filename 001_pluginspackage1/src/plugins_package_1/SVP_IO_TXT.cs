@@ -110,6 +110,7 @@ namespace plugins_package_1
             }
             catch (Exception ee)
             {
+                MessageBox.Show("Error writing TXT file: " + ee.Message);
             }
         }
 
@@ -338,7 +339,7 @@ namespace plugins_package_1
                             }
                             catch (Exception)
                             {
-                                si = 0;
+                                throw;
                             }
 
                         }
