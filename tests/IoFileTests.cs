@@ -128,14 +128,15 @@ public class IoFileTests
                 if ((worker.GetValue(App.MV) as SVP_IO_D)?.percents > 0) mainView.cancelLoad = true;
         });
         App.WhenOpen<Form>(f => f.Close(), f => App.TextOf(f).Contains("Error loading D-file"));
+        globalVariables.setVar("@LOADABLE_CHANNELS", "!Fz");
         App.Open(file);
         escape.Wait();
         mainView.cancelLoad = false;
-        Assert.Equal(new[] { "Fz", "Pz" }, Names());
-        float[] fz = Samples(0);
-        Assert.InRange(fz.Length, 1, n - from - 1);
-        Assert.Equal(Enumerable.Range(from, fz.Length).Select(i => (float)(i % 30000)), fz);
-        Assert.Equal(fz.Select(v => -v), Samples(1));
+        globalVariables.variablesList.RemoveAll(v => v.name == "@LOADABLE_CHANNELS");
+        Assert.Equal(new[] { "Pz" }, Names()); // Fz left out by the filter, Cz in the dialog
+        float[] pz = Samples(0);
+        Assert.InRange(pz.Length, 1, n - from - 1);
+        Assert.Equal(Enumerable.Range(from, pz.Length).Select(i => (float)-(i % 30000)), pz);
     }
 
     [Fact]
@@ -157,7 +158,9 @@ public class IoFileTests
             for (int i = 0; i < n; i++) { w.Write((short)i); w.Write((short)(i % 10)); }
         }
         File.WriteAllLines(Path.ChangeExtension(file, ".txt"), new[] { "RR intervals", "40\t0\tN", "250\t1\tV" });
-        App.Open(file);
+        App.WhenOpen<Form>(f => { f.Close(); App.WhenOpen<inputForm>(g => g.Close()); }, f => App.TextOf(f).Contains("Sharing violation"));
+        using (File.Open(file, FileMode.Open, FileAccess.Read, FileShare.Read)) // another program reads it too
+            App.Open(file);
         Assert.Equal(new[] { "I", "V1" }, Names());
         Assert.Equal(200, mainView.sampleFrequency);
         Assert.Equal(Enumerable.Range(0, n).Select(i => (float)i), Samples(0));

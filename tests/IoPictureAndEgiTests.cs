@@ -47,7 +47,10 @@ public class IoPictureAndEgiTests
     [Fact]
     public void OpensAnEgiMffFolderWithItsSignalsFrequencyAndEvents()
     {
-        App.Open(WriteMff(InfoXml));
+        string info = WriteMff(InfoXml);
+        App.WhenOpen<Form>(f => { f.Close(); App.WhenOpen<inputForm>(g => g.Close()); }, f => App.TextOf(f).Contains("Sharing violation"));
+        using (File.Open(Path.Combine(Path.GetDirectoryName(info), "signal1.bin"), FileMode.Open, FileAccess.Read, FileShare.Read)) // another program reads it too
+            App.Open(info);
         App.Run(() =>
         {
             Assert.Equal(new[] { "1-0", "1-1" }, App.MV.gpList.Select(g => g.channelName));

@@ -192,7 +192,7 @@ namespace EGI
         static internal signalN LoadFromFile(string signalFile, string prefix, bool interactive, ProgressForm progForm)
         {
             signalN resSignalN = new signalN();
-            using (FileStream fr = new FileStream(signalFile, FileMode.Open))
+            using (FileStream fr = new FileStream(signalFile, FileMode.Open, FileAccess.Read))
             {
                 byte[] buffer32 = new byte[4];
                 byte[] buffer64 = new byte[8];

@@ -403,6 +403,7 @@ namespace plugins_package_1
                     }
 
                     object loadable = globalVariables.getVar("@LOADABLE_CHANNELS");
+                    List<graphPanel> loaded = new List<graphPanel>(mv.gpList);
                     if ((loadable != null) & questions)
                     {
                         String filter = (String)loadable;
@@ -420,10 +421,10 @@ namespace plugins_package_1
                     if (mainView.openingSegment)
                     {
                         List<graphPanel> toremove = new List<graphPanel>();
-                        for (int i = 0; i < mv.gpList.Count; i++)
+                        for (int i = 0; i < loaded.Count; i++)
                         {
                             if (!respectingChannel[i])
-                                toremove.Add(mv.gpList[i]);
+                                toremove.Add(loaded[i]);
                         }
                         foreach (graphPanel cur in toremove)
                         {

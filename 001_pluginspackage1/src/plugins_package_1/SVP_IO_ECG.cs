@@ -155,7 +155,7 @@ namespace plugins_package_1
 
             try
             {
-                FileStream fileStream = new FileStream(strFileName, FileMode.Open);
+                FileStream fileStream = new FileStream(strFileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fileStream);
                 br.ReadBytes(8);
                 br.ReadInt16();
@@ -308,7 +308,7 @@ namespace plugins_package_1
             {
                 FileStream fileStream = new FileStream(
              strFileName,
-             FileMode.Open);
+             FileMode.Open, FileAccess.Read);
                 BinaryReader out1 = new BinaryReader(fileStream);
                 out1.ReadChars(8);
                 out1.ReadInt16();
@@ -717,7 +717,7 @@ namespace plugins_package_1
 
                                     if (mainView.cancelLoad)
                                     {
-                                        cutFrom = x;
+                                        cutFrom = x - from_sample;
                                         x = dfl.nsamp;
                                     }
                                     else
@@ -788,7 +788,7 @@ namespace plugins_package_1
 
                                     mv.gpList[c].dataCache[0].data.AddRange(dataField[c]);
 
-                                    if (cutFrom > 0)
+                                    if (cutFrom > 0 && selectedChannels[c])
                                     {
                                         mv.gpList[c].dataCache[0].data.RemoveRange((int)cutFrom, (int)(mv.gpList[c].dataCache[0].data.Count - cutFrom));
                                     }

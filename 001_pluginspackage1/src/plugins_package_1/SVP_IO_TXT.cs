@@ -93,7 +93,7 @@ namespace plugins_package_1
                         float millies = (((float)(1000f * i)) / mainView.sampleFrequency);
                         TimeSpan t = new TimeSpan();
                         t = TimeSpan.FromMilliseconds(millies);
-                        String s1 = prefix + t.Minutes.ToString() + ":" + t.Seconds.ToString("00") + "." + t.Milliseconds.ToString("000") + prefix;
+                        String s1 = prefix + (int)t.TotalHours + ":" + t.Minutes.ToString("00") + ":" + t.Seconds.ToString("00") + "." + t.Milliseconds.ToString("000") + prefix;
 
                         for (int j = 0; j < mv.gpList.Count; j++)
                         {
