@@ -35,7 +35,9 @@ public class IoFileTests
         File.WriteAllLines(Path.ChangeExtension(file, ".log"), new[] { "%SignalPlant log file for:" + file, "Sampling frequency [Hz]:250",
             "Datatype: 4-byte float", "Channels:2", "Samples:100", "Channel names and units:", "Fp1\tuV", "Fp2\tmV", "Exported by SignalPlant" });
         App.WhenOpen<bin_properties>(f => f.AcceptButton.PerformClick());
-        App.Open(file);
+        App.WhenOpen<Form>(f => f.Close(), f => App.TextOf(f).Contains("Sharing violation"));
+        using (File.Open(file, FileMode.Open, FileAccess.Read, FileShare.Read)) // another program reads it too
+            App.Open(file);
         Assert.Equal(new[] { "Fp1", "Fp2" }, Names());
         Assert.Equal(250, mainView.sampleFrequency);
         Assert.Equal(Enumerable.Range(0, 100).Select(i => i * 0.5f), Samples(0));

@@ -133,6 +133,7 @@ public class IoPictureAndEgiTests
         }
         App.Run(() => App.MV.saveToFile(Path.Combine(dir, "screen.png")));
         var svg = Svg(Path.Combine(dir, "screen.svg"));
+        Assert.Equal("http://www.w3.org/2000/svg", svg.DocumentElement.NamespaceURI); // what browsers need to show it as a picture
         var names = new[] { "Elapsed time", "A", "B", "C" };
         Assert.Equal(names, svg.GetElementsByTagName("text").Cast<XmlNode>().Select(t => t.InnerText).Where(names.Contains));
         Assert.Equal(4, svg.GetElementsByTagName("polyline").Count + svg.GetElementsByTagName("polygon").Count);

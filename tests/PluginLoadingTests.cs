@@ -32,6 +32,19 @@ public class PluginLoadingTests
             Assert.Equal(300, App.MV.gpList[3].dataCache[0].data.Count);
             Assert.All(App.MV.gpList, g => Assert.Same(App.MV.graphContainer, g.Parent));
         });
+
+        string time = App.WriteTxt(300, 500), secs = Path.ChangeExtension(time, ".s.txt"); // a time column named Time, as hh:mm:ss and in seconds
+        File.WriteAllText(time, File.ReadAllText(time).Replace("'Elapsed time'", "'Time'"));
+        File.WriteAllLines(secs, new[] { "Time,A", "seconds,mV" }.Concat(Enumerable.Range(0, 300).Select(i => (i / 500.0).ToString("0.000", System.Globalization.CultureInfo.InvariantCulture) + "," + i)));
+        foreach (string file in new[] { time, secs })
+        {
+            for (int i = 0; i < 3; i++) // an error or warning, the frequency not found, loading aborted
+                App.WhenOpen<Form>(f => f.Close(), f => mainView.currentFile == file && App.Field<object>("currentIOworker") != null && (f is inputForm || f.GetType().Name == "MessageBoxForm"));
+            App.Open(file);
+            App.Run(() => Assert.Equal(new[] { "Time", "A" }, App.MV.gpList.Take(2).Select(g => g.channelName)));
+            Assert.Equal(500, mainView.sampleFrequency);
+            Assert.Equal(Enumerable.Range(0, 300).Select(i => file == time ? 2f * i : i / 500f), App.Run(() => App.MV.gpList[0].dataCache[0].data.ToArray()));
+        }
     }
 
     [Fact]

@@ -120,7 +120,7 @@ namespace plugins_package_1
                     signals[i] = new List<float>();
                 }
 
-                using (BinaryReader b = new BinaryReader(File.Open(fileToRead, FileMode.Open)))
+                using (BinaryReader b = new BinaryReader(File.OpenRead(fileToRead)))
                 {
                     for (int i = 0; i < numSamples; i++)
                     {

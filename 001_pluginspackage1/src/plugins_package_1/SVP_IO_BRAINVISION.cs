@@ -154,7 +154,7 @@ namespace plugins_package_1
 
                 //data
                                                         
-                using (var reader = new BinaryReader(File.Open(fileToRead, FileMode.Open, FileAccess.Read)))
+                using (var reader = new BinaryReader(File.Open(fileToRead, FileMode.Open, FileAccess.Read, FileShare.Read)))
                 {
                     for (int j = 0; j < niRows; j++)
                     {

@@ -841,6 +841,7 @@ namespace plugins_package_1
                         /////////////////////////////
                         //vyfiltrujeme mv.gpList, aby tam byly jen vyhovujici kanaly
                         object gv = globalVariables.getVar("@LOADABLE_CHANNELS");
+                        List<graphPanel> loaded = new List<graphPanel>(mv.gpList);
                         if (gv != null && questions)
                         {
                             String fStr = (String)gv;
@@ -863,11 +864,11 @@ namespace plugins_package_1
                         if (mainView.openingSegment)
                         {
                             List<graphPanel> gpToRemove = new List<graphPanel>();
-                            for (int z = 0; z < mv.gpList.Count; z++)
+                            for (int z = 0; z < loaded.Count; z++)
                             {
                                 if (!selectedChannels[z])
                                 {
-                                    gpToRemove.Add(mv.gpList[z]);
+                                    gpToRemove.Add(loaded[z]);
                                 }
                             }
 

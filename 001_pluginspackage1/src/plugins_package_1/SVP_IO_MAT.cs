@@ -458,7 +458,7 @@ namespace plugins_package_1
                                             }
 
 
-                                            if (headerExists)
+                                            if (headerExists && c < phi.multiplier.Count)
                                             {
                                                 valRaw = valRaw / phi.multiplier[c];
 
@@ -494,9 +494,12 @@ namespace plugins_package_1
                                         gp.unit = chUnits[c];
                                     }
 
-                                    if (phi != null)
+                                    if (phi != null && c < phi.names.Count)
                                     {
                                         gp.channelName = phi.names[c];
+                                    }
+                                    if (phi != null && c < phi.units.Count)
+                                    {
                                         gp.unit = phi.units[c];
                                     }
                                     mv.gpList.Add(gp);

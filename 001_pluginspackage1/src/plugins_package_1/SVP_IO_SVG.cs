@@ -79,7 +79,7 @@ namespace plugins_package_1 {
                     sw2.WriteLine("<?xml version=" + q + "1.0" + q + " encoding=" + q + "utf-8" + q + "?>");
                     sw2.WriteLine("<!-- Generator: " + mainView.programName + " version " + mainView.programVersion + "  Source file:" + mainView.currentFile + " -->");
                     sw2.WriteLine("<!DOCTYPE svg PUBLIC " + q + " -//W3C//DTD SVG 1.1//EN" + q + " " + q + "http://www.w3.org/Graphics/SVG/1.1/DTD/svg11.dtd" + q + ">");
-                    sw2.WriteLine("<svg height=" + q + height + q + " width=" + q + widthkontrols + q + ">");
+                    sw2.WriteLine("<svg xmlns=" + q + "http://www.w3.org/2000/svg" + q + " height=" + q + height + q + " width=" + q + widthkontrols + q + ">");
                     //svg body
                     int lastOffset = 0;
                     int visibleCounter = 0;

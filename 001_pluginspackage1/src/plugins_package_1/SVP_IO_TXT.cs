@@ -292,7 +292,7 @@ namespace plugins_package_1
                         {
                             tmpstring = s1[si];
                             float tmpfloat = float.NaN;
-                            if ((mv.gpList[si].channelName.IndexOf("time") >= 0) || (mv.gpList[si].channelName.IndexOf("Time") > 0))
+                            if (((mv.gpList[si].channelName.IndexOf("time") >= 0) || (mv.gpList[si].channelName.IndexOf("Time") >= 0)) && tmpstring.Contains(":"))
                             {
 
 
@@ -361,7 +361,7 @@ namespace plugins_package_1
 
 
 
-                if (mv.gpList[0].channelName.IndexOf("time") > -1 && mv.gpList[0].unit.IndexOf("second") > -1)
+                if ((mv.gpList[0].channelName.IndexOf("time") > -1 || mv.gpList[0].channelName.IndexOf("Time") > -1) && mv.gpList[0].unit.IndexOf("second") > -1)
                 {
                     float diff = (float)(mv.gpList[0].dataCache[0].data[1] - mv.gpList[0].dataCache[0].data[0]);
                     mainView.sampleFrequency = (int)Math.Round(1f / (float)diff);
