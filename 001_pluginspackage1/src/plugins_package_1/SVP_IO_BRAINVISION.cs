@@ -94,7 +94,7 @@ namespace plugins_package_1
                 long justFileLen = fi1.Length;
                 int dataFormatCode = 2;
 
-                String unitFileToRead = fileToRead.Replace(".eeg", ".vhdr");
+                String unitFileToRead = Path.ChangeExtension(fileToRead, ".vhdr");
 
                 List<String> chNames = new List<string>();
                 List<String> chUnits = new List<string>();
@@ -195,7 +195,7 @@ namespace plugins_package_1
                 //NACTI MARK FILE
 
                 #region MARK FILE               
-                String unitFileToRead2 = fileToRead.Replace(".eeg", ".vmrk");
+                String unitFileToRead2 = Path.ChangeExtension(fileToRead, ".vmrk");
 
                 if (File.Exists(unitFileToRead2))
                 {
@@ -311,7 +311,7 @@ namespace plugins_package_1
                     }
                 }
                
-                File.WriteAllLines(filename.Replace(".bin",".log"), outputLog);
+                File.WriteAllLines(Path.ChangeExtension(filename, ".log"), outputLog);
 
               
 

@@ -249,7 +249,7 @@ namespace plugins_package_1
                 fileStream.Close();
 
                 //import info file
-                string ecginfoFilename = strFileName.Replace(".ecg", ".txt");
+                string ecginfoFilename = Path.ChangeExtension(strFileName, ".txt");
                 if (File.Exists(ecginfoFilename))
                 {
                     string[] contents = File.ReadAllLines(ecginfoFilename);

@@ -350,7 +350,7 @@ namespace plugins_package_1
 
                         }
                         //look for physiobank header file
-                        string heafile = filename.Replace(".mat", ".hea");
+                        string heafile = Path.ChangeExtension(filename, ".hea");
                         bool headerExists = File.Exists(heafile);
                         if (headerExists)
                         {
