@@ -35,7 +35,9 @@ public class IoFileTests
         File.WriteAllLines(Path.ChangeExtension(file, ".log"), new[] { "%SignalPlant log file for:" + file, "Sampling frequency [Hz]:250",
             "Datatype: 4-byte float", "Channels:2", "Samples:100", "Channel names and units:", "Fp1\tuV", "Fp2\tmV", "Exported by SignalPlant" });
         App.WhenOpen<bin_properties>(f => f.AcceptButton.PerformClick());
-        App.Open(file);
+        App.WhenOpen<Form>(f => f.Close(), f => App.TextOf(f).Contains("Sharing violation"));
+        using (File.Open(file, FileMode.Open, FileAccess.Read, FileShare.Read)) // another program reads it too
+            App.Open(file);
         Assert.Equal(new[] { "Fp1", "Fp2" }, Names());
         Assert.Equal(250, mainView.sampleFrequency);
         Assert.Equal(Enumerable.Range(0, 100).Select(i => i * 0.5f), Samples(0));
@@ -102,6 +104,44 @@ public class IoFileTests
     }
 
     [Fact]
+    public void CancellingADFileLoadKeepsWhatWasReadOfTheChosenPartAndChannels()
+    {
+        string file = NewFile("long.d");
+        const int n = 1000000, from = 1000;
+        using (var w = new BinaryWriter(File.Create(file)))
+        {
+            w.Write(Encoding.ASCII.GetBytes("D-file test    ")); w.Write((byte)'D');
+            w.Write((byte)3); w.Write((byte)0); w.Write((short)500); w.Write(n); w.Write((byte)0x0A); w.Write((byte)1);
+            w.Write((short)0); w.Write((short)4); w.Write((short)2);
+            w.Write((short)0x4E43); w.Write((short)12); w.Write(Encoding.ASCII.GetBytes("Fz\0\0Cz\0\0Pz\0\0")); w.Write(new byte[16]); // data at 64
+            for (int i = 0; i < n; i++) { w.Write((short)(i % 30000)); w.Write((short)1); w.Write((short)-(i % 30000)); }
+        }
+        App.WhenOpen<fileSegmentSelector>(f =>
+        {
+            var from_ = (NumericUpDown)typeof(fileSegmentSelector).GetField("nudFrom", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
+            var channels = (CheckedListBox)typeof(fileSegmentSelector).GetField("clbChannels", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
+            from_.Value = from; channels.SetItemChecked(1, false); // Cz
+            f.AcceptButton.PerformClick();
+        });
+        var worker = typeof(mainView).GetField("currentIOworker", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        var escape = System.Threading.Tasks.Task.Run(() => // the user cancels once the reading has begun
+        {
+            for (int i = 0; i < 20000 && !mainView.cancelLoad; i++, System.Threading.Thread.Sleep(1))
+                if ((worker.GetValue(App.MV) as SVP_IO_D)?.percents > 0) mainView.cancelLoad = true;
+        });
+        App.WhenOpen<Form>(f => f.Close(), f => App.TextOf(f).Contains("Error loading D-file"));
+        globalVariables.setVar("@LOADABLE_CHANNELS", "!Fz");
+        App.Open(file);
+        escape.Wait();
+        mainView.cancelLoad = false;
+        globalVariables.variablesList.RemoveAll(v => v.name == "@LOADABLE_CHANNELS");
+        Assert.Equal(new[] { "Pz" }, Names()); // Fz left out by the filter, Cz in the dialog
+        float[] pz = Samples(0);
+        Assert.InRange(pz.Length, 1, n - from - 1);
+        Assert.Equal(Enumerable.Range(from, pz.Length).Select(i => (float)-(i % 30000)), pz);
+    }
+
+    [Fact]
     public void OpensAnIshneEcgFileWithItsLeadsAndAnnotations()
     {
         string file = NewFile("holter.ecg");
@@ -120,7 +160,9 @@ public class IoFileTests
             for (int i = 0; i < n; i++) { w.Write((short)i); w.Write((short)(i % 10)); }
         }
         File.WriteAllLines(Path.ChangeExtension(file, ".txt"), new[] { "RR intervals", "40\t0\tN", "250\t1\tV" });
-        App.Open(file);
+        App.WhenOpen<Form>(f => { f.Close(); App.WhenOpen<inputForm>(g => g.Close()); }, f => App.TextOf(f).Contains("Sharing violation"));
+        using (File.Open(file, FileMode.Open, FileAccess.Read, FileShare.Read)) // another program reads it too
+            App.Open(file);
         Assert.Equal(new[] { "I", "V1" }, Names());
         Assert.Equal(200, mainView.sampleFrequency);
         Assert.Equal(Enumerable.Range(0, n).Select(i => (float)i), Samples(0));

@@ -47,7 +47,10 @@ public class IoPictureAndEgiTests
     [Fact]
     public void OpensAnEgiMffFolderWithItsSignalsFrequencyAndEvents()
     {
-        App.Open(WriteMff(InfoXml));
+        string info = WriteMff(InfoXml);
+        App.WhenOpen<Form>(f => { f.Close(); App.WhenOpen<inputForm>(g => g.Close()); }, f => App.TextOf(f).Contains("Sharing violation"));
+        using (File.Open(Path.Combine(Path.GetDirectoryName(info), "signal1.bin"), FileMode.Open, FileAccess.Read, FileShare.Read)) // another program reads it too
+            App.Open(info);
         App.Run(() =>
         {
             Assert.Equal(new[] { "1-0", "1-1" }, App.MV.gpList.Select(g => g.channelName));
@@ -130,6 +133,7 @@ public class IoPictureAndEgiTests
         }
         App.Run(() => App.MV.saveToFile(Path.Combine(dir, "screen.png")));
         var svg = Svg(Path.Combine(dir, "screen.svg"));
+        Assert.Equal("http://www.w3.org/2000/svg", svg.DocumentElement.NamespaceURI); // what browsers need to show it as a picture
         var names = new[] { "Elapsed time", "A", "B", "C" };
         Assert.Equal(names, svg.GetElementsByTagName("text").Cast<XmlNode>().Select(t => t.InnerText).Where(names.Contains));
         Assert.Equal(4, svg.GetElementsByTagName("polyline").Count + svg.GetElementsByTagName("polygon").Count);

@@ -313,7 +313,7 @@ namespace plugins_package_1
                     {
                         if (mainView.cancelLoad)
                         {
-                            cutFrom = nr_sample;
+                            cutFrom = nr_sample - loadFrom;
                             nr_sample = d_file.nsamp;
                             continue;
                         }
@@ -364,7 +364,7 @@ namespace plugins_package_1
 
                     Parallel.For(0,(int)d_file.nchan,(int c)=>{
                         mv.gpList[c].dataCache[0].data.AddRange(dataField[c]);
-                        if(cutFrom>0)
+                        if(cutFrom>0 && respectingChannel[c])
                          mv.gpList[c].dataCache[0].data.RemoveRange((int)cutFrom,(int)(mv.gpList[c].dataCache[0].data.Count-cutFrom));
                     });
                     dataField.Clear();
@@ -403,6 +403,7 @@ namespace plugins_package_1
                     }
 
                     object loadable = globalVariables.getVar("@LOADABLE_CHANNELS");
+                    List<graphPanel> loaded = new List<graphPanel>(mv.gpList);
                     if ((loadable != null) & questions)
                     {
                         String filter = (String)loadable;
@@ -420,10 +421,10 @@ namespace plugins_package_1
                     if (mainView.openingSegment)
                     {
                         List<graphPanel> toremove = new List<graphPanel>();
-                        for (int i = 0; i < mv.gpList.Count; i++)
+                        for (int i = 0; i < loaded.Count; i++)
                         {
                             if (!respectingChannel[i])
-                                toremove.Add(mv.gpList[i]);
+                                toremove.Add(loaded[i]);
                         }
                         foreach (graphPanel cur in toremove)
                         {

@@ -155,7 +155,7 @@ namespace plugins_package_1
 
             try
             {
-                FileStream fileStream = new FileStream(strFileName, FileMode.Open);
+                FileStream fileStream = new FileStream(strFileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fileStream);
                 br.ReadBytes(8);
                 br.ReadInt16();
@@ -249,7 +249,7 @@ namespace plugins_package_1
                 fileStream.Close();
 
                 //import info file
-                string ecginfoFilename = strFileName.Replace(".ecg", ".txt");
+                string ecginfoFilename = Path.ChangeExtension(strFileName, ".txt");
                 if (File.Exists(ecginfoFilename))
                 {
                     string[] contents = File.ReadAllLines(ecginfoFilename);
@@ -308,7 +308,7 @@ namespace plugins_package_1
             {
                 FileStream fileStream = new FileStream(
              strFileName,
-             FileMode.Open);
+             FileMode.Open, FileAccess.Read);
                 BinaryReader out1 = new BinaryReader(fileStream);
                 out1.ReadChars(8);
                 out1.ReadInt16();
@@ -708,7 +708,7 @@ namespace plugins_package_1
 
                                 bool ensure = true;
 
-                                    if (dfl.unit == 0) dfl.unit = '1';
+                                    if (dfl.unit == 0) dfl.unit = (char)1;
                                 
 
                                 fileStream.Seek((from_sample) * sampleRow.Length, SeekOrigin.Current);
@@ -717,7 +717,7 @@ namespace plugins_package_1
 
                                     if (mainView.cancelLoad)
                                     {
-                                        cutFrom = x;
+                                        cutFrom = x - from_sample;
                                         x = dfl.nsamp;
                                     }
                                     else
@@ -788,7 +788,7 @@ namespace plugins_package_1
 
                                     mv.gpList[c].dataCache[0].data.AddRange(dataField[c]);
 
-                                    if (cutFrom > 0)
+                                    if (cutFrom > 0 && selectedChannels[c])
                                     {
                                         mv.gpList[c].dataCache[0].data.RemoveRange((int)cutFrom, (int)(mv.gpList[c].dataCache[0].data.Count - cutFrom));
                                     }
@@ -841,6 +841,7 @@ namespace plugins_package_1
                         /////////////////////////////
                         //vyfiltrujeme mv.gpList, aby tam byly jen vyhovujici kanaly
                         object gv = globalVariables.getVar("@LOADABLE_CHANNELS");
+                        List<graphPanel> loaded = new List<graphPanel>(mv.gpList);
                         if (gv != null && questions)
                         {
                             String fStr = (String)gv;
@@ -863,11 +864,11 @@ namespace plugins_package_1
                         if (mainView.openingSegment)
                         {
                             List<graphPanel> gpToRemove = new List<graphPanel>();
-                            for (int z = 0; z < mv.gpList.Count; z++)
+                            for (int z = 0; z < loaded.Count; z++)
                             {
                                 if (!selectedChannels[z])
                                 {
-                                    gpToRemove.Add(mv.gpList[z]);
+                                    gpToRemove.Add(loaded[z]);
                                 }
                             }
 

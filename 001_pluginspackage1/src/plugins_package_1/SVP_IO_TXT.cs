@@ -93,7 +93,7 @@ namespace plugins_package_1
                         float millies = (((float)(1000f * i)) / mainView.sampleFrequency);
                         TimeSpan t = new TimeSpan();
                         t = TimeSpan.FromMilliseconds(millies);
-                        String s1 = prefix + t.Minutes.ToString() + ":" + t.Seconds.ToString("00") + "." + t.Milliseconds.ToString("000") + prefix;
+                        String s1 = prefix + (int)t.TotalHours + ":" + t.Minutes.ToString("00") + ":" + t.Seconds.ToString("00") + "." + t.Milliseconds.ToString("000") + prefix;
 
                         for (int j = 0; j < mv.gpList.Count; j++)
                         {
@@ -110,6 +110,7 @@ namespace plugins_package_1
             }
             catch (Exception ee)
             {
+                MessageBox.Show("Error writing TXT file: " + ee.Message);
             }
         }
 
@@ -291,7 +292,7 @@ namespace plugins_package_1
                         {
                             tmpstring = s1[si];
                             float tmpfloat = float.NaN;
-                            if ((mv.gpList[si].channelName.IndexOf("time") >= 0) || (mv.gpList[si].channelName.IndexOf("Time") > 0))
+                            if (((mv.gpList[si].channelName.IndexOf("time") >= 0) || (mv.gpList[si].channelName.IndexOf("Time") >= 0)) && tmpstring.Contains(":"))
                             {
 
 
@@ -338,7 +339,7 @@ namespace plugins_package_1
                             }
                             catch (Exception)
                             {
-                                si = 0;
+                                throw;
                             }
 
                         }
@@ -360,7 +361,7 @@ namespace plugins_package_1
 
 
 
-                if (mv.gpList[0].channelName.IndexOf("time") > -1 && mv.gpList[0].unit.IndexOf("second") > -1)
+                if ((mv.gpList[0].channelName.IndexOf("time") > -1 || mv.gpList[0].channelName.IndexOf("Time") > -1) && mv.gpList[0].unit.IndexOf("second") > -1)
                 {
                     float diff = (float)(mv.gpList[0].dataCache[0].data[1] - mv.gpList[0].dataCache[0].data[0]);
                     mainView.sampleFrequency = (int)Math.Round(1f / (float)diff);
