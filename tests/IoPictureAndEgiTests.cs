@@ -48,7 +48,10 @@ public class IoPictureAndEgiTests
     public void OpensAnEgiMffFolderWithItsSignalsFrequencyAndEvents()
     {
         string info = WriteMff(InfoXml);
+        File.WriteAllText(Path.Combine(Path.GetDirectoryName(info), "Events_DIN.xml"), "<eventTrack xmlns=\"http://www.egi.com/event_mff\"><name>DIN</name>" +
+            "<event><beginTime>2020-01-01T10:00:01.500000+01:00</beginTime><duration>0</duration><code>DIN2</code><label>resp</label></event></eventTrack>"); //a second event track beside the one signal file
         App.WhenOpen<Form>(f => { f.Close(); App.WhenOpen<inputForm>(g => g.Close()); }, f => App.TextOf(f).Contains("Sharing violation"));
+        App.WhenOpen<Form>(f => f.Close(), f => App.TextOf(f).Contains("Error reading dFile")); //so that a failed load ends the test
         using (File.Open(Path.Combine(Path.GetDirectoryName(info), "signal1.bin"), FileMode.Open, FileAccess.Read, FileShare.Read)) // another program reads it too
             App.Open(info);
         App.Run(() =>
@@ -56,10 +59,11 @@ public class IoPictureAndEgiTests
             Assert.Equal(new[] { "1-0", "1-1" }, App.MV.gpList.Select(g => g.channelName));
             Assert.Equal(1000, mainView.sampleFrequency);
             Assert.Equal(Enumerable.Range(0, 2200).Select(i => 10f * i), App.MV.gpList[1].dataCache[0].data);
-            var mark = graphPanel.selectionAreas.Single();
-            Assert.Equal(new[] { 1000, 1002 }, new[] { mark.leftIndex, mark.rightIndex });
-            Assert.Same(App.MV.gpList[0], mark.linkedChannel);
-            Assert.Contains("DIN1", mark.info);
+            var marks = graphPanel.selectionAreas.OrderBy(m => m.leftIndex).ToList();
+            Assert.Equal(new[] { 1000, 1002, 1500 }, new[] { marks[0].leftIndex, marks[0].rightIndex, marks[1].leftIndex });
+            Assert.All(marks, m => Assert.Same(App.MV.gpList[0], m.linkedChannel));
+            Assert.Contains("DIN1", marks[0].info);
+            Assert.Contains("DIN2", marks[1].info);
         });
     }
 

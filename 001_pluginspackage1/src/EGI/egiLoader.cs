@@ -156,7 +156,8 @@ namespace EGI
                     var toolTip = "\nLabel: " + evnt.label + "\nDescription: " + evnt.description + "\nCode: " + evnt.code+"\nDuration: "+duration.ToString()+" nanosec.";
                     sls.Add(new selectionMember(bigSelM, finSelM, toolTip, gp.ElementAt(counter)));
                 }
-                counter += signals.ElementAt(i).depths.Count;
+                if (i + 1 < signals.Count)
+                    counter += signals.ElementAt(i).depths.Count;
             }
             return sls;
         }
