@@ -128,6 +128,10 @@ public class PluginsB2Tests
         App.Run(() => Assert.Equal(App.MV.getGPbyName("P").dataCache[0].data[150] * 2 + 150, App.MV.getGPbyName("H").dataCache[0].data[150], 3));
         Assert.Equal("Error", mainView.processCommand("EXPRESSION K=Math.sin(#TIME)"));
         App.Run(() => Assert.Null(App.MV.getGPbyName("K")));
+
+        App.Open(WriteChannels(null, 500, 2000, new[] { "TIME" }, (c, i) => i)); // #TIME is the start of #TIME_VAL
+        Assert.Equal("Completed Succesfully", mainView.processCommand("EXPRESSION G=#TIME_VAL-#TIME"));
+        App.Run(() => Assert.Equal(777 - 777 / 500f, App.MV.getGPbyName("G").dataCache[0].data[777], 3));
     }
 
     [Fact]
@@ -166,8 +170,18 @@ public class PluginsB2Tests
             Assert.InRange(p.avg, 0.04, 0.06); // two pulses of area 5 in 200 samples
             var histograms = (List<float[]>)typeof(plugins_package_special.SVP_Statistics).GetField("histograms", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form.pluginInstance);
             Assert.All(histograms, h => Assert.Equal(200, h.Sum())); // the samples inside the two marks
-            form.Close();
+            for (int k = 0; k < 150; k++) graphPanel.selectionAreas.Add(new selectionMember(5 * k, 5 * k + 1000, "K" + k, App.MV.getGPbyName("P")));
+            Ctl<CheckBox>(form, "chbComb").Checked = false; // a row for each channel and mark
         });
+        WaitFor(() => dgv.Rows.Count == 304);
+        App.Run(() =>
+        {
+            var marks = graphPanel.selectionAreas.Select(m => m.leftIndex + m.info).ToList();
+            Assert.Equal(marks.Concat(marks), dgv.Rows.Cast<DataGridViewRow>().Select(r => ((statistics)r.DataBoundItem).dataStart + ((statistics)r.DataBoundItem).markerInfo));
+            Ctl<CheckBox>(form, "chbComb").Checked = true; // as the preset had it
+        });
+        WaitFor(() => dgv.Rows.Count == 2);
+        App.Run(() => form.Close());
     }
 
     [Fact]

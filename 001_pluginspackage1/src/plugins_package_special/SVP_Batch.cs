@@ -324,12 +324,13 @@ namespace plugins_package_special {
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             int i = e.Index;
+            if (i < 0) return;
             if (i % 2 == 0) {
                 e.Graphics.FillRectangle(Brushes.PaleVioletRed, e.Bounds);
             }
             if (lb.SelectedItem == lb.Items[i])
                 e.Graphics.FillRectangle(Brushes.Blue, e.Bounds);
-            e.Graphics.DrawString(filenames[i], lb.Font, Brushes.Black, e.Bounds);
+            e.Graphics.DrawString(lb.Items[i].ToString(), lb.Font, Brushes.Black, e.Bounds);
         }
 
         private void button1_Click(object sender, EventArgs e) {

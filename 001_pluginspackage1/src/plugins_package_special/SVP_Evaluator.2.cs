@@ -107,7 +107,7 @@ namespace plugins_package_special
                     }
 
 
-                    var ParAndLenList = from x in paramsNamesList orderby x.Length select x;
+                    var ParAndLenList = from x in paramsNamesList orderby x.Length descending select x; //the longer names first, so that no shorter name is replaced inside them
 
                     mainView mv = mainView.returnMV();
                     channelsList = new graphPanel[paramsNamesList.Count];

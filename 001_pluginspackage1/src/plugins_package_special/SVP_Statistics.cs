@@ -140,10 +140,6 @@ namespace plugins_package_special
         {
             this.results = new List<statistics>();
 
-            int fi = -1;
-            int li = -1;
-            string minf = "None";
-
             object locker = new Object();
 
             int num = linkedChannels.Count;
@@ -159,6 +155,9 @@ namespace plugins_package_special
 
             Parallel.For(0, linkedChannels.Count, i =>
             {
+                int fi = -1; //each channel's own bounds and label
+                int li = -1;
+                string minf = "None";
                 graphPanel gp = linkedChannels[i];
 
                 if (useAllData)
