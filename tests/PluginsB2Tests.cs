@@ -65,19 +65,31 @@ public class PluginsB2Tests
         string scripts = Directory.CreateDirectory(data + "_scripts").FullName;
         var files = new[] { "one.txt", "two.txt" }.Select(n => WritePulsesAndNoise(Path.Combine(data, n))).ToArray();
         string log = data + ".log";
-        File.WriteAllText(Path.Combine(scripts, "peaks.txt"), "%peaks to .sel, pictures, variables\nFINDPEAK CHANNEL(P) MIN_HEIGHT(0.5) MIN_DISTANCE(50) INFO(R)\nEXPORTM OVERWRITE\n" +
-            "SAVETOSVG\nCLONE_ACTDATA N\nSAVETOEPS\nSETVAR NAME(@note) VALUE(batch)\nLOG_VARS " + log + ";@Filename;@note\nSTATS\nGENMARKS DELAY(500)\nCLONE_ACTDATA P\n");
+        Action<standardPluginForm> drop = form => typeof(plugins_package_special.SVP_Batch).GetMethod("lb_DragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(form.pluginInstance, new object[] { Ctl<ListBox>(form, "lb"), new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { data }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
         var settings = (System.Configuration.ApplicationSettingsBase)typeof(mainView).Assembly.GetType("signalViewer.Properties.Settings").GetProperty("Default").GetValue(null);
         object oldDir = settings["scriptsPath"];
         settings["scriptsPath"] = scripts; // the folder Batch lists its scripts from
+        var empty = OpenPlugin("Maintenance", "Batch");
+        App.Run(() =>
+        {
+            drop(empty);
+            Ctl<ListBox>(empty, "lb").SelectedIndex = 1;
+            Ctl<TextBox>(empty, "tbRem").Text = Path.GetFileName(Ctl<ListBox>(empty, "lb").Items[1].ToString());
+            ((plugins_package_special.SVP_Batch)empty.pluginInstance).doRemove(); // Enter: the filter removes the selected file
+            Assert.Single(Ctl<ListBox>(empty, "lb").Items);
+            Assert.False(Ctl<Button>(empty, "btProc").Enabled); // no script to run yet
+            empty.Close();
+        });
+        File.WriteAllText(Path.Combine(scripts, "peaks.txt"), "%peaks to .sel, pictures, variables\nFINDPEAK CHANNEL(P) MIN_HEIGHT(0.5) MIN_DISTANCE(50) INFO(R)\nEXPORTM OVERWRITE\n" +
+            "SAVETOSVG\nCLONE_ACTDATA N\nSAVETOEPS\nSETVAR NAME(@note) VALUE(batch)\nLOG_VARS " + log + ";@Filename;@note\nSTATS\nGENMARKS DELAY(500)\nCLONE_ACTDATA P\n");
         try
         {
             var form = OpenPlugin("Maintenance", "Batch");
             App.Run(() =>
             {
                 var lb = Ctl<ListBox>(form, "lb");
-                typeof(plugins_package_special.SVP_Batch).GetMethod("lb_DragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(form.pluginInstance, new object[] { lb, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { data }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                drop(form);
                 Assert.Equal(files.OrderBy(f => f), lb.Items.Cast<string>().OrderBy(f => f));
                 Assert.Contains("FINDPEAK", Ctl<TextBox>(form, "tbd").Text);
                 Ctl<Button>(form, "btProc").PerformClick();
@@ -92,7 +104,15 @@ public class PluginsB2Tests
             }
             App.Run(() => Assert.Empty(Application.OpenForms.OfType<ProgressForm>())); //each run closed its window
             WaitFor(() => App.MV.gpList.All(gp => gp.validLines)); //the last file's channels are drawn
-            App.Run(() => form.Close());
+            File.WriteAllText(Path.Combine(scripts, "again.txt"), "%a second script\nSTATS\n");
+            App.Run(() =>
+            {
+                drop(form);
+                var cbs = Ctl<ComboBox>(form, "cbs");
+                cbs.SelectedIndex = cbs.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("again");
+                Assert.Contains("a second script", Ctl<TextBox>(form, "tbd").Text);
+                form.Close();
+            });
         }
         finally { settings["scriptsPath"] = oldDir; }
     }
@@ -126,12 +146,16 @@ public class PluginsB2Tests
         App.Open(WritePulsesAndNoise());
         Assert.Equal("Completed Succesfully", mainView.processCommand("EXPRESSION H=#P_VAL*2+#SAMPLE"));
         App.Run(() => Assert.Equal(App.MV.getGPbyName("P").dataCache[0].data[150] * 2 + 150, App.MV.getGPbyName("H").dataCache[0].data[150], 3));
+        Assert.Equal("Completed Succesfully", mainView.processCommand("EXPRESSION M=Math.Max(#P_VAL,#N_VAL)")); // a channel before a comma
+        App.Run(() => Assert.Equal(Math.Max(App.MV.getGPbyName("P").dataCache[0].data[150], App.MV.getGPbyName("N").dataCache[0].data[150]), App.MV.getGPbyName("M").dataCache[0].data[150]));
         Assert.Equal("Error", mainView.processCommand("EXPRESSION K=Math.sin(#TIME)"));
         App.Run(() => Assert.Null(App.MV.getGPbyName("K")));
 
-        App.Open(WriteChannels(null, 500, 2000, new[] { "TIME" }, (c, i) => i)); // #TIME is the start of #TIME_VAL
+        App.Open(WriteChannels(null, 500, 2000, new[] { "TIME", "T_2" }, (c, i) => i * (c + 1))); // #TIME is the start of #TIME_VAL
         Assert.Equal("Completed Succesfully", mainView.processCommand("EXPRESSION G=#TIME_VAL-#TIME"));
         App.Run(() => Assert.Equal(777 - 777 / 500f, App.MV.getGPbyName("G").dataCache[0].data[777], 3));
+        Assert.Equal("Completed Succesfully", mainView.processCommand("EXPRESSION F=#T_2_VAL+#T_2_DN")); // a name with an underscore
+        App.Run(() => Assert.Equal(2 * 777 + 2, App.MV.getGPbyName("F").dataCache[0].data[777]));
     }
 
     [Fact]
@@ -178,9 +202,19 @@ public class PluginsB2Tests
         {
             var marks = graphPanel.selectionAreas.Select(m => m.leftIndex + m.info).ToList();
             Assert.Equal(marks.Concat(marks), dgv.Rows.Cast<DataGridViewRow>().Select(r => ((statistics)r.DataBoundItem).dataStart + ((statistics)r.DataBoundItem).markerInfo));
-            Ctl<CheckBox>(form, "chbComb").Checked = true; // as the preset had it
+            mainView.actualizePluginForms(); // as after a change of the main view: the statistics are computed again
+            var pbh = Ctl<PictureBox>(form, "pbh");
+            for (var sw = System.Diagnostics.Stopwatch.StartNew(); sw.ElapsedMilliseconds < 300;)
+                pbh.DrawToBitmap(new System.Drawing.Bitmap(400, 300), new System.Drawing.Rectangle(0, 0, 400, 300)); // the histograms repaint while the worker runs
+            Ctl<CheckBox>(form, "chbComb").Checked = true; // chosen while the worker runs, as the preset had it
         });
-        WaitFor(() => dgv.Rows.Count == 2);
+        WaitFor(() => dgv.Rows.Count == 2 && ((statistics)dgv.Rows[0].DataBoundItem).markerInfo == "152 marks");
+        App.Run(() => form.Close());
+        form = OpenPlugin("Statistics", "Basic Statistics"); // a new window uses all data, as it shows
+        ChooseChannels(App.Run(() => Ctl<Button>(form, "button1")), "N");
+        dgv = App.Run(() => Ctl<DataGridView>(form, "dgv"));
+        WaitFor(() => dgv.Rows.Count == 1);
+        App.Run(() => Assert.Equal(2000, ((statistics)dgv.Rows[0].DataBoundItem).dataEnd));
         App.Run(() => form.Close());
     }
 
@@ -200,6 +234,13 @@ public class PluginsB2Tests
         var marks = App.Run(() => graphPanel.selectionAreas.Where(s => s.info == "Pulse").ToList());
         Assert.Equal(20, marks.Count);
         Assert.All(marks, m => Assert.InRange(m.leftIndex % 100, 45, 55));
+        App.Run(() =>
+        {
+            Ctl<TextBox>(form, "tbHeight").Text = "0.6";
+            Ctl<TextBox>(form, "textBox2").Text = "150"; // typed while the first change is previewed
+        });
+        WaitFor(() => !Ctl<Label>(form, "lbResults").Text.StartsWith("Computing"));
+        Assert.StartsWith("10 marks", App.Run(() => Ctl<Label>(form, "lbResults").Text));
         App.Run(() => form.Close());
 
         Assert.Equal("Completed Succesfully", mainView.processCommand("FINDPEAK CHANNEL(P) MIN_HEIGHT(0.5) MIN_DISTANCE(50) INFO(Cmd)"));

@@ -79,12 +79,14 @@ namespace plugins_package_special {
             string pluginFolder = mainView.getPluginDir();
             string[] physical = Directory.GetFiles(pluginFolder);
             cbs.Items.Clear();
+            List<script> listed = new List<script>(); //the scripts as the folder holds them now, in the order of cbs
 
             foreach (var p in physical) {
                 script S = new script(p);
                 cbs.Items.Add(S);
-                scripts.Add(S);
+                listed.Add(S);
             }
+            scripts = listed;
             if (scripts.Count <= 0) tbd.Text = "No scripts found in " + pluginFolder;
 
             if (selectedIDX == -1 && cbs.Items.Count > 0) {
@@ -98,9 +100,9 @@ namespace plugins_package_special {
             lb.Items.Clear();
             lb.Items.AddRange(filenames.ToArray());
 
-            if (oldIndex >= 0 && lb.Items.Count > 0) lb.SelectedIndex = oldIndex;
+            if (oldIndex >= 0 && oldIndex < lb.Items.Count) lb.SelectedIndex = oldIndex;
 
-            btProc.Enabled = lb.Items.Count > 0;
+            btProc.Enabled = lb.Items.Count > 0 && selectedIDX >= 0 && selectedIDX < scripts.Count; //a run needs files and a chosen script
 
             if (lb.Items.Count == 0) lb.Items.Add("Drag a file or a directory here...");
 

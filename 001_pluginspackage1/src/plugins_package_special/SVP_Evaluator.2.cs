@@ -79,6 +79,7 @@ namespace plugins_package_special
                                     rawExpression[j].Equals('+') ||
                                     rawExpression[j].Equals(' ') ||
                                     rawExpression[j].Equals(')') ||
+                                    rawExpression[j].Equals(',') ||
                                     j == rawExpression.Length - 1)
                                 {
                                     i2 = j;
@@ -120,14 +121,14 @@ namespace plugins_package_special
                         rs = rs.Replace(x, "p" + index.ToString());
 
                         string chName = x.Replace("#", "");
-                        int j = chName.IndexOf("_");
+                        int j = chName.LastIndexOf("_"); //the suffix follows the last underscore, a channel name may hold others
                         string afterAfter = "";
                         if (0 < j)
                             afterAfter = chName.Substring(j + 1, chName.Length - (j + 1));
 
                         if (afterAfter.Equals("DN") || afterAfter.Equals("DT") || afterAfter.Equals("VAL"))
                         {
-                            chName = chName.Substring(0, chName.IndexOf("_"));
+                            chName = chName.Substring(0, chName.LastIndexOf("_"));
 
                             graphPanel gp_ = mv.getGPbyName(chName);
 

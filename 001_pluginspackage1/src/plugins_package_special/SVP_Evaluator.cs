@@ -313,6 +313,7 @@ namespace plugins_package_special
                     return "Error";
                 }
                 bgw.RunWorkerCompleted -= bgw_RunWorkerCompleted; // the command adds the result below
+                COMRE.Reset();
                 bgw.RunWorkerAsync();
                 COMRE.WaitOne();
                 if (targetGP == null)

@@ -72,12 +72,17 @@ namespace plugins_package_special
         private List<graphPanel> linkedChannels = new List<graphPanel>();
         public string currentFilter = "";
         private List<selectionMember> sms = graphPanel.selectionAreas;
+        private bool workAgain = false;
         private void doWork()
         {
             this.UseWaitCursor = true;
             if (!this.bgw.IsBusy)
             {
                 this.bgw.RunWorkerAsync();
+            }
+            else
+            {
+                this.workAgain = true; //the choice changed during the run: work again when it ends
             }
         }
 
@@ -138,6 +143,9 @@ namespace plugins_package_special
 
         private void bgw_DoWork(object sender, DoWorkEventArgs e)
         {
+            bool useAllData = this.useAllData, combineMarks = this.combineMarks; //the run keeps the options, marks and channels it started with
+            List<selectionMember> sms = this.sms.ToList();
+            List<graphPanel> linkedChannels = this.linkedChannels.ToList();
             this.results = new List<statistics>();
 
             object locker = new Object();
@@ -291,6 +299,11 @@ namespace plugins_package_special
             this.pbx.Refresh();
             this.pbh.Refresh();
             this.UseWaitCursor = false;
+            if (this.workAgain)
+            {
+                this.workAgain = false;
+                this.doWork();
+            }
         }
 
         private void button2_Click(object sender, EventArgs e)
@@ -312,8 +325,8 @@ namespace plugins_package_special
             }
         }
 
-        public static bool useAllData = true;
-        public static bool combineMarks = true;
+        public bool useAllData = true;
+        public bool combineMarks = true;
         private void rbMarks_CheckedChanged(object sender, EventArgs e)
         {
             useAllData = !rbMarks.Checked;
@@ -571,6 +584,7 @@ namespace plugins_package_special
             int colNum = 0;
             int rowNum = 0;
             string tLabel = "G4";
+            if (this.bgw.IsBusy) { return; }
             if (histograms == null) { return; }
             if (histograms.Count == 0) { return; }
             for (int h = 0; h < this.histograms.Count; h++)

@@ -31,6 +31,7 @@ namespace plugins_package_special
         Color wrongColor = Color.LightCoral;
         Color rightColor = Color.White;
         bool canPreview = true;
+        bool previewAgain = false;
         ManualResetEvent COMRE = new ManualResetEvent(false);
         private mainView mv;
         public SVP_detectPeak()
@@ -250,6 +251,10 @@ namespace plugins_package_special
                 lbResults.Invalidate();
                 bgw.RunWorkerAsync();
             }
+            else
+            {
+                previewAgain = true; //a parameter changed during the computation: preview again when it ends
+            }
         }
 
         public class extreme
@@ -321,7 +326,7 @@ namespace plugins_package_special
         private void bgw_DoWork(object sender, DoWorkEventArgs e)
         {
             List<extreme> selPos = findLocalExtrems(targetChannel[0].dataCache[targetChannel[0].currentDataChace].data.ToArray(), false);
-            sms.Clear();
+            List<selectionMember> found = new List<selectionMember>(); //the marks are shown and exported once all are found
             if (markInfo.Length == 0)
             {
                 markInfo = "Peak detection";
@@ -391,17 +396,23 @@ namespace plugins_package_special
                             }
                         }
                     }
-                    sms.Add(new selectionMember(selPos[i].pos, selPos[i].pos, markInfo, targetChannel[0]));
+                    found.Add(new selectionMember(selPos[i].pos, selPos[i].pos, markInfo, targetChannel[0]));
                     lastPeak = selPos[i].pos;
                 }
 
             }
+            sms = found;
             COMRE.Set();//GREENLIGHT
         }
 
         private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             refrControls();
+            if (previewAgain)
+            {
+                previewAgain = false;
+                doPreview();
+            }
         }
 
         private void btProcess_Click(object sender, EventArgs e)
