@@ -93,6 +93,9 @@ public class PluginsB2Tests
                 Assert.Equal(files.OrderBy(f => f), lb.Items.Cast<string>().OrderBy(f => f));
                 Assert.Contains("FINDPEAK", Ctl<TextBox>(form, "tbd").Text);
                 Ctl<Button>(form, "btProc").PerformClick();
+                Thread.Sleep(500); // the worker waits here to load the first file
+                Ctl<TextBox>(form, "tbRem").Text = Path.GetFileName(lb.Items[0].ToString());
+                ((plugins_package_special.SVP_Batch)form.pluginInstance).doRemove(); // the list stays as it is while it is processed
             });
             WaitFor(() => Ctl<TextBox>(form, "tbOutput").Text.Contains("Processing completed"));
             foreach (string f in files)
@@ -149,6 +152,8 @@ public class PluginsB2Tests
         Assert.Equal("Completed Succesfully", mainView.processCommand("EXPRESSION M=Math.Max(#P_VAL,#N_VAL)")); // a channel before a comma
         App.Run(() => Assert.Equal(Math.Max(App.MV.getGPbyName("P").dataCache[0].data[150], App.MV.getGPbyName("N").dataCache[0].data[150]), App.MV.getGPbyName("M").dataCache[0].data[150]));
         Assert.Equal("Error", mainView.processCommand("EXPRESSION K=Math.sin(#TIME)"));
+        Assert.Equal(" Error:Attempted to divide by zero.", mainView.processCommand("EXPRESSION D=1000/(int)#SAMPLE")); // at sample 0
+        App.Run(() => Assert.Null(App.MV.getGPbyName("D")));
         App.Run(() => Assert.Null(App.MV.getGPbyName("K")));
 
         App.Open(WriteChannels(null, 500, 2000, new[] { "TIME", "T_2" }, (c, i) => i * (c + 1))); // #TIME is the start of #TIME_VAL
@@ -215,6 +220,9 @@ public class PluginsB2Tests
         dgv = App.Run(() => Ctl<DataGridView>(form, "dgv"));
         WaitFor(() => dgv.Rows.Count == 1);
         App.Run(() => Assert.Equal(2000, ((statistics)dgv.Rows[0].DataBoundItem).dataEnd));
+        var pbx = App.Run(() => Ctl<PictureBox>(form, "pbx"));
+        App.Run(() => Ctl<TextBox>(form, "tbGridLarge").Text = "0"); // the axis division
+        Assert.True(App.MV.BeginInvoke((Action)(() => pbx.DrawToBitmap(new System.Drawing.Bitmap(400, 300), new System.Drawing.Rectangle(0, 0, 400, 300)))).AsyncWaitHandle.WaitOne(10000));
         App.Run(() => form.Close());
     }
 

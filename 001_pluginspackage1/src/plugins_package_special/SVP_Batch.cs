@@ -186,6 +186,7 @@ namespace plugins_package_special {
         }
 
         private void lb_KeyDown(object sender, KeyEventArgs e) {
+            if (bw.IsBusy) return; //the worker takes the files from the list
             if (e.KeyValue == 46) { // delete key
                 int oldIndex = lb.SelectedIndex;
 
@@ -207,6 +208,7 @@ namespace plugins_package_special {
         }
 
         public void doRemove() {
+            if (bw.IsBusy) return;
             bool removed = true;
             while (removed) {
                 removed = false;
@@ -317,7 +319,13 @@ namespace plugins_package_special {
         }
 
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
-            tbOutput.Text += "\r\n" + " Processing completed at " + DateTime.Now.ToShortTimeString();
+            if (e.Error != null) {
+                mv.doNotRedraw = false; //the worker stopped before it could lift the flag
+                mv.rebuiltAndRedrawAll();
+                tbOutput.Text += "\r\n" + " Processing stopped by an error: " + e.Error.Message;
+            }
+            else
+                tbOutput.Text += "\r\n" + " Processing completed at " + DateTime.Now.ToShortTimeString();
             refrControls();
             pbar.Value = 0;
         }
@@ -343,6 +351,7 @@ namespace plugins_package_special {
         }
 
         private bool loadSelection(string fromFile) {
+            if (bw.IsBusy) return false;
             try {
                 filenames.Clear();
                 using (StreamReader f = new StreamReader(fromFile)) {

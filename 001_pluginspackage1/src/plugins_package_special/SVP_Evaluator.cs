@@ -316,6 +316,7 @@ namespace plugins_package_special
                 COMRE.Reset();
                 bgw.RunWorkerAsync();
                 COMRE.WaitOne();
+                if (currentMachine.errorFound.Length > 0) throw new Exception(currentMachine.errorFound);
                 if (targetGP == null)
                 {
                     targetGP = new graphPanel(newChannelName, results.ToList(), mv);
@@ -400,6 +401,7 @@ namespace plugins_package_special
                             catch (Exception error)
                             {
                                 testResult += error.Message;
+                                currentMachine.errorFound = (error.InnerException ?? error).Message; //reported instead of a channel
                                 break;
                             }
 
@@ -438,6 +440,12 @@ namespace plugins_package_special
 
         private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (currentMachine.errorFound.Length > 0)
+            {
+                lbCodeCheck.Text = "Code is wrong:" + currentMachine.errorFound;
+                lbCodeCheck.BackColor = Color.LightPink;
+                return;
+            }
 
             if (targetGP == null)
             {

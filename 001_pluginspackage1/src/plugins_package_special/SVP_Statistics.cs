@@ -410,7 +410,7 @@ namespace plugins_package_special
                         medianDotSize = 2f;
                     }
                     float gridLarge = 5f;
-                    if (!float.TryParse(this.tbGridLarge.Text, out gridLarge))
+                    if (!float.TryParse(this.tbGridLarge.Text, out gridLarge) || gridLarge <= 0) //a step of 0 would never reach the top of the axis
                     {   
                         gridLarge = mv.makeNice125(ys/10);
                         this.tbGridLarge.Text = gridLarge.ToString();
