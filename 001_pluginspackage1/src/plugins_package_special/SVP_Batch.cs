@@ -79,12 +79,14 @@ namespace plugins_package_special {
             string pluginFolder = mainView.getPluginDir();
             string[] physical = Directory.GetFiles(pluginFolder);
             cbs.Items.Clear();
+            List<script> listed = new List<script>(); //the scripts as the folder holds them now, in the order of cbs
 
             foreach (var p in physical) {
                 script S = new script(p);
                 cbs.Items.Add(S);
-                scripts.Add(S);
+                listed.Add(S);
             }
+            scripts = listed;
             if (scripts.Count <= 0) tbd.Text = "No scripts found in " + pluginFolder;
 
             if (selectedIDX == -1 && cbs.Items.Count > 0) {
@@ -98,9 +100,9 @@ namespace plugins_package_special {
             lb.Items.Clear();
             lb.Items.AddRange(filenames.ToArray());
 
-            if (oldIndex >= 0 && lb.Items.Count > 0) lb.SelectedIndex = oldIndex;
+            if (oldIndex >= 0 && oldIndex < lb.Items.Count) lb.SelectedIndex = oldIndex;
 
-            btProc.Enabled = lb.Items.Count > 0;
+            btProc.Enabled = lb.Items.Count > 0 && selectedIDX >= 0 && selectedIDX < scripts.Count; //a run needs files and a chosen script
 
             if (lb.Items.Count == 0) lb.Items.Add("Drag a file or a directory here...");
 
@@ -184,6 +186,7 @@ namespace plugins_package_special {
         }
 
         private void lb_KeyDown(object sender, KeyEventArgs e) {
+            if (bw.IsBusy) return; //the worker takes the files from the list
             if (e.KeyValue == 46) { // delete key
                 int oldIndex = lb.SelectedIndex;
 
@@ -205,6 +208,7 @@ namespace plugins_package_special {
         }
 
         public void doRemove() {
+            if (bw.IsBusy) return;
             bool removed = true;
             while (removed) {
                 removed = false;
@@ -315,7 +319,13 @@ namespace plugins_package_special {
         }
 
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
-            tbOutput.Text += "\r\n" + " Processing completed at " + DateTime.Now.ToShortTimeString();
+            if (e.Error != null) {
+                mv.doNotRedraw = false; //the worker stopped before it could lift the flag
+                mv.rebuiltAndRedrawAll();
+                tbOutput.Text += "\r\n" + " Processing stopped by an error: " + e.Error.Message;
+            }
+            else
+                tbOutput.Text += "\r\n" + " Processing completed at " + DateTime.Now.ToShortTimeString();
             refrControls();
             pbar.Value = 0;
         }
@@ -324,12 +334,13 @@ namespace plugins_package_special {
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             int i = e.Index;
+            if (i < 0) return;
             if (i % 2 == 0) {
                 e.Graphics.FillRectangle(Brushes.PaleVioletRed, e.Bounds);
             }
             if (lb.SelectedItem == lb.Items[i])
                 e.Graphics.FillRectangle(Brushes.Blue, e.Bounds);
-            e.Graphics.DrawString(filenames[i], lb.Font, Brushes.Black, e.Bounds);
+            e.Graphics.DrawString(lb.Items[i].ToString(), lb.Font, Brushes.Black, e.Bounds);
         }
 
         private void button1_Click(object sender, EventArgs e) {
@@ -340,6 +351,7 @@ namespace plugins_package_special {
         }
 
         private bool loadSelection(string fromFile) {
+            if (bw.IsBusy) return false;
             try {
                 filenames.Clear();
                 using (StreamReader f = new StreamReader(fromFile)) {

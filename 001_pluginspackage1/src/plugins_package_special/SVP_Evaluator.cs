@@ -313,8 +313,10 @@ namespace plugins_package_special
                     return "Error";
                 }
                 bgw.RunWorkerCompleted -= bgw_RunWorkerCompleted; // the command adds the result below
+                COMRE.Reset();
                 bgw.RunWorkerAsync();
                 COMRE.WaitOne();
+                if (currentMachine.errorFound.Length > 0) throw new Exception(currentMachine.errorFound);
                 if (targetGP == null)
                 {
                     targetGP = new graphPanel(newChannelName, results.ToList(), mv);
@@ -399,6 +401,7 @@ namespace plugins_package_special
                             catch (Exception error)
                             {
                                 testResult += error.Message;
+                                currentMachine.errorFound = (error.InnerException ?? error).Message; //reported instead of a channel
                                 break;
                             }
 
@@ -437,6 +440,12 @@ namespace plugins_package_special
 
         private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (currentMachine.errorFound.Length > 0)
+            {
+                lbCodeCheck.Text = "Code is wrong:" + currentMachine.errorFound;
+                lbCodeCheck.BackColor = Color.LightPink;
+                return;
+            }
 
             if (targetGP == null)
             {

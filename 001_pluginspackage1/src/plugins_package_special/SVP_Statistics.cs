@@ -72,12 +72,17 @@ namespace plugins_package_special
         private List<graphPanel> linkedChannels = new List<graphPanel>();
         public string currentFilter = "";
         private List<selectionMember> sms = graphPanel.selectionAreas;
+        private bool workAgain = false;
         private void doWork()
         {
             this.UseWaitCursor = true;
             if (!this.bgw.IsBusy)
             {
                 this.bgw.RunWorkerAsync();
+            }
+            else
+            {
+                this.workAgain = true; //the choice changed during the run: work again when it ends
             }
         }
 
@@ -138,11 +143,10 @@ namespace plugins_package_special
 
         private void bgw_DoWork(object sender, DoWorkEventArgs e)
         {
+            bool useAllData = this.useAllData, combineMarks = this.combineMarks; //the run keeps the options, marks and channels it started with
+            List<selectionMember> sms = this.sms.ToList();
+            List<graphPanel> linkedChannels = this.linkedChannels.ToList();
             this.results = new List<statistics>();
-
-            int fi = -1;
-            int li = -1;
-            string minf = "None";
 
             object locker = new Object();
 
@@ -159,6 +163,9 @@ namespace plugins_package_special
 
             Parallel.For(0, linkedChannels.Count, i =>
             {
+                int fi = -1; //each channel's own bounds and label
+                int li = -1;
+                string minf = "None";
                 graphPanel gp = linkedChannels[i];
 
                 if (useAllData)
@@ -292,6 +299,11 @@ namespace plugins_package_special
             this.pbx.Refresh();
             this.pbh.Refresh();
             this.UseWaitCursor = false;
+            if (this.workAgain)
+            {
+                this.workAgain = false;
+                this.doWork();
+            }
         }
 
         private void button2_Click(object sender, EventArgs e)
@@ -313,8 +325,8 @@ namespace plugins_package_special
             }
         }
 
-        public static bool useAllData = true;
-        public static bool combineMarks = true;
+        public bool useAllData = true;
+        public bool combineMarks = true;
         private void rbMarks_CheckedChanged(object sender, EventArgs e)
         {
             useAllData = !rbMarks.Checked;
@@ -398,7 +410,7 @@ namespace plugins_package_special
                         medianDotSize = 2f;
                     }
                     float gridLarge = 5f;
-                    if (!float.TryParse(this.tbGridLarge.Text, out gridLarge))
+                    if (!float.TryParse(this.tbGridLarge.Text, out gridLarge) || gridLarge <= 0) //a step of 0 would never reach the top of the axis
                     {   
                         gridLarge = mv.makeNice125(ys/10);
                         this.tbGridLarge.Text = gridLarge.ToString();
@@ -572,6 +584,7 @@ namespace plugins_package_special
             int colNum = 0;
             int rowNum = 0;
             string tLabel = "G4";
+            if (this.bgw.IsBusy) { return; }
             if (histograms == null) { return; }
             if (histograms.Count == 0) { return; }
             for (int h = 0; h < this.histograms.Count; h++)
