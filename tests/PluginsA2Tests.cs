@@ -159,7 +159,12 @@ public class PluginsA2Tests
             Assert.Contains("Pairs: 12", stats);
             Assert.Contains("Orphans: 0", stats);
             Assert.Contains("Average: 0.2", stats);
+            var left = Find<NumericUpDown>(form, "nudLeftOffset");
+            left.Value = 0.3m; //no pair within 0.3 s: each R pairs with the next beat's P
+            left.Value = 0.15m; //back while that is computed
         });
+        Until(idle);
+        App.Run(() => Assert.Contains("Pairs: 12", Find<TextBox>(form, "tbStats").Text));
 
         int pair = FirstBeat + Beat * 6;
         App.Run(() =>

@@ -143,13 +143,14 @@ public class PluginsATests
         //the lines as the plug-in window restores them (its last preset)
         string preset = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SignalPlant", "presets", "SVP_Mount.preset");
         Directory.CreateDirectory(Path.GetDirectoryName(preset));
-        File.WriteAllText(preset, "codelines:Text\t" + Uri.EscapeDataString("E2=X+Q9\r\nC2=(X+2*Y)/3\r\nD2=C2*2\r\n") + "\n");
+        File.WriteAllText(preset, "codelines:Text\t" + Uri.EscapeDataString("E2=X+Q9\r\nM2=Math.abs(X)\r\nC2=(X+2*Y)/3\r\nD2=C2*2\r\n") + "\n");
         var f = OpenPlugin("Generate data", "Mount");
         var grid = App.Run(() => C<DataGridView>(f, "dgw"));
         App.Run(() =>
         {
             Assert.StartsWith("Error", grid.Rows[0].Cells[1].Value.ToString());
-            Assert.Equal("OK", grid.Rows[1].Cells[1].Value);
+            Assert.StartsWith("Error", grid.Rows[1].Cells[1].Value.ToString()); //no script but arithmetic is evaluated
+            Assert.Equal("OK", grid.Rows[2].Cells[1].Value);
             C<Button>(f, "btProcess").PerformClick();
         });
         WaitFor(() => App.MV.getGPbyName("D2") != null && C<DataGridView>(f, "dgw").Enabled);
@@ -161,6 +162,7 @@ public class PluginsATests
             Assert.Equal(2 * (1 + 2) / 3f, d2[10], 4);
             Assert.Equal(x.Count, d2.Count);
             Assert.Null(App.MV.getGPbyName("E2"));
+            Assert.Null(App.MV.getGPbyName("M2"));
             Assert.StartsWith("Error", grid.Rows[0].Cells[1].Value.ToString());
             f.Close();
         });

@@ -225,6 +225,11 @@ namespace plugins_package_1
             }
 
             str = str.Replace(signalViewer.mainView.wdp, '.');
+            // only arithmetic (numbers, + - * / %, parentheses) goes to the script engine, never other script text
+            if (!System.Text.RegularExpressions.Regex.IsMatch(str, @"^[0-9.eE+\-*/%()\s]*$"))
+            {
+                return "";
+            }
 
             try
             {

@@ -68,6 +68,12 @@ namespace plugins_package_1
 
         Bitmap displayCache = null;
 
+        // the controls' values for the background worker, read on the UI thread when it starts
+        private Size pbxSize;
+        private string fsText, asText;
+        private bool showTime;
+        private int timeOpacity;
+
         private int glI, grI;    // left and right displayed indexes
 
 
@@ -568,17 +574,14 @@ namespace plugins_package_1
         {
             lock (polylinesLocker)
             {
-                Application.UseWaitCursor = true;
-
-
                 mv.computeTimeStep();
 
 
                 displayWorker.ReportProgress(0);
 
 
-                        if (displayCache == null || displayCache.Width != this.pbx.Width || displayCache.Height !=this.pbx.Height)
-                            displayCache = new Bitmap(this.pbx.Width, this.pbx.Height);
+                        if (displayCache == null || displayCache.Width != pbxSize.Width || displayCache.Height !=pbxSize.Height)
+                            displayCache = new Bitmap(pbxSize.Width, pbxSize.Height);
 
                         
                         Graphics g = Graphics.FromImage(displayCache);
@@ -599,7 +602,7 @@ namespace plugins_package_1
                             numDisplayedChannels = panelsToDisplay.Count;
 
 
-                            float spaceBeforeChannel = ((float)this.pbx.Height) / (float)(numDisplayedChannels+1);
+                            float spaceBeforeChannel = ((float)pbxSize.Height) / (float)(numDisplayedChannels+1);
                             int[] baseOffsets = new int[numDisplayedChannels];
 
 
@@ -615,14 +618,14 @@ namespace plugins_package_1
 
 
                             // source data offset
-                            int pixelNum = this.pbx.Width - leftGraph - rightGraph;
+                            int pixelNum = pbxSize.Width - leftGraph - rightGraph;
                             int selectedArea = graphPanel.rightI - graphPanel.leftI;
                             binSize = ((float)selectedArea) / ((float)pixelNum);
 
                             glI = graphPanel.leftI;
                             grI = graphPanel.rightI;
 
-                            yScaleGlobal = mainView.convertToSingleGeneral(tbFS.Text);
+                            yScaleGlobal = mainView.convertToSingleGeneral(fsText);
                         
 
 
@@ -680,7 +683,7 @@ namespace plugins_package_1
 
                                 if (scaleType == 1)
                                 {
-                                    lineHeight = mainView.convertToSingleGeneral(tbAS.Text);
+                                    lineHeight = mainView.convertToSingleGeneral(asText);
 
                                     float scaleScale = polyline.globalMax - polyline.globalMin;
                                     if (scaleScale != 0) mainScale = lineHeight / scaleScale;
@@ -834,14 +837,14 @@ namespace plugins_package_1
                                                        
                             int textHeight = 35;
 
-                            bool drawTenths = mainView.sampleFrequency/10f * pixelsPerSample > textHeight && chbShowTime.Checked;
-                            bool drawSeconds = mainView.sampleFrequency * pixelsPerSample > textHeight && chbShowTime.Checked;
-                            bool drawMinutes = mainView.sampleFrequency * 10f * pixelsPerSample > textHeight && chbShowTime.Checked;
+                            bool drawTenths = mainView.sampleFrequency/10f * pixelsPerSample > textHeight && showTime;
+                            bool drawSeconds = mainView.sampleFrequency * pixelsPerSample > textHeight && showTime;
+                            bool drawMinutes = mainView.sampleFrequency * 10f * pixelsPerSample > textHeight && showTime;
 
                             List<float> drawnSeconds = new List<float>();
 
-                            Pen vp = new Pen(Color.FromArgb((int)nudTOP.Value,0,0,0));
-                            Brush vb = new SolidBrush(Color.FromArgb((int)nudTOP.Value, 0, 0, 0));
+                            Pen vp = new Pen(Color.FromArgb(timeOpacity,0,0,0));
+                            Brush vb = new SolidBrush(Color.FromArgb(timeOpacity, 0, 0, 0));
 
                            
 
@@ -854,7 +857,7 @@ namespace plugins_package_1
                                     textCounter = textCounter + 12;
 
                                     float x = (i - glI) * pixelsPerSample + leftGraph;
-                                    g.DrawLine(vp, x, topGraph+5, x,pbx.Height-bottomGraph);
+                                    g.DrawLine(vp, x, topGraph+5, x,pbxSize.Height-bottomGraph);
                                     g.DrawString((i / mainView.sampleFrequency).ToString("0"), System.Drawing.SystemFonts.DefaultFont, vb, x, topGraph-10, mainView.sfc);
                                     drawnSeconds.Add(i);
 
@@ -873,7 +876,7 @@ namespace plugins_package_1
                                         textCounter = textCounter + 12;
 
                                         float x = (i - glI) * pixelsPerSample + leftGraph;
-                                        drawDottedVertical(vp, x, topGraph + 5, pbx.Height - bottomGraph,g,5,2);
+                                        drawDottedVertical(vp, x, topGraph + 5, pbxSize.Height - bottomGraph,g,5,2);
                                         g.DrawString((i / mainView.sampleFrequency).ToString("0"), System.Drawing.SystemFonts.DefaultFont, vb, x, topGraph - 10, mainView.sfc);
                                         drawnSeconds.Add(i);
                                     }
@@ -897,7 +900,7 @@ namespace plugins_package_1
 
                                         float x = (i - glI) * pixelsPerSample + leftGraph;
 
-                                        drawDottedVertical(vp, x, topGraph + 5, pbx.Height - bottomGraph, g, 10, 1);
+                                        drawDottedVertical(vp, x, topGraph + 5, pbxSize.Height - bottomGraph, g, 10, 1);
                                         g.DrawString((i / mainView.sampleFrequency).ToString("0.0"), System.Drawing.SystemFonts.DefaultFont, vb, x, topGraph - 10, mainView.sfc);
                                     }
 
@@ -1070,6 +1073,12 @@ namespace plugins_package_1
         {
             if (displayWorker.IsBusy) return;
 
+            Application.UseWaitCursor = true;
+            pbxSize = pbx.Size;
+            fsText = tbFS.Text;
+            asText = tbAS.Text;
+            showTime = chbShowTime.Checked;
+            timeOpacity = (int)nudTOP.Value;
             measureEfficiency.Restart();
             displayWorker.RunWorkerAsync();
         }

@@ -28,6 +28,7 @@ namespace plugins_package_1
         int maximalRightOffsetSamples = 1000;
         int maximalLeftOffsetSamples = 100;
         ManualResetEvent COMRE = new ManualResetEvent(false);
+        bool rerunBW = false;   // settings changed while the worker was busy: compute again when it ends
 
         statistics delayStats;
         delayListMember selectedPair;
@@ -218,6 +219,11 @@ namespace plugins_package_1
             HashSet<int> usedSecondTest = new HashSet<int>();
             foreach (selectionMember bm in baseMarks)
             {
+                if (bgw.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
                 if (usedSecondTest.Contains(bm.leftIndex))
                 {
                     unusedBaseMarks.Add(bm);
@@ -284,6 +290,12 @@ namespace plugins_package_1
 
         private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (rerunBW)
+            {
+                rerunBW = false;
+                runBW();
+                return;
+            }
             dgw.AutoGenerateColumns = true;
             dgw.DataSource = delaysList;
             dgw.Refresh();
@@ -467,6 +479,7 @@ namespace plugins_package_1
             else
             {
                 bgw.CancelAsync();
+                rerunBW = true;
             }
             refrControls();
         }

@@ -149,6 +149,7 @@ namespace plugins_package_1
                 //copypaste
                 batchRunning = true;
                 this.useAllMarks = true;
+                COMRE.Reset();
                 bgw.RunWorkerAsync();
                 COMRE.WaitOne();
 

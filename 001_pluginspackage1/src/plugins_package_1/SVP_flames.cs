@@ -682,8 +682,11 @@ namespace plugins_package_1
                     for (int x = 0; x < bW; x++)
                     {
                         float val = resultMap[x][y];
-                        if (val < globMin) globMin = val;
-                        if (val > globMax) globMax = val;
+                        lock (rowExtrems)
+                        {
+                            if (val < globMin) globMin = val;
+                            if (val > globMax) globMax = val;
+                        }
 
                         if (val < min) min = val;
                         if (val > max) max = val;
