@@ -102,6 +102,8 @@ public class PluginsB1Tests
         var f = Plugin("Filters", "Accumulate");
         Choose(f, "btChooseC", "PULSE");
         Idle(f);
+        App.Run(() => { C<NumericUpDown>(f, "nudTI").Value = 0.1m; C<NumericUpDown>(f, "nudTI").Value = 0.15m; }); //back while 0.1 s is computed
+        Idle(f);
         App.Run(() => C<Button>(f, "button3").PerformClick());
         var gp = App.Run(() => App.MV.getGPbyName("PULSE"));
         var avg = gp.dataCache[gp.currentDataChace].data;

@@ -73,6 +73,7 @@ namespace plugins_package_1
         private string fsText, asText;
         private bool showTime;
         private int timeOpacity;
+        private bool rebuildAgain = false;  // a rebuild was asked for while the worker was busy
 
         private int glI, grI;    // left and right displayed indexes
 
@@ -951,12 +952,12 @@ namespace plugins_package_1
         {
             Application.UseWaitCursor = false;
 
-            if (glI == graphPanel.leftI && grI == graphPanel.rightI)
+            if (glI == graphPanel.leftI && grI == graphPanel.rightI && !rebuildAgain)
             {
                 safePBXrefresh();
                 return;
             }
-
+            rebuildAgain = false;
 
 
             safePBXrefresh();
@@ -1071,7 +1072,11 @@ namespace plugins_package_1
 
         private void doRebuildAndRefresh()
         {
-            if (displayWorker.IsBusy) return;
+            if (displayWorker.IsBusy)
+            {
+                rebuildAgain = true;
+                return;
+            }
 
             Application.UseWaitCursor = true;
             pbxSize = pbx.Size;

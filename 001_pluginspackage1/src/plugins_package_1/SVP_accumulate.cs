@@ -341,6 +341,12 @@ namespace plugins_package_1
         private void bgw_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             if (batchRunning) return;
+            if (previewAgain)
+            {
+                previewAgain = false;
+                doPreview();
+                return;
+            }
 
             this.UseWaitCursor = false;
             pbar.Value = 0;
@@ -513,6 +519,7 @@ namespace plugins_package_1
 
         int iter = 0;
         bool batchRunning = false;
+        bool previewAgain = false;  //a parameter changed while the preview was computed
 
         //param changes : start computation calculation
         private void nudFI_ValueChanged(object sender, EventArgs e)
@@ -532,7 +539,11 @@ namespace plugins_package_1
 
         public void doPreview()
         {
-            if (bgw.IsBusy) return;
+            if (bgw.IsBusy)
+            {
+                previewAgain = true;
+                return;
+            }
             try
             {
             fromI = (int)(Convert.ToSingle(nudFI.Value) * mainView.sampleFrequency);
