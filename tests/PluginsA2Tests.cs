@@ -61,6 +61,7 @@ public class PluginsA2Tests
         var view = (Control)form.pluginInstance;
         try
         {
+            App.Run(() => Mouse(Find<PictureBox>(view, "pbx"), "MouseDown", 600, 300)); //a press before the first picture is drawn
             Until(() => form.IsDisposed && App.MV.graphContainer.Controls.Cast<Control>().SequenceEqual(new[] { view }));
             Until(() => Get<int>(view, "glI") == graphPanel.leftI && !Get<BackgroundWorker>(view, "displayWorker").IsBusy);
             Assert.True(App.Run(() => Application.OpenForms.Cast<Form>().Contains(App.MV)));
@@ -162,6 +163,10 @@ public class PluginsA2Tests
             var left = Find<NumericUpDown>(form, "nudLeftOffset");
             left.Value = 0.3m; //no pair within 0.3 s: each R pairs with the next beat's P
             left.Value = 0.15m; //back while that is computed
+            int shown = graphPanel.leftI, x = (int)((FirstBeat + Beat * 6) * (Find<PictureBox>(form, "pbx").Width - 130f) / Ecg.dataCache[0].data.Count + 100);
+            Mouse(Find<PictureBox>(form, "pbx"), "MouseMove", x, 100);
+            Mouse(Find<PictureBox>(form, "pbx"), "MouseClick", x, 100);
+            Assert.Equal(shown, graphPanel.leftI); //no pair is taken from the list being computed
         });
         Until(idle);
         App.Run(() => Assert.Contains("Pairs: 12", Find<TextBox>(form, "tbStats").Text));

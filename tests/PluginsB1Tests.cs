@@ -102,7 +102,13 @@ public class PluginsB1Tests
         var f = Plugin("Filters", "Accumulate");
         Choose(f, "btChooseC", "PULSE");
         Idle(f);
-        App.Run(() => { C<NumericUpDown>(f, "nudTI").Value = 0.1m; C<NumericUpDown>(f, "nudTI").Value = 0.15m; }); //back while 0.1 s is computed
+        App.Run(() =>
+        {
+            C<NumericUpDown>(f, "nudTI").Value = 0.1m;
+            C<NumericUpDown>(f, "nudTI").Value = 0.15m; //back while 0.1 s is computed
+            C<Button>(f, "button3").PerformClick(); //nothing is applied while the preview is computed
+            Assert.Single(App.MV.getGPbyName("PULSE").dataCache);
+        });
         Idle(f);
         App.Run(() => C<Button>(f, "button3").PerformClick());
         var gp = App.Run(() => App.MV.getGPbyName("PULSE"));

@@ -1339,6 +1339,7 @@ namespace plugins_package_1
                
 
                        lastMousePosLeftButton = new Point(e.X, e.Y);
+                       if (displayCache == null || displayWorker.IsBusy) return;   // the worker draws on the cache
 
 
                        Graphics gx = Graphics.FromImage(displayCache);

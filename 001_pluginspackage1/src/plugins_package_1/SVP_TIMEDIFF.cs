@@ -517,7 +517,7 @@ namespace plugins_package_1
         {
             preSelectedPair = null;
             selectedPair = null;
-            if (delaysList==null || delaysList.Count==0|| e.X < leftBorder || e.X > pbx.Width-rightBorder || e.Y < topBorder)
+            if (bgw.IsBusy || delaysList==null || delaysList.Count==0|| e.X < leftBorder || e.X > pbx.Width-rightBorder || e.Y < topBorder)
             {
                 pbx.Refresh();
                 return;

@@ -296,7 +296,7 @@ namespace plugins_package_1
 
                                 /// accumulate result
                                 int targetIndex = sm.leftIndex + i;
-                                if (results[targetIndex] != null)
+                                if (targetIndex >= 0 && targetIndex < results.Count)
                                 {
                                     results[targetIndex] = sAvg;
                                 }
@@ -491,6 +491,7 @@ namespace plugins_package_1
 
         private void button3_Click(object sender, EventArgs e)
         {
+            if (bgw.IsBusy) return; //the preview is still being computed
             String command = "ACCUM avgRad="+avgRad;
             if (this.useAllMarks) command = "ACCUM marks:" + currentFilter + " (" +sms.Count+")";
             for (int i = 0; i < linkedChannels.Count; i++)
