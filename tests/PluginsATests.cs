@@ -143,7 +143,7 @@ public class PluginsATests
         //the lines as the plug-in window restores them (its last preset)
         string preset = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SignalPlant", "presets", "SVP_Mount.preset");
         Directory.CreateDirectory(Path.GetDirectoryName(preset));
-        File.WriteAllText(preset, "codelines:Text\t" + Uri.EscapeDataString("E2=X+Q9\r\nM2=Math.abs(X)\r\nC2=(X+2*Y)/3\r\nD2=C2*2\r\n") + "\n");
+        File.WriteAllText(preset, "codelines:Text\t" + Uri.EscapeDataString("E2=X+Q9\r\nM2=Math.abs(X)\r\nC2=(X+2*Y)/3\r\n\r\nQ2=X % (X-5)\r\nD2=C2*2\r\n") + "\n");
         var f = OpenPlugin("Generate data", "Mount");
         var grid = App.Run(() => C<DataGridView>(f, "dgw"));
         App.Run(() =>
@@ -161,6 +161,9 @@ public class PluginsATests
             Assert.Equal(2 * (5 + 2) / 3f, d2[1200], 4);
             Assert.Equal(2 * (1 + 2) / 3f, d2[10], 4);
             Assert.Equal(x.Count, d2.Count);
+            var q2 = App.MV.getGPbyName("Q2").dataCache[0].data;
+            Assert.Equal(1f, q2[10]);
+            Assert.True(float.IsNaN(q2[1200]), "5 % 0 has no value"); //not the value of the sample before
             Assert.Null(App.MV.getGPbyName("E2"));
             Assert.Null(App.MV.getGPbyName("M2"));
             Assert.StartsWith("Error", grid.Rows[0].Cells[1].Value.ToString());

@@ -353,7 +353,7 @@ namespace plugins_package_1
 
         private void btChannels_DragEnter(object sender, DragEventArgs e)
         {
-            string cmp = e.Data.GetData(DataFormats.Text).ToString();
+            string cmp = Convert.ToString(e.Data.GetData(DataFormats.Text));   //files and other data have no text
             if (mv.getGPbyName(cmp) != null)
             {
                 e.Effect = DragDropEffects.Copy;
@@ -419,7 +419,7 @@ namespace plugins_package_1
                 // Select lines to run
                 for (int i = 0; i < mountCode.Count; i++)
                 {
-                    if (!mountCode[i].status.Contains(doneString))
+                    if (mountCode[i].status?.Contains(doneString) == false)   //an empty line has no status
                     {
                         MountCodeLine mcl = new MountCodeLine();
                         mcl.codeLine = mountCode[i].codeLine;
@@ -456,12 +456,12 @@ namespace plugins_package_1
                                 }
                                 catch (Exception)
                                 {
-
+                                    singleValue = float.NaN; //no value for this sample, not the previous sample's one
                                 }
 
                                 computedValues[i] = singleValue;
 
-                                samplesToCompute++;
+                                Interlocked.Increment(ref samplesToCompute);
                                 if (samplesToCompute % (100000) == 0)
                                 {
                                     float totalv = (float)samplesToCompute / (float)totalSamplesToCompute * 100;
@@ -497,8 +497,8 @@ namespace plugins_package_1
                 }
                 lastResult = new List<int>();
                 lastResult.AddRange(toRun);
-                mountCode.Count(mc => !mc.status.Contains(doneString));
-            } while (mountCode.Count(mc => !mc.status.Contains(doneString)) > 0);
+                mountCode.Count(mc => mc.status?.Contains(doneString) == false);
+            } while (mountCode.Count(mc => mc.status?.Contains(doneString) == false) > 0);
 
             result = new object();
             COMRE.Set();

@@ -1599,7 +1599,7 @@ namespace plugins_package_1
 
         private void button3_Click(object sender, EventArgs e)
         {
-            displayWorker.RunWorkerAsync();
+            doRebuildAndRefresh();
         }
 
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
