@@ -149,6 +149,7 @@ namespace plugins_package_1
                 //copypaste
                 batchRunning = true;
                 this.useAllMarks = true;
+                COMRE.Reset();
                 bgw.RunWorkerAsync();
                 COMRE.WaitOne();
 
@@ -295,7 +296,7 @@ namespace plugins_package_1
 
                                 /// accumulate result
                                 int targetIndex = sm.leftIndex + i;
-                                if (results[targetIndex] != null)
+                                if (targetIndex >= 0 && targetIndex < results.Count)
                                 {
                                     results[targetIndex] = sAvg;
                                 }
@@ -340,6 +341,12 @@ namespace plugins_package_1
         private void bgw_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             if (batchRunning) return;
+            if (previewAgain)
+            {
+                previewAgain = false;
+                doPreview();
+                return;
+            }
 
             this.UseWaitCursor = false;
             pbar.Value = 0;
@@ -484,6 +491,7 @@ namespace plugins_package_1
 
         private void button3_Click(object sender, EventArgs e)
         {
+            if (bgw.IsBusy) return; //the preview is still being computed
             String command = "ACCUM avgRad="+avgRad;
             if (this.useAllMarks) command = "ACCUM marks:" + currentFilter + " (" +sms.Count+")";
             for (int i = 0; i < linkedChannels.Count; i++)
@@ -512,6 +520,7 @@ namespace plugins_package_1
 
         int iter = 0;
         bool batchRunning = false;
+        bool previewAgain = false;  //a parameter changed while the preview was computed
 
         //param changes : start computation calculation
         private void nudFI_ValueChanged(object sender, EventArgs e)
@@ -531,7 +540,11 @@ namespace plugins_package_1
 
         public void doPreview()
         {
-            if (bgw.IsBusy) return;
+            if (bgw.IsBusy)
+            {
+                previewAgain = true;
+                return;
+            }
             try
             {
             fromI = (int)(Convert.ToSingle(nudFI.Value) * mainView.sampleFrequency);
