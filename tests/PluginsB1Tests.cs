@@ -128,6 +128,7 @@ public class PluginsB1Tests
         App.Open(NoisyPulses(3000, 3000));
         mainView.processCommand("GENMARKS DELAY(100)");
         var f = Plugin("Filters", "Accumulate");
+        Idle(f); //the preview that opening starts, so that choosing the channel enables Process
         Choose(f, "btChooseC", "PULSE");
         Idle(f);
         App.Run(() =>
