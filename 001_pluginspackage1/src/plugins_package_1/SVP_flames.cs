@@ -682,11 +682,6 @@ namespace plugins_package_1
                     for (int x = 0; x < bW; x++)
                     {
                         float val = resultMap[x][y];
-                        lock (rowExtrems)
-                        {
-                            if (val < globMin) globMin = val;
-                            if (val > globMax) globMax = val;
-                        }
 
                         if (val < min) min = val;
                         if (val > max) max = val;
@@ -694,6 +689,11 @@ namespace plugins_package_1
                     }
 
                     rowExtrems[y] = new PointF(min, max);
+                    lock (rowExtrems)
+                    {
+                        if (min < globMin) globMin = min;
+                        if (max > globMax) globMax = max;
+                    }
 
                     pointsDone = pointsDone + 1;
                     int perc = (int)((pointsDone / (bH * bW)) * 100.0f);
