@@ -11,7 +11,7 @@ namespace MeflibDotnet
         internal static extern IntPtr ReadMEFSession(string sessPath, string password);
         
         [DllImport("meflib.dll", EntryPoint = "DLL_free_session", CallingConvention = CallingConvention.Cdecl)]
-        internal static extern void FreeMEFSession(IntPtr sesssion);
+        internal static extern void FreeMEFSession(IntPtr session);
 
         [DllImport("meflib.dll", EntryPoint = "DLL_get_sampling_frequency", CallingConvention = CallingConvention.Cdecl)]
         internal static extern double ReadSamplingFrequency(IntPtr session);
