@@ -709,14 +709,14 @@ public class graphPanel : Panel
                 {
                     if (this == swapAbove)
                     {
-                        int num = 1;
+                        int lineY = 1;
                         if (mv.gpList.IndexOf(swapAbove) > mv.gpList.IndexOf(swapFrom))
                         {
-                            num = Height - 4;
+                            lineY = Height - 4;
                         }
 
-                        e.Graphics.DrawLine(new Pen(Color.Black, 4), 0, num, Width, num);
-                        e.Graphics.DrawLine(Pens.White, 0, num - 1, Width, num - 1);
+                        e.Graphics.DrawLine(new Pen(Color.Black, 4), 0, lineY, Width, lineY);
+                        e.Graphics.DrawLine(Pens.White, 0, lineY - 1, Width, lineY - 1);
                     }
 
                     if (validLines &&
@@ -1747,22 +1747,22 @@ public class graphPanel : Panel
             //engage the swapping of graph pannels in the order
             if (e.Y < 0 || e.Y > Height)
             {
-                var ex = new List<graphPanel>();
-                foreach (var VARIABLE in mv.gpList)
+                var shownPanels = new List<graphPanel>();
+                foreach (var panel in mv.gpList)
                 {
-                    if (mv.graphContainer.Controls.IndexOf(VARIABLE) >= 0)
+                    if (mv.graphContainer.Controls.IndexOf(panel) >= 0)
                     {
-                        ex.Add(VARIABLE);
+                        shownPanels.Add(panel);
                     }
                 }
 
-                int num = ex.IndexOf(this);
-                if (num == 0 && e.Y < 0)
+                int ownIndex = shownPanels.IndexOf(this);
+                if (ownIndex == 0 && e.Y < 0)
                 {
                     return;
                 }
 
-                if (num >= ex.Count - 1 && e.Y > Height)
+                if (ownIndex >= shownPanels.Count - 1 && e.Y > Height)
                 {
                     return;
                 }
@@ -1771,15 +1771,15 @@ public class graphPanel : Panel
                 if (e.Y < 0)
                 {
                     int dh = e.Y;
-                    int idx = num;
+                    int idx = ownIndex;
                     do
                     {
                         idx--;
-                        dh += ex[idx].Height;
+                        dh += shownPanels[idx].Height;
                     } while (dh < 0 && idx > 0);
 
                     Cursor = Cursors.PanNorth;
-                    swapAbove = ex[idx];
+                    swapAbove = shownPanels[idx];
                     swapAbove.Refresh();
                 }
 
@@ -1787,21 +1787,21 @@ public class graphPanel : Panel
                 if (e.Y > Height)
                 {
                     int mouseYpos = e.Y;
-                    int idx = num;
+                    int idx = ownIndex;
                     do
                     {
                         idx++;
-                        if (idx >= ex.Count)
+                        if (idx >= shownPanels.Count)
                         {
-                            idx = ex.Count;
+                            idx = shownPanels.Count;
                             break;
                         }
 
-                        mouseYpos -= ex[idx].Height;
+                        mouseYpos -= shownPanels[idx].Height;
                     } while (mouseYpos > 0);
 
                     Cursor = Cursors.PanSouth;
-                    swapAbove = ex[idx - 1];
+                    swapAbove = shownPanels[idx - 1];
                     swapAbove.Refresh();
                 }
 

@@ -360,9 +360,9 @@ namespace signalViewer
             float samplingCoef = 1;
             if ((Math.Round(ofq) != Math.Round(sampleFrequency)) && !scripted)
             {
-                DialogResult zxcv = MessageBox.Show("Actual sampling frequency (" + sampleFrequency + " Hz) differs from original sampling frequency (" + ofq + "Hz) of the file. Should we use new frequency (" + sampleFrequency + " Hz) when exporting marks?", "Freqeuncy issue", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-                if (zxcv == DialogResult.Cancel) return "Operation canceled by user";
-                if (zxcv == DialogResult.No)
+                DialogResult frequencyAnswer = MessageBox.Show("Actual sampling frequency (" + sampleFrequency + " Hz) differs from original sampling frequency (" + ofq + "Hz) of the file. Should we use new frequency (" + sampleFrequency + " Hz) when exporting marks?", "Freqeuncy issue", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                if (frequencyAnswer == DialogResult.Cancel) return "Operation canceled by user";
+                if (frequencyAnswer == DialogResult.No)
                 {
                     samplingCoef = ofq / sampleFrequency;
                     newfq = ofq;
@@ -441,17 +441,17 @@ namespace signalViewer
         public string repair_coma_in_string(string segs)
         {
             char s = '\"';
-            string[] xx = segs.Split(s);
-            if (xx.Length < 3) return segs;
+            string[] parts = segs.Split(s);
+            if (parts.Length < 3) return segs;
             string resultsegs = "";
-            for (int i = 0; i < xx.Length; i++)
+            for (int i = 0; i < parts.Length; i++)
             {
                 if (i > 0 && (i - 1) % 2 == 0)
                 {
-                    xx[i] = xx[i].Replace(',', '_');
+                    parts[i] = parts[i].Replace(',', '_');
                 }
-                resultsegs += xx[i];
-                if (i < xx.Length - 1) resultsegs += s;
+                resultsegs += parts[i];
+                if (i < parts.Length - 1) resultsegs += s;
             }
             return resultsegs;
         }

@@ -216,11 +216,11 @@ namespace signalViewer
         {
             float[] d = gp.dataCache[gp.currentDataChace].data.ToArray();
             string s = "CLONE_" + gp.channelName;
-            string ss = s;
+            string baseName = s;
             int i = 1;
             while (getChannelIndexByName(s) >= 0)
             {
-                s = ss + "_" + i;
+                s = baseName + "_" + i;
                 i++; 
             }
             graphPanel nGP = new graphPanel(s, d.ToList<float>(), this);            

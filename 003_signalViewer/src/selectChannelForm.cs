@@ -46,14 +46,14 @@ namespace signalViewer
                 int index = 0;
                 while (index < view.gpList.Count)
                 {
-                    int num2 = 1;
+                    int imageIndex = 1;
                     if (!view.gpList[index].Visible)
                     {
-                        num2 = 0;
+                        imageIndex = 0;
                     }
                     ListViewItem item = new ListViewItem();
                     ListViewItem.ListViewSubItem[] items = new ListViewItem.ListViewSubItem[] { new ListViewItem.ListViewSubItem(item, view.gpList[index].dataCache[view.gpList[index].currentDataChace].name), new ListViewItem.ListViewSubItem(item, view.gpList[index].dataCache.Count.ToString()) };
-                    item = new ListViewItem(view.gpList[index].channelName, num2) {
+                    item = new ListViewItem(view.gpList[index].channelName, imageIndex) {
                         Selected = selectedChannels.Contains(view.gpList[index])
                     };
                     item.SubItems.AddRange(items);
@@ -104,13 +104,13 @@ namespace signalViewer
         private void doSelection(string filtr)
         {
             this.lv.SelectedItems.Clear();
-            int num = 0;
+            int selectedCount = 0;
             for (int i = 0; i < this.lv.Items.Count; i++)
             {
                 this.lv.Items[i].Selected = mainView.respectsFilter(this.lv.Items[i].Text, filtr);
                 if (this.lv.Items[i].Selected)
                 {
-                    num++;
+                    selectedCount++;
                 }
             }
             this.lv.Refresh();

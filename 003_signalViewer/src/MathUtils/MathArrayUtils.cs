@@ -756,9 +756,9 @@ namespace signalViewer.MathUtils
 
         public static double skew(List<float> array, int from, int to)
         {
-            double num = MathArrayUtils.xthMoment(array, from, to, 3.0, double.NaN, double.NaN);
-            double num2 = (double)Math.Pow(MathArrayUtils.variance(array, from, to, double.NaN), 1.5);
-            return num / num2;
+            double thirdMoment = MathArrayUtils.xthMoment(array, from, to, 3.0, double.NaN, double.NaN);
+            double stdDevCubed = Math.Pow(MathArrayUtils.variance(array, from, to, double.NaN), 1.5);
+            return thirdMoment / stdDevCubed;
         }
 
 

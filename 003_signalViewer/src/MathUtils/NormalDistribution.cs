@@ -39,8 +39,8 @@ namespace signalViewer.MathUtils
 
         private double smallCDF(double x)
         {
-            double tmp1 = x,
-                   tmp2 = x;
+            double sum = x,
+                   term = x;
 
             double result;
             /*
@@ -49,11 +49,11 @@ namespace signalViewer.MathUtils
              */
             for (int i = 1; i < NormalDistribution.CDF_MAX_ITERATIONS; ++i)
             {
-                tmp2 *= x * x / (2 * i + 1);
-                tmp1 += tmp2;
+                term *= x * x / (2 * i + 1);
+                sum += term;
             }
 
-            result = 0.5 + tmp1 / Math.Sqrt(2 * Math.PI) * Math.Exp(-x * x / 2);
+            result = 0.5 + sum / Math.Sqrt(2 * Math.PI) * Math.Exp(-x * x / 2);
 
             // for special case 'x / standardDeviation' = infinity
             if (double.IsInfinity(result))

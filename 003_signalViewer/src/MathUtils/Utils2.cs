@@ -44,13 +44,13 @@ namespace signalViewer.MathUtils
                 {
                     if (i - lastPeakIndex > minDistSamples)
                     {
-                        int n2 = i + minDistSamples;
+                        int rangeEnd = i + minDistSamples;
 
-                        if (n2 >= signal.Length)
+                        if (rangeEnd >= signal.Length)
                         {
-                            n2 = signal.Length;
+                            rangeEnd = signal.Length;
                         }
-                        var range = new float[n2 - i];
+                        var range = new float[rangeEnd - i];
                         Array.Copy(signal, i, range, 0, range.Length);
                         float maxValue = range.Max();
 
