@@ -92,8 +92,7 @@ namespace signalViewer
                         if (methods[i].Name.Substring(0, 8) == "COMMAND_")
                         {
                             string name = methods[i].Name.Substring(8);
-                            string help = "";
-                            help = (string)pluginType.GetMethod("CMDDESCRIPTION_" + name).Invoke(null, null); ;
+                            string help = (string)pluginType.GetMethod("CMDDESCRIPTION_" + name).Invoke(null, null);
                             registeredCommand rc = new registeredCommand(methods[i], help, this);
                             registeredCommands.Add(rc);
                         }

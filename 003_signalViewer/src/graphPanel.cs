@@ -818,8 +818,7 @@ public class graphPanel : Panel
 
                                 float pix = (dss.leftIndex + mainView.xBase) * mainView.xScale;
                                 float pig = (dss.rightIndex + mainView.xBase) * mainView.xScale;
-                                bool areasMergePossible = false;
-                                areasMergePossible = Math.Abs(pix - prevPix) < selPXtolerance;
+                                bool areasMergePossible = Math.Abs(pix - prevPix) < selPXtolerance;
                                 if (!areasMergePossible)
                                 {
                                     if (showSelectionCorrespondingOnly && dss.linkedChannel != this)
@@ -1197,7 +1196,7 @@ public class graphPanel : Panel
                             float chartarea = Width - yGridWidth;
                             for (int i = 0; i < ydstx.Length; i++)
                             {
-                                string b = ydstx[i].ToString() ?? "";
+                                string b = ydstx[i].ToString();
                                 if (i == 0)
                                 {
                                     if (b.Equals("3"))
@@ -1251,8 +1250,7 @@ public class graphPanel : Panel
                                     {
                                         float pos = i * yScale + yBase;
                                         e.Graphics.DrawLine(gridPen, chartarea + nudge, pos, xcoor + nudge, pos);
-                                        string str = "";
-                                        str = i.ToString(yGridFormat);
+                                        string str = i.ToString(yGridFormat);
                                         if (i > -yGridDivider / 10 && i < yGridDivider / 10)
                                         {
                                             str = "0";

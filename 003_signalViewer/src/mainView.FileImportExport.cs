@@ -59,7 +59,7 @@ namespace signalViewer
             for (int i = 0; i < 4; i++)
             { b[i] = (byte)fileStream.ReadByte(); }
 
-            return (Int32)((b[0]) | (b[1] << 8) | (b[2] << 16) | (b[3] << 24));
+            return ((b[0]) | (b[1] << 8) | (b[2] << 16) | (b[3] << 24));
 
         }
 
@@ -70,7 +70,7 @@ namespace signalViewer
             for (int i = 0; i < 4; i++)
             { b[i] = (byte)fs.ReadByte(); }
 
-            return (Int32)((b[0]) | (b[1] << 8) | (b[2] << 16) | (b[3] << 24));
+            return ((b[0]) | (b[1] << 8) | (b[2] << 16) | (b[3] << 24));
         }
 
         /// <summary>
@@ -409,7 +409,7 @@ namespace signalViewer
                     {
                         cntr++;
                         selectionMember area = selectionWithoutDFILEs[i - 1];
-                        outfile.WriteLine(i.ToString() + ds + (Math.Round((double)((area.leftIndex + offset) * samplingCoef))).ToString() + ds + (Math.Round((double)((area.rightIndex + offset) * samplingCoef))).ToString() + ds + area.group + ds + area.validity.ToString("0.00000").Replace(wdp, '.') + ds + getChannelIndex(area.linkedChannel.channelName) + ds + "%" + area.linkedChannel.channelName + ds + area.info);
+                        outfile.WriteLine(i.ToString() + ds + (Math.Round((area.leftIndex + offset) * samplingCoef)).ToString() + ds + (Math.Round((area.rightIndex + offset) * samplingCoef)).ToString() + ds + area.group + ds + area.validity.ToString("0.00000").Replace(wdp, '.') + ds + getChannelIndex(area.linkedChannel.channelName) + ds + "%" + area.linkedChannel.channelName + ds + area.info);
                     }
 
                     tagFileName = filename;
@@ -535,8 +535,7 @@ namespace signalViewer
 
                 pf.addText("Opening file " + filename);
 
-                int v = 0;
-                v = extensionsFromFilter(openFileDialog.Filter).IndexOf(ext.Replace(".", ""));
+                int v = extensionsFromFilter(openFileDialog.Filter).IndexOf(ext.Replace(".", ""));
                 if (v == -1)
                 {
                     v = extensionsFromFilter(openFileDialog.Filter).IndexOf((ext.Replace(".", "")).ToLower());
@@ -593,9 +592,8 @@ namespace signalViewer
                     double trimRight = Convert.ToDouble(rightI);
                     if (trimRight == 0.0f) setView(0.0f, 1.0f); else
                     {
-                        double rightMax = trimLeft;
-                        double trmlen = (trimRight - rightMax);
-                        xBase = (float)-rightMax;
+                        double trmlen = (trimRight - trimLeft);
+                        xBase = (float)-trimLeft;
                         xScale = graphContainer.ClientRectangle.Width / (float)trmlen;
                         checkPanAndScale(xBase, xScale);
                         graphPanel.recomputeLRiFromBaseAndScale(graphContainer.ClientRectangle.Width);

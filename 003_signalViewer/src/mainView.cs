@@ -573,8 +573,7 @@ namespace signalViewer
         {
             if (MessageBox.Show("Delete channel " + agp.channelName + "?", "Question", MessageBoxButtons.OKCancel) == System.Windows.Forms.DialogResult.Cancel)
                 return;
-            int id;
-            id = gpList.IndexOf(agp);
+            int id = gpList.IndexOf(agp);
             graphContainer.Controls.Remove(agp);
             gpList.Remove(agp);
             lbChannels.Items.RemoveAt(id);

@@ -85,7 +85,7 @@ namespace signalViewer
 
                         if ((pf == null) || (pf.IsDisposed) || (!pf.Visible)) throw new Exception("User canceled process");
                         pf.addText("=>" + res);
-                        progress = (float)((float)i + 1) / ((float)code.Count) * 100;
+                        progress = ((float)i + 1) / ((float)code.Count) * 100;
                         pf.transTXT = "";
                         pf.pgVal = (int)progress;
                         pf.safeRefr();

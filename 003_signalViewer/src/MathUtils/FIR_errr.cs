@@ -26,7 +26,7 @@ namespace signalViewer.MathUtils
             int k = 0;
             for (double z = -(order - 1) / 2; z <= (order - 1) / 2; z++)
             {
-                double div = (double)z;
+                double div = z;
 
                 if (div == 0)
                     div = Double.MinValue;
@@ -58,7 +58,7 @@ namespace signalViewer.MathUtils
             int k = 0;
             for (double z = -(order - 1) / 2; z <= (order - 1) / 2; z++)
             {
-                double div = (double)z;
+                double div = z;
 
                 if (div == 0)
                     div = Double.MinValue;
@@ -92,7 +92,7 @@ namespace signalViewer.MathUtils
             int k = 0;
             for (double z = -(order - 1) / 2; z <= (order - 1) / 2; z++)
             {
-                double div = (double)z;
+                double div = z;
 
                 if (div == 0)
                     div = Double.MinValue;
@@ -264,7 +264,7 @@ namespace signalViewer.MathUtils
             int iHalf = (numCoeffs - 1) / 2;
             for (int i = 1; i <= iHalf; i++)
             {
-                double w = 0.540 - 0.460 * Math.Cos(TWOPI * (double)(iHalf + i) / (numCoeffs - 1));
+                double w = 0.540 - 0.460 * Math.Cos(TWOPI * (iHalf + i) / (numCoeffs - 1));
                 xcoeffs[iHalf + i] *= w;
                 xcoeffs[iHalf - i] *= w;
             }
