@@ -53,7 +53,7 @@ public class graphPanel : Panel
     public static bool selecting = false;
 
     public static System.Drawing.Brush selectionBrush =
-        new SolidBrush(Color.FromArgb(32, Color.Black));
+        new SolidBrush(Color.FromArgb(alphaSel, Color.Black));
 
     public static System.Drawing.Brush defaultMarkBrush =
         new SolidBrush(Color.FromArgb(alphaSel,
@@ -1730,8 +1730,8 @@ public class graphPanel : Panel
 
         cursorPosition = e.X;
         float relcen = returnDataIndex(e.X);
-        float pozm = returnDataIndex(e.X - 5);
-        float posp = returnDataIndex(e.X + 5);
+        float pozm = returnDataIndex(e.X - selPXtolerance);
+        float posp = returnDataIndex(e.X + selPXtolerance);
 
         //if not doing anything else...sense where is the mouse doint
         if (e.Button == MouseButtons.None && e.Y < Height - bottomBan)
