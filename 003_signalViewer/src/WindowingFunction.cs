@@ -61,7 +61,7 @@ namespace signalViewer
                     case 3: /* Kaiser */
                         double alpha, r;
                         alpha = param * Math.PI / 120;
-                        r = 2d * a / (double)N - 1;
+                        r = 2d * a / N - 1;
                         v = bessi0(alpha * Math.Sqrt(1 - r * r));
                         break;
 

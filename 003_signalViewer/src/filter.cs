@@ -51,7 +51,7 @@ namespace signalViewer
         public filter_FIR generateHighPass(double order, double cutoff, WindowingFunction wfi)
         {
             //input normalized to nyquist
-            double fc = (double)cutoff / (mainView.sampleFrequency / 2.0);
+            double fc = cutoff / (mainView.sampleFrequency / 2.0);
 
             filter_FIR filter = new filter_FIR();
             filter.coeffs = new List<double>();
@@ -96,8 +96,8 @@ namespace signalViewer
         public filter_FIR generateBandPass(double order, double cutoff, double freq2, WindowingFunction wfi)
         {
             //input normalized to nyquist
-            double fc = (double)cutoff / (mainView.sampleFrequency / 2.0f);
-            double fc2 = (double)freq2 / (mainView.sampleFrequency / 2.0f);
+            double fc = cutoff / (mainView.sampleFrequency / 2.0f);
+            double fc2 = freq2 / (mainView.sampleFrequency / 2.0f);
             filter_FIR filter = new filter_FIR();
             filter.coeffs = new List<double>();
 

@@ -1506,7 +1506,7 @@ public class graphPanel : Panel
             }
 
             float zoomedWindow = rightI - leftI;
-            float newScale = (float)(mv.gpList[0].Width / zoomedWindow);
+            float newScale = mv.gpList[0].Width / zoomedWindow;
             if (float.IsInfinity(mainView.xScale) || float.IsNaN(mainView.xScale))
             {
                 return;

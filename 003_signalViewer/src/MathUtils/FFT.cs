@@ -35,7 +35,7 @@ namespace signalViewer.MathUtils
             for (int i = 0; i < magnitudes.Length; i++)
                 magnitudes[i] = 20 * Math.Log10(magnitudes[i] / max2);
 
-            float freqStep = (float)mainView.sampleFrequency / magnitudes.Length;
+            float freqStep = mainView.sampleFrequency / magnitudes.Length;
             int half = (int)(limit1 / freqStep);
 
             WindowingFunction window = new WindowingFunction((int)(limit2/freqStep) - half, windowType, windowParam);
@@ -141,7 +141,7 @@ namespace signalViewer.MathUtils
                 input[s] = inputPre[preLen - 1];
 
             double[][] spectrum = FFT.fft(input);
-            float freqStep = (float)mainView.sampleFrequency / len;
+            float freqStep = mainView.sampleFrequency / len;
             int first = (int)Math.Ceiling(limit1 / freqStep);
             int last = (int)Math.Floor(limit2 / freqStep);
             WindowingFunction window = new WindowingFunction(Math.Max(0, last - first + 1), windowType, windowParam);
