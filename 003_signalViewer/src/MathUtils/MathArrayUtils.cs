@@ -820,7 +820,7 @@ namespace signalViewer.MathUtils
             int numerator = maxKV.x - minKV.x;
 
             // avoiding zero division
-            if (numerator != 0) return Math.Atan((float)(maxKV.y - minKV.y) / numerator) * 180.0 / Math.PI;
+            if (numerator != 0) return Math.Atan((maxKV.y - minKV.y) / numerator) * 180.0 / Math.PI;
             else return 0;
         }
 
@@ -873,7 +873,7 @@ namespace signalViewer.MathUtils
                 return returnDictionary;
 
             for (int i = 0; i < percentiles.Length; ++i) {
-                returnDictionary.Add(Math.Round(percentiles[i], 4), (float)orderedArray[(int)(((decimal)(length - 1)) * percentiles[i])]);
+                returnDictionary.Add(Math.Round(percentiles[i], 4), orderedArray[(int)(((decimal)(length - 1)) * percentiles[i])]);
             }
 
             // if entries are even, then 0.5 need to be interpolated (avg of two neighbours), calculation is done in the very top cycle and need to be overwritten
@@ -973,7 +973,7 @@ namespace signalViewer.MathUtils
                 return returnDictionary;
 
             for (int i = 0; i < percentiles.Length; ++i) {
-                returnDictionary.Add(Math.Round(percentiles[i], 4), (double)orderedArray[(int)(((decimal)(length - 1)) * percentiles[i])]);
+                returnDictionary.Add(Math.Round(percentiles[i], 4), orderedArray[(int)(((decimal)(length - 1)) * percentiles[i])]);
             }
 
             // if entries are even, then 0.5 need to be interpolated (avg of two neighbours), calculation is done in the very top cycle and need to be overwritten
