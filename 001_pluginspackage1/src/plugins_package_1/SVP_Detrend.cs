@@ -238,7 +238,7 @@ namespace plugins_package_1
 						y1 = (((double)iStart) * res.X + res.Y);
 						y2 = (((double)iEnd) * res.X + res.Y);
 					}
-					double k2 = (((double)y2) - ((double)y1)) / ((double)(iEnd - iStart));
+					double k2 = (y2 - y1) / ((double)(iEnd - iStart));
 
 					float start = newones[iStart];
 					for (int k = iStart; k <= iEnd; k++) {

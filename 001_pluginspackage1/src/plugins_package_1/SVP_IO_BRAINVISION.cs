@@ -83,7 +83,7 @@ namespace plugins_package_1
             {
               
                 if (mv == null) mv = (mainView)Application.OpenForms[0];         
-                mv.setIObusy((object)this);
+                mv.setIObusy(this);
                 this.infoline = "Loading " + fileToRead.Substring(fileToRead.LastIndexOf(@"\") + 1);
                 percents = 1;
 

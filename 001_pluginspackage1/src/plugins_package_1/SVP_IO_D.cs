@@ -220,8 +220,8 @@ namespace plugins_package_1
                        }
                        loadFrom = fss.leftData;
                        loadTo = fss.rightData;
-                       globalVariables.setVar("@LOAD_START_SAMPLE", (object)loadFrom);
-                       globalVariables.setVar("@LOAD_END_SAMPLE", (object)loadTo);
+                       globalVariables.setVar("@LOAD_START_SAMPLE", loadFrom);
+                       globalVariables.setVar("@LOAD_END_SAMPLE", loadTo);
                        globalVariables.setVar("@Samples", loadTo - loadFrom);
                         foreach (graphPanel cur in fss.linkedChannels)
                         {

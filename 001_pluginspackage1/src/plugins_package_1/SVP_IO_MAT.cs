@@ -96,7 +96,7 @@ namespace plugins_package_1
                 {
                     percents = 10;
                     infoline = "Preparing data";
-                    float[,] data = new float[(int)mv.gpList[0].dataCache[0].data.Count, (int)mv.gpList.Count];
+                    float[,] data = new float[mv.gpList[0].dataCache[0].data.Count, mv.gpList.Count];
                     for (Int32 i = 0; i < mv.gpList.Count; i++)
                     {
 
@@ -266,7 +266,7 @@ namespace plugins_package_1
         {
             byte a = (byte)fileStream.ReadByte();
             byte b = (byte)fileStream.ReadByte();
-            return (int)(b | a << 8);
+            return b | a << 8;
         }
 
         private int readInt()

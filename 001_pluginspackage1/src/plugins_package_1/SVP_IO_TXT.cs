@@ -364,7 +364,7 @@ namespace plugins_package_1
                 if ((mv.gpList[0].channelName.IndexOf("time") > -1 || mv.gpList[0].channelName.IndexOf("Time") > -1) && mv.gpList[0].unit.IndexOf("second") > -1)
                 {
                     float diff = (float)(mv.gpList[0].dataCache[0].data[1] - mv.gpList[0].dataCache[0].data[0]);
-                    mainView.sampleFrequency = (int)Math.Round(1f / (float)diff);
+                    mainView.sampleFrequency = (int)Math.Round(1f / diff);
                 }
 
                 if (mv.gpList[0].unit.Equals("hh:mm:ss.mmm"))

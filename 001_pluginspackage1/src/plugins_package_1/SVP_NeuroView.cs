@@ -634,7 +634,7 @@ namespace plugins_package_1
                             {
                                 
 
-                                graphPolyline polyline = polylines[(int)sci];
+                                graphPolyline polyline = polylines[sci];
                                 polyline.bins = new bin[pixelNum];
                                 polyline.globalMean = 0;
                                 int lastBin = 0;

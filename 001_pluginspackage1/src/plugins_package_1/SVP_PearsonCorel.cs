@@ -255,7 +255,7 @@ namespace plugins_package_1
                 }
 
                 prtShift = -prtMax * prtMul;
-                float subSampleHeight = (((float)prototype[0]) * prtMul + prtShift);
+                float subSampleHeight = (prototype[0] * prtMul + prtShift);
                 float subSampleLast = 0;
                 float drawStepX = (float)pbProt.Width / (float)(prototype.Length);
 
@@ -266,7 +266,7 @@ namespace plugins_package_1
                 for (int i = 1; i < prototype.Length; i++)
                 {
                     float subSampleX = (i * drawStepX);
-                    float subSampleY = (((float)prototype[i]) * prtMul + prtShift);
+                    float subSampleY = (prototype[i] * prtMul + prtShift);
                     e.Graphics.DrawLine(prototypeChannel[0].linePen, subSampleX, subSampleY, subSampleLast, subSampleHeight);
 
                     subSampleLast = subSampleX;
@@ -469,7 +469,7 @@ namespace plugins_package_1
                     valMul = 1;
                 valShift = -valMax * valMul;
 
-                float subSampleHeight = (((float)previewResults[0]) * valMul + valShift);
+                float subSampleHeight = (previewResults[0] * valMul + valShift);
                 float subSampleLast = 0;
                 float drawStepX = (float)pbx.Width / (float)(previewResults.Length);
 
@@ -490,7 +490,7 @@ namespace plugins_package_1
                 for (int i = 1; i < previewResults.Length; i++)
                 {
                     float subSampleX = (i * drawStepX);
-                    float subSampleY = (((float)previewResults[i]) * valMul + valShift);
+                    float subSampleY = (previewResults[i] * valMul + valShift);
                     e.Graphics.DrawLine(prototypeChannel[0].linePen, subSampleX, subSampleY, subSampleLast, subSampleHeight);
 
                     subSampleLast = subSampleX;

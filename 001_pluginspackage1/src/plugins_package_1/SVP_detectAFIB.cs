@@ -261,12 +261,12 @@ namespace plugins_package_1
                         float q = dafs[k].bpm;
                         if (q < minbpm) q = minbpm;
                         if (q > maxbpm) q = maxbpm;
-                        pbpm.Add(new PointF(k / (float)xscal, q * y2Scale + y2Base));
+                        pbpm.Add(new PointF(k / xscal, q * y2Scale + y2Base));
 
                         float p = dafs[k].maxBPM;
                         if (p > maxbpm) p = maxbpm;
                         if (p < minbpm) p = minbpm;
-                        pbpmLimits.Add(new PointF(k / (float)xscal, p * y2Scale + y2Base));
+                        pbpmLimits.Add(new PointF(k / xscal, p * y2Scale + y2Base));
                     }
                 }
                 for (int k = dafs.Length - 1; k >= 0; k--)
@@ -274,7 +274,7 @@ namespace plugins_package_1
                     if (dafs[k] != null)
                     {
                         float p = dafs[k].minBPM;
-                        pbpmLimits.Add(new PointF(k / (float)xscal, p * y2Scale + y2Base));
+                        pbpmLimits.Add(new PointF(k / xscal, p * y2Scale + y2Base));
                     }
                 }
                 e.Graphics.FillPolygon(Brushes.WhiteSmoke, pbpmLimits.ToArray());
@@ -369,7 +369,7 @@ namespace plugins_package_1
                     }
 
                     LogisticRegression logReg = new LogisticRegression(coeffs);
-                    probabilities[k] = (float)logReg.predict(dafs[k].features);
+                    probabilities[k] = logReg.predict(dafs[k].features);
 
                     if (chbOA.Checked)
                     {

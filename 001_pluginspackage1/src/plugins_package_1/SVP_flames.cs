@@ -506,7 +506,7 @@ namespace plugins_package_1
                         if (st < dataWidth && sy < fftBinsHeight) vals.Add(finalImage[st][sy]);
 
 
-                        resultMap[x][y] = (float)vals.Average();
+                        resultMap[x][y] = vals.Average();
 
                         pointsDone = pointsDone + 1;
 
@@ -573,7 +573,7 @@ namespace plugins_package_1
 
 
                             if (rbFAVG.Checked)
-                                smoothedMap[x][y] = (float)window.Average();
+                                smoothedMap[x][y] = window.Average();
 
 
                             if (rbFM.Checked)
@@ -747,7 +747,7 @@ namespace plugins_package_1
                     {
                         // normalize at the first time
 
-                        float normVal = ((float)resultMap[x][y] - limits2.X) / (limits2.Y - limits2.X);
+                        float normVal = (resultMap[x][y] - limits2.X) / (limits2.Y - limits2.X);
 
 
 
@@ -946,7 +946,7 @@ namespace plugins_package_1
 
                 for (float i = 0; i <= partsN; i++)
                 {
-                    float yi = pbx.Height - 1 - i * ((float)tos / partsN);
+                    float yi = pbx.Height - 1 - i * (tos / partsN);
 
                     e.Graphics.DrawLine(borderLinePen, x - largeTick, yi, x, yi);
 

@@ -580,8 +580,8 @@ namespace plugins_package_special
 
             if (rbWindow.Checked)
             {
-                preMinData = (int)graphPanel.leftI;
-                preMaxData = (int)graphPanel.rightI;
+                preMinData = graphPanel.leftI;
+                preMaxData = graphPanel.rightI;
 
                 if (preMaxData > preMinData + 5000)
                     preMaxData = preMinData + 5000;

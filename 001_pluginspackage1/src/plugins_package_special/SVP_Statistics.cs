@@ -607,7 +607,7 @@ namespace plugins_package_special
                 for (int i=0;i<histograms[h].Length;i++)
                 {
                     float xBlock = x + (i * binWidth) + offsetLeft;
-                    float yBlock = (float)y - ((float)this.histograms[h][i] * yReal);
+                    float yBlock = (float)y - (this.histograms[h][i] * yReal);
                     yBlock = (float)(y - (histograms[h][i] * yReal));
                     float wdx = binWidth;
                     if (wdx < 1) { wdx = 1; }
