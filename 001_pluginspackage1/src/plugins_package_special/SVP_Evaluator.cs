@@ -405,8 +405,7 @@ namespace plugins_package_special
                                 break;
                             }
 
-                            int samplesDoneL = samplesDone;
-                            samplesDone = samplesDoneL + 1;
+                            samplesDone++;
 
                             var newPerc = (int)((float)samplesDone / (float)results.Length * 100f);
                             if (newPerc != lastPerc)
