@@ -11,7 +11,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using signalPlant;
 using Microsoft.Win32;
 
 namespace plugins_package_1
@@ -758,5 +757,3 @@ namespace plugins_package_1
         }
     }
 }
-
-namespace signalPlant { } //named by a using above; nothing in it is used
