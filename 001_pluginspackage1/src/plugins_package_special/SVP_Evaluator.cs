@@ -389,13 +389,13 @@ namespace plugins_package_special
                 Parallel.For(0, procCount, m =>
                 {
                         object[] p2 = new object[currentMachine.paramsNamesList.Count];
-                        object t21 = Activator.CreateInstance(currentMachine.evaluatorType);
+                        object evaluator = Activator.CreateInstance(currentMachine.evaluatorType);
                         for (var i = mins[m]; i < maxs[m]; i++)
                         {
                             try
                             {
                                 p2 = fillParameters(p2, i);
-                                float result2 = (float)currentMachine.method.Invoke(t21, p2);
+                                float result2 = (float)currentMachine.method.Invoke(evaluator, p2);
                                 results[i] = result2;
                             }
                             catch (Exception error)
@@ -647,7 +647,7 @@ namespace plugins_package_special
             int lastPerc = 0;
             // array of paramters:
             object[] p = new object[currentMachine.paramsNamesList.Count];
-            object t2 = Activator.CreateInstance(currentMachine.evaluatorType);
+            object evaluator = Activator.CreateInstance(currentMachine.evaluatorType);
             for (int s = preMinData; s <= preMaxData; s++)
             {
 
@@ -655,7 +655,7 @@ namespace plugins_package_special
                 float.NaN.ToString();
                 try
                 {
-                    float result = (float)currentMachine.method.Invoke(t2, p);
+                    float result = (float)currentMachine.method.Invoke(evaluator, p);
                     testResult = result.ToString();
                     results[s - preMinData] = result;
                 }
