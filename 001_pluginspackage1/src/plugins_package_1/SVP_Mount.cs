@@ -464,8 +464,8 @@ namespace plugins_package_1
                                 if (samplesToCompute % (100000) == 0)
                                 {
                                     float totalv = (float)samplesToCompute / (float)totalSamplesToCompute * 100;
-                                    float lalv = (float)i / (float)totalDataCount * 100;
-                                    mountCode[curLine].status = "OK: " + lalv.ToString("0") + "%";
+                                    float linePercent = (float)i / (float)totalDataCount * 100;
+                                    mountCode[curLine].status = "OK: " + linePercent.ToString("0") + "%";
                                     bgw.ReportProgress((int)totalv);
                                 }
                             }
