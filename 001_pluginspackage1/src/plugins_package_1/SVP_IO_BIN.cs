@@ -68,7 +68,7 @@ namespace plugins_package_1
                 string possibleLogName = Path.ChangeExtension(fileToRead, ".log");
                 
 
-                bool controlLogContent = false; ;
+                bool controlLogContent = false;
                 List<string> channelNames = new List<string>();
                 List<string> channelUnit = new List<string>();
                 if (File.Exists(possibleLogName))

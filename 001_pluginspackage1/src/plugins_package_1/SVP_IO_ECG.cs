@@ -680,8 +680,7 @@ namespace plugins_package_1
 
                             fileStream.Position = offset;
                             int i = 0;
-                            long p;
-                            p = fileStream.Position;
+                            long p = fileStream.Position;
 
                             Stopwatch sw = new Stopwatch(); sw.Restart();
                             byte[] sampleRow = new byte[dfl.nchan * 4];
