@@ -115,7 +115,7 @@ namespace plugins_package_1
             }
 
             graphPanel.selectionAreas.AddRange(selections);
-            MessageBox.Show(selections.Count.ToString() + " marks have been created");
+            mv.Invoke(new Action(() => MessageBox.Show(selections.Count.ToString() + " marks have been created"))); //the UI thread shows it: a box shown by the worker would disable and activate the main window from the worker thread
 
             result = new object();
             COMRE.Set(); //signal work is done
