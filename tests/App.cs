@@ -25,6 +25,7 @@ static class App
 
     static void Start()
     {
+        Control.CheckForIllegalCrossThreadCalls = true; //a control used from another thread than its own throws instead of corrupting Mono's drawing
         var main = new Thread(() => typeof(mainView).Assembly.EntryPoint.Invoke(null, new object[0]));
         main.SetApartmentState(ApartmentState.STA);
         main.IsBackground = true;
@@ -80,7 +81,9 @@ static class App
         {
             for (int i = 0; i < 200; i++, Thread.Sleep(50))
             {
-                T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && x != mv && (which == null || which(x)));
+                T f; //InvokeRequired: Mono notes a form's thread only once its window exists, and until then Invoke would run the answer on this thread
+                try { f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && x.InvokeRequired && x != mv && (which == null || which(x))); }
+                catch (InvalidOperationException) { continue; } //the UI thread opened or closed a form meanwhile: look again
                 if (f != null) { f.Invoke((Action)(() => answer(f))); return; }
             }
         });
