@@ -33,7 +33,7 @@ static class App
         for (int i = 0; i < 600 && mv == null; i++)
         {
             Thread.Sleep(100);
-            if (Application.OpenForms.Count > 0 && Application.OpenForms[0].IsHandleCreated && Application.OpenForms[0].Visible)
+            if (Application.OpenForms.Count > 0 && Application.OpenForms[0].InvokeRequired && Application.OpenForms[0].Visible) //its thread noted: Invoke reaches it
                 mv = (mainView)Application.OpenForms[0];
         }
         if (mv == null) throw new TimeoutException("the main window did not open");
